@@ -1,0 +1,38 @@
+using System;
+using ClientCommunicationService.Enums;
+
+namespace ClientCommunicationService.DTOs.Response
+{
+    public class PaymentResponse
+    {
+        /// <summary>
+        /// The PTC type
+        /// </summary>
+        public string method_PTCS { get; set; }
+
+        /// <summary>
+        /// The order id
+        /// </summary>
+        public string order_id { get; set; }
+
+        /// <summary>
+        /// The is sandbox
+        /// </summary>
+        public bool sandbox { get; set; }
+
+        /// <summary>
+        /// The status result
+        /// </summary>
+        public string status { get; set; }
+
+        /// <summary>
+        /// The payment href
+        /// </summary>
+        public string href { get; set; }
+
+        /// <summary>
+        /// The payment date
+        /// </summary>
+        public DateTime date { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ClientCommunicationService.Enums
+{
+    public enum PTCSMethods
+    {
+        LiqPay = 0
+    }
+}

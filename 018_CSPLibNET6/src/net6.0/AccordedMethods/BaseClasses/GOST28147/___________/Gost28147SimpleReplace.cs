@@ -1,0 +1,16 @@
+using System;
+using CSPLibNET;
+using Org.BouncyCastle.Crypto.Parameters;
+using System.Diagnostics.Contracts;
+
+namespace CSPLibNET
+{
+  public class Gost28147SimpleReplace : Gost28147
+  {
+    public Gost28147SimpleReplace(byte[] dke, byte[] key, Boolean encryption)
+    {
+      setDKE(dke);
+      setRKE(key, encryption);
+    }
+  }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace vc.cppcli.attributes.ar
+{
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    internal class CppInlineNamespaceAttribute : Attribute
+    {
+        public CppInlineNamespaceAttribute(string _)
+        {
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Threading;
+namespace ExecutableUpdates
+{
+    public class ConnectionHelper
+    {
+        public static SQLiteConnection Open(string dbPath)
+        {
+            if (!File.Exists(dbPath))
+                throw new FileNotFoundException(string.Concat("Вказаний файл ", dbPath, " не існує."));
+            for (int i = 7; i >= 0; i--)
+            {
+                try
+                {
+                    var connection = new SQLiteConnection(string.Format("Data Source={0};Version=3;", dbPath));
+                    connection.Open();
+                    return connection;
+                }
+                catch (Exception)
+                {
+                    if (i == 0)
+                        throw;
+                    Thread.Sleep(200 + ((7 - i) * 500));
+                }
+            }
+            return null;
+        }
+    }
+}

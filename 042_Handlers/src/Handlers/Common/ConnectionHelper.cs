@@ -1,0 +1,21 @@
+using System;
+using System.Data.OleDb;
+using System.IO;
+
+namespace ExecutableUpdates.Common
+{
+	public class ConnectionHelper
+	{
+		public static OleDbConnection Open(string dbPath)
+		{
+			if (!File.Exists(dbPath))
+				throw new FileNotFoundException("Вказаний файл "+dbPath+" не існує.");
+			var retVal = new OleDbConnection(
+				String.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0}; Jet OLEDB:Database Password=<USER_DB_PASSWORD>", dbPath)
+			);
+			retVal.Open();
+		
+			return retVal;
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Data.OleDb;
+using System.IO;
+using System.Threading;
+
+namespace ExecutableUpdates.Common
+{
+    public class ConnectionHelper
+    {
+        public static OleDbConnection Open(string dbPath)
+        {
+            if (!File.Exists(dbPath)) throw new FileNotFoundException("Вказаний файл " + dbPath + " не існує.");
+
+            for (int i = 7; i >= 0; --i)
+            {
+                try
+                {
+                    var connection = new OleDbConnection(string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0}; Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER", dbPath));
+                    connection.Open();
+                    return connection;
+                }
+                catch (Exception)
+                {
+                    if (i == 0) throw;
+                    Thread.Sleep(200 + (7 - i) * 500);
+                }
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace JRPC.Interface
+{
+    public enum CheckTypeEnum
+    {
+        Unknown,
+        Chk,
+        Zreport,
+        Servicechk
+    }
+}

@@ -1,0 +1,7 @@
+namespace JRPC.Interface
+{
+    public interface ICheckRequest
+    {
+        byte[] SignedRroFn { get; set; }
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Data.OleDb;
+using System.Data.SQLite;
+using System.Data.SqlClient;
+using System.IO;
+using ExecutableUpdates.Common;
+using RenewProfessionList;
+
+namespace ExecutableUpdates
+{
+    public class Program
+    {
+
+        #region Fields
+
+        private string _connectString;
+        private string _userLitePath;
+
+        #endregion
+
+        #region Public
+        
+        public Tuple<int, Exception> Execute(string userDbPath, string metaDbPath)
+        {
+            _userLitePath = Path.Combine(Path.GetDirectoryName(userDbPath), "user");
+            try
+            {
+                this.ProcessLite();
+            }
+            catch (Exception e)
+            {
+                return new Tuple<int, Exception>(-1, e);
+            }
+
+            return new Tuple<int, Exception>(0, null);
+        }
+
+        public Tuple<int, Exception> ExecuteConnect(string connectString)
+        {
+            this._connectString = connectString;
+            try
+            {
+                this.ProcessMsSql();
+            }
+            catch (Exception e)
+            {
+                return new Tuple<int, Exception>(-1, e);
+            }
+
+            return new Tuple<int, Exception>(0, null);
+        }
+
+        #endregion
+
+        #region Private methods
+
+        private void ProcessMsSql()
+        {
+            using (var connection = new SqlConnection(_connectString))
+            {
+                connection.Open();
+
+                this.Process(connection, false);
+            }
+        }
+
+        private void ProcessLite()
+        {
+            using (var connection = new SQLiteConnection(string.Format("Data Source={0};Version=3;", _userLitePath)))
+            {
+                connection.Open();
+
+                this.Process(connection, true);
+            }
+        }
+
+        private void Process(DbConnection connection, bool sqlite)
+        {
+            using (var transaction = connection.BeginTransaction())
+            using (var command = connection.CreateCommand())
+            using (var updateCommand = connection.CreateCommand())
+            {
+                command.Transaction = transaction;
+                command.CommandText = "SELECT DISTINCT [ProfessionId] FROM [Employees]";
+                List<long> professionIds = new List<long>();
+                using (var reader = command.ExecuteReader())
+                    while (reader.Read())
+                    {
+                        if (reader[0] is DBNull)
+                            continue;
+                        professionIds.Add(Convert.ToInt64(reader[0]));
+                    }
+
+                if (professionIds.Count == 0)
+                    return;
+
+                updateCommand.Transaction = transaction;
+                updateCommand.CommandText = "UPDATE [Employees] SET [ProfessionId] = @NP WHERE [ProfessionId] = @OP";
+                DbParameter newParameter, oldParameter;
+                if (sqlite)
+                {
+                    newParameter = new SQLiteParameter("@NP", DbType.Int64);
+                    oldParameter = new SQLiteParameter("@OP", DbType.Int64);
+                }
+                else
+                {
+                    newParameter = new SqlParameter("@NP", SqlDbType.Int);
+                    oldParameter = new SqlParameter("@OP", SqlDbType.Int);
+                }
+                updateCommand.Parameters.AddRange(new[] { newParameter, oldParameter });
+
+                foreach (var professionId in professionIds)
+                {
+                    var newId = Redirect.Value(professionId);
+                    if (!newId.HasValue)
+                        continue;
+                    newParameter.Value = newId.Value;
+                    oldParameter.Value = professionId;
+
+                    updateCommand.ExecuteNonQuery();
+                }
+
+                transaction.Commit();
+            }
+        }
+        
+
+        #endregion
+
+    }
+}

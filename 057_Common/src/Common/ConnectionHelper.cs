@@ -1,0 +1,17 @@
+using System;
+using System.IO;
+using System.Data.OleDb;
+
+namespace ExecutableUpdates.Common {
+    public class ConnectionHelper {
+        public static OleDbConnection Open(string dbPath) {
+            if (!File.Exists(dbPath))
+                throw new FileNotFoundException("Вказаний файл " + dbPath + " не існує.");
+
+            var cnn = new OleDbConnection(String.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0}; Jet OLEDB:Database Password=YOUR_DB_PASSWORD", dbPath));
+            cnn.Open();
+
+            return cnn;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Data.OleDb;
+using System.IO;
+
+namespace ExecutableUpdates.Common
+{
+    public class ConnectionHelper
+    {
+        public static OleDbConnection Open(string dbPath)
+        {
+            if (!File.Exists(dbPath))
+                throw new FileNotFoundException("Вказаний файл " + dbPath + " не існує.");
+
+            var cn = new OleDbConnection(string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0}; Jet OLEDB:Database Password=<database-password>", dbPath));
+            cn.Open();
+            return cn;
+        }
+    }
+}
