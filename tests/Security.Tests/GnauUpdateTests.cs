@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace Security.Tests
+{
+    // The GNAU department updaters: one path, each part with its own data (the part's _renew and _remove).
+    public class GnauUpdateTests
+    {
+        public const string Schema =
+            "CREATE TABLE GNAUDepartments(ID integer primary key, C_REG int, C_RAJ int, T_STI int, C_STI text(10), NAME_STI text, NAME_RAJ text, Edrpou text(10), Address text, AutoUpdate boolean default 1);" +
+            "CREATE TABLE Organizations(Id integer primary key, InspectionId int64 null, GnauEdrpou text null);";
+
+        [Theory]
+        [InlineData("001", false, false)]
+        [InlineData("002", true, false)]
+        [InlineData("003", true, false)]
+        [InlineData("004", false, true)]
+        [InlineData("005", false, true)]
+        [InlineData("006", false, true)]
+        [InlineData("007", false, true)]
+        [InlineData("014", false, true)]
+        [InlineData("019", false, true)]
+        [InlineData("020", true, false)]
+        [InlineData("023", true, false)]
+        [InlineData("024", false, true)]
+        [InlineData("027", false, false)]
+        [InlineData("029", false, true)]
+        [InlineData("030", false, true)]
+        [InlineData("031", false, true)]
+        [InlineData("032", false, true)]
+        [InlineData("033", false, true)]
+        [InlineData("034", false, true)]
+        [InlineData("035", false, false)]
+        [InlineData("036", false, true)]
+        [InlineData("037", false, true)]
+        [InlineData("039", false, false)]
+        [InlineData("055", true, false)]
+        [InlineData("056", true, false)]
+        public void Update_renews_inserts_and_removes_departments(string part, bool jet, bool autoUpdate)
+        {
+            using var db = new Db();
+            var file = jet ? db.UserMdb : db.User;
+            var renew = ((Array)Parts.Field(part, "_renew")).Cast<dynamic>().ToArray();
+            var remove = ((Array)Parts.Field(part, "_remove")).Cast<dynamic>().ToArray();
+            dynamic present = renew[0], absent = renew.Length > 1 ? renew[1] : null, frozen = autoUpdate ? renew[2] : null, removed = remove.FirstOrDefault();
+            Db.Exec(file, Schema);
+            Db.Exec(file, "INSERT INTO GNAUDepartments VALUES (100,?,?,0,'x','old','old','OLD','old',1)", present.C_REG, present.C_RAJ);
+            Db.Exec(file, "INSERT INTO Organizations VALUES (1,100,'OLD'),(9,777,'OTHER')");
+            if (frozen != null)
+                Db.Exec(file, "INSERT INTO GNAUDepartments VALUES (102,?,?,0,'x','keep','keep','KEEP','keep',0)", frozen.C_REG, frozen.C_RAJ);
+            if (removed != null)
+            {
+                Db.Exec(file, "INSERT INTO GNAUDepartments VALUES (103,?,?,0,'x','gone','gone','GONE','gone',1)", removed.C_REG, removed.C_RAJ);
+                Db.Exec(file, "INSERT INTO Organizations VALUES (3,103,'GONE')");
+            }
+
+            var result = Parts.Execute(part, db.UserMdb);
+
+            Assert.Null(result.Item2);
+            Assert.Equal(0, result.Item1);
+            Assert.Equal(new object[] { present.Edrpou, present.NAME_STI, present.Address },
+                Db.Rows(file, "SELECT Edrpou, NAME_STI, Address FROM GNAUDepartments WHERE ID=100").Single());
+            Assert.Equal(present.Edrpou, Db.Scalar(file, "SELECT GnauEdrpou FROM Organizations WHERE Id=1"));
+            Assert.Equal("OTHER", Db.Scalar(file, "SELECT GnauEdrpou FROM Organizations WHERE Id=9"));
+            if (absent != null)
+                Assert.Equal(new object[] { absent.Edrpou, absent.NAME_STI, absent.C_STI },
+                    Db.Rows(file, $"SELECT Edrpou, NAME_STI, C_STI FROM GNAUDepartments WHERE C_REG={absent.C_REG} AND C_RAJ={absent.C_RAJ}").Single());
+            if (frozen != null)
+                Assert.Equal("keep", Db.Scalar(file, "SELECT NAME_STI FROM GNAUDepartments WHERE ID=102"));
+            if (removed != null)
+            {
+                Assert.Empty(Db.Rows(file, $"SELECT * FROM GNAUDepartments WHERE C_REG={removed.C_REG} AND C_RAJ={removed.C_RAJ}"));
+                Assert.Equal(DBNull.Value, Db.Scalar(file, "SELECT GnauEdrpou FROM Organizations WHERE Id=3"));
+            }
+        }
+    }
+}
