@@ -143,7 +143,7 @@ namespace System.Data.OleDb
             string sql = JetSql.Replace(CommandText, m =>
                 m.Value[0] == '\'' ? m.Value
                 : m.Value[0] == '@' ? "?"
-                : m.Value[0] == '#' ? new DateTime(int.Parse(m.Groups[3].Value), int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value)).ToString("''yyyy-MM-dd HH:mm:ss''", CultureInfo.InvariantCulture)
+                : m.Value[0] == '#' ? "'" + new DateTime(int.Parse(m.Groups[3].Value), int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value)).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'"
                 : CommandText.TrimStart().StartsWith("DROP INDEX", StringComparison.OrdinalIgnoreCase) ? "" : m.Value);
             var command = new SQLiteCommand(sql, Connection.Inner, Transaction?.Inner);
             foreach (var parameter in Parameters)

@@ -32,6 +32,9 @@ namespace Security.Tests
         public static Tuple<int, Exception> ExecuteConnect(string part, string connectionString) =>
             RunUpdate.Program.Run(Dll(part), "ExecuteConnect", connectionString);
 
+        // A file of tests/Security.Tests/data.
+        public static byte[] Data(string name) => File.ReadAllBytes(Path.Combine(Root, "tests", "Security.Tests", "data", name));
+
         // A private field of a fresh ExecutableUpdates.Program: the data the part carries.
         public static object Field(string part, string name)
         {
