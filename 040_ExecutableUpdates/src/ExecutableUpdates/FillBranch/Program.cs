@@ -140,6 +140,7 @@ namespace ExecutableUpdates
 
                                             transaction = connection.BeginTransaction();
                                             command = connection.CreateCommand();
+                                            command.Transaction = transaction;
                                             command.CommandText = "UPDATE [TaxBills] SET [SellerBranchNumber]=?, [BuyerBranchNumber]=?, [HERPN0]=?, [HERPN]=?, [H03]=?, [R03G10S]=?, [HORIG1]=?, [HTYPR]=? WHERE [FileName]=?;";
                                             
                                             sellerParameter = command.CreateParameter();
