@@ -1,7 +1,8 @@
 // The host's part for the update plug-ins, and no more: the desktop tax program that loads them is not
 // available. It loads an update assembly, creates ExecutableUpdates.Program, calls
 // Execute(userDbPath, metaDbPath) (or ExecuteConnect(connectionString)) and prints the result.
-// Like the host, it provides the data providers (System.Data.SQLite, the OleDb stand-in) and code page 1251.
+// Like the host, it provides the data providers (System.Data.SQLite, the OleDb stand-in, Npgsql,
+// System.Data.SqlClient) and code page 1251.
 using System;
 using System.Reflection;
 using System.Text;

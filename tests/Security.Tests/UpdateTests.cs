@@ -60,5 +60,38 @@ namespace Security.Tests
             Db.Exec(db.UserMdb, "INSERT INTO UserReadOnlyDictionary VALUES ('acc')");
             Assert.Throws<System.Data.SQLite.SQLiteException>(() => Db.Exec(db.UserMdb, "INSERT INTO UserReadOnlyDictionary VALUES ('acc')"));
         }
+
+        [Fact]
+        public void U053_merges_duplicate_contragents()
+        {
+            using var db = new Db();
+            Db.Exec(db.User, "CREATE TABLE Contragents(Id integer primary key, UsedProgram text, Code text, Name text, IdentificationTaxNumber text, CertificateNumber text, PhoneNumber text, MailAddress text," +
+                " MainOfficeName text, BranchNumber text, DirectorName text, AggrementNumber text, IsBranch boolean, AggrementDate datetime, PdvStartDate datetime, PdvEndDate datetime, PdvCheckDate datetime);" +
+                "CREATE TABLE Address(Id int, ContragentId int); CREATE TABLE Driver(Id int, ContragentId int); CREATE TABLE ContragentCertificates(Id int, ContragentId int);" +
+                "INSERT INTO Contragents(Id, Code, IdentificationTaxNumber, Name, PhoneNumber, IsBranch) VALUES (1,'123','ITN','First',NULL,0);" +
+                "INSERT INTO Contragents(Id, Code, IdentificationTaxNumber, Name, PhoneNumber, MailAddress, IsBranch, PdvStartDate) VALUES (2,'123','ITN','Second','+380','a@b.ua',0,'2019-05-01 00:00:00');" +
+                "INSERT INTO Contragents(Id, Code, IdentificationTaxNumber, Name, MailAddress, DirectorName, IsBranch) VALUES (3,'123','ITN',NULL,'c@d.ua','Director',0);" +
+                "INSERT INTO Contragents(Id, Code, IdentificationTaxNumber, Name, IsBranch) VALUES (4,'999','ITN2','Other',0);" +
+                "INSERT INTO Address VALUES (1,2),(2,4); INSERT INTO Driver VALUES (1,3); INSERT INTO ContragentCertificates VALUES (1,2),(2,1)");
+
+            Assert.Equal(0, Parts.Execute("053", db.UserMdb).Item1);
+
+            Assert.Equal(new[] { "1|First|+380|a@b.ua|Director|2019-05-01", "4|Other||||" },
+                Db.Rows(db.User, "SELECT Id, Name, PhoneNumber, MailAddress, DirectorName, date(PdvStartDate) FROM Contragents ORDER BY Id").Select(r => string.Join("|", r)));
+            Assert.Equal(new[] { "1:1", "2:4" }, Db.Rows(db.User, "SELECT Id, ContragentId FROM Address ORDER BY Id").Select(r => $"{r[0]}:{r[1]}"));
+            Assert.Equal(1, Db.Scalar(db.User, "SELECT ContragentId FROM Driver"));
+            Assert.Equal(new object[] { 1, 1 }, Db.Rows(db.User, "SELECT ContragentId FROM ContragentCertificates").Select(r => r[0]));
+        }
+
+        [Fact]
+        public void U054_redirects_profession_ids_of_employees()
+        {
+            using var db = new Db();
+            Db.Exec(db.User, "CREATE TABLE Employees(Id integer primary key, ProfessionId integer); INSERT INTO Employees VALUES (1,8),(2,9),(3,3),(4,NULL),(5,8),(6,100)");
+
+            Assert.Equal(0, Parts.Execute("054", db.UserMdb).Item1);
+
+            Assert.Equal(new object[] { 4L, 7L, 3L, DBNull.Value, 4L, 100L }, Db.Rows(db.User, "SELECT ProfessionId FROM Employees ORDER BY Id").Select(r => r[0]));
+        }
     }
 }
