@@ -214,7 +214,7 @@ namespace ExecutableUpdates
                             foreach (var k in ids.Keys)
                             {
                                 fileName.Value = ToObject(ids[k]);
-                                id.Value = ToObject(k);
+                                id.Value = Convert.ToInt64(k);
                                 nCommand.ExecuteNonQuery();
                             }
                         }
