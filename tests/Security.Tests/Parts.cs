@@ -18,12 +18,12 @@ namespace Security.Tests
             return dir.FullName;
         }
 
+        public static readonly string Configuration = AppContext.BaseDirectory.Contains($"{Path.DirectorySeparatorChar}Release{Path.DirectorySeparatorChar}") ? "Release" : "Debug";
+
         public static string Dll(string part)
         {
             var folder = Directory.GetDirectories(Root, part + "_*").Single();
-            var name = Path.GetFileName(folder);
-            var configuration = AppContext.BaseDirectory.Contains($"{Path.DirectorySeparatorChar}Release{Path.DirectorySeparatorChar}") ? "Release" : "Debug";
-            return Path.Combine(folder, "bin", configuration, "net10.0", name + ".dll");
+            return Path.Combine(folder, "bin", Configuration, "net10.0", Path.GetFileName(folder) + ".dll");
         }
 
         public static Tuple<int, Exception> Execute(string part, string userDbPath) =>
