@@ -87,26 +87,27 @@ namespace System.Data.OleDb
 
         public string ParameterName { get; set; }
         public string SourceColumn { get; set; }
-        public DbType DbType { get => _dbType ?? DbType.Object; set => _dbType = value; }
-        internal DbType? _dbType;
+        // Without a type set, the provider takes it from the value, as OleDb does.
+        public DbType DbType { get => TypeSet ?? DbType.Object; set => TypeSet = value; }
+        internal DbType? TypeSet { get; private set; }
         public int Size { get; set; }
         public object Value { get; set; }
     }
 
     public sealed class OleDbParameterCollection : List<OleDbParameter>
     {
-        public new OleDbParameter Add(OleDbParameter parameter)
+        public OleDbParameter AddWithValue(string name, object value)
         {
-            base.Add(parameter);
+            var parameter = new OleDbParameter { ParameterName = name, Value = value };
+            Add(parameter);
             return parameter;
         }
-
-        public OleDbParameter AddWithValue(string name, object value) => Add(new OleDbParameter { ParameterName = name, Value = value });
     }
 
     public sealed class OleDbCommand : IDisposable
     {
-        static readonly Regex JetSql = new Regex(@"'(?:[^']|'')*'|@\w+|#(\d{1,2})/(\d{1,2})/(\d{4})#|\bON\s+\[?\w+\]?\s*(?=;?\s*$)", RegexOptions.IgnoreCase);
+        static readonly Regex JetLiterals = new Regex(@"'(?:[^']|'')*'|@\w+|#(\d{1,2})/(\d{1,2})/(\d{4})#");
+        static readonly Regex DropIndexOn = new Regex(@"^(\s*DROP\s+INDEX\s+\S+)\s+ON\s+[^;]+", RegexOptions.IgnoreCase);
 
         public OleDbConnection Connection { get; set; }
         public OleDbTransaction Transaction { get; set; }
@@ -140,14 +141,13 @@ namespace System.Data.OleDb
         // Jet SQL to SQLite: placeholders by position, date literals, DROP INDEX without ON.
         SQLiteCommand Translate()
         {
-            string sql = JetSql.Replace(CommandText, m =>
+            string sql = DropIndexOn.Replace(JetLiterals.Replace(CommandText, m =>
                 m.Value[0] == '\'' ? m.Value
                 : m.Value[0] == '@' ? "?"
-                : m.Value[0] == '#' ? "'" + new DateTime(int.Parse(m.Groups[3].Value), int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value)).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'"
-                : CommandText.TrimStart().StartsWith("DROP INDEX", StringComparison.OrdinalIgnoreCase) ? "" : m.Value);
+                : "'" + new DateTime(int.Parse(m.Groups[3].Value), int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value)).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "'"), "$1");
             var command = new SQLiteCommand(sql, Connection.Inner, Transaction?.Inner);
             foreach (var parameter in Parameters)
-                command.Parameters.Add(parameter._dbType == null ? new SQLiteParameter { Value = parameter.Value } : new SQLiteParameter(parameter.DbType) { Value = parameter.Value ?? DBNull.Value });
+                command.Parameters.Add(parameter.TypeSet == null ? new SQLiteParameter { Value = parameter.Value } : new SQLiteParameter(parameter.DbType) { Value = parameter.Value ?? DBNull.Value });
             return command;
         }
     }
