@@ -118,6 +118,19 @@ namespace EUSignCP
             public string password;
         }
 
+        private static NATIVE_SUBJECT_INFO ReadSubject(IntPtr info, out bool filled, out string issuer, out string issuerCN,
+            out string serial, out string subject, out string subjectCN)
+        {
+            var native = EUMarshal.Read<NATIVE_SUBJECT_INFO>(info);
+            filled = native.filled != 0;
+            issuer = EUMarshal.PtrToString(native.issuer);
+            issuerCN = EUMarshal.PtrToString(native.issuerCN);
+            serial = EUMarshal.PtrToString(native.serial);
+            subject = EUMarshal.PtrToString(native.subject);
+            subjectCN = EUMarshal.PtrToString(native.subjectCN);
+            return native;
+        }
+
         /// <summary>Who signed (and when), read from the native EU_SIGN_INFO that the library filled.</summary>
         public struct EU_SIGN_INFO
         {
@@ -134,15 +147,9 @@ namespace EUSignCP
 
             public EU_SIGN_INFO(EUMarshal signInfo)
             {
-                var native = EUMarshal.Read<NATIVE_SUBJECT_INFO>(signInfo.DataPtr);
-                filled = native.filled != 0;
+                var native = ReadSubject(signInfo.DataPtr, out filled, out issuer, out issuerCN, out serial, out subject, out subjectCN);
                 intSignInfo = filled ? signInfo.DataPtr : IntPtr.Zero;
                 signInfoPtr = filled ? signInfo : null;
-                issuer = EUMarshal.PtrToString(native.issuer);
-                issuerCN = EUMarshal.PtrToString(native.issuerCN);
-                serial = EUMarshal.PtrToString(native.serial);
-                subject = EUMarshal.PtrToString(native.subject);
-                subjectCN = EUMarshal.PtrToString(native.subjectCN);
                 timeAvail = native.timeAvail != 0;
                 time = native.time;
             }
@@ -162,15 +169,9 @@ namespace EUSignCP
 
             public EU_SENDER_INFO(EUMarshal senderInfo)
             {
-                var native = EUMarshal.Read<NATIVE_SUBJECT_INFO>(senderInfo.DataPtr);
-                filled = native.filled != 0;
+                ReadSubject(senderInfo.DataPtr, out filled, out issuer, out issuerCN, out serial, out subject, out subjectCN);
                 intSenderInfo = filled ? senderInfo.DataPtr : IntPtr.Zero;
                 senderInfoPtr = filled ? senderInfo : null;
-                issuer = EUMarshal.PtrToString(native.issuer);
-                issuerCN = EUMarshal.PtrToString(native.issuerCN);
-                serial = EUMarshal.PtrToString(native.serial);
-                subject = EUMarshal.PtrToString(native.subject);
-                subjectCN = EUMarshal.PtrToString(native.subjectCN);
             }
         }
 
@@ -186,13 +187,7 @@ namespace EUSignCP
 
             public EU_CERT_INFO(IntPtr info)
             {
-                var native = EUMarshal.Read<NATIVE_SUBJECT_INFO>(info);
-                filled = native.filled != 0;
-                issuer = EUMarshal.PtrToString(native.issuer);
-                issuerCN = EUMarshal.PtrToString(native.issuerCN);
-                serial = EUMarshal.PtrToString(native.serial);
-                subject = EUMarshal.PtrToString(native.subject);
-                subjectCN = EUMarshal.PtrToString(native.subjectCN);
+                ReadSubject(info, out filled, out issuer, out issuerCN, out serial, out subject, out subjectCN);
             }
         }
 
@@ -207,13 +202,7 @@ namespace EUSignCP
 
             public EU_CERT_INFO_EX(IntPtr info)
             {
-                var certInfo = new EU_CERT_INFO(info);
-                filled = certInfo.filled;
-                issuer = certInfo.issuer;
-                issuerCN = certInfo.issuerCN;
-                serial = certInfo.serial;
-                subject = certInfo.subject;
-                subjectCN = certInfo.subjectCN;
+                ReadSubject(info, out filled, out issuer, out issuerCN, out serial, out subject, out subjectCN);
             }
         }
 
@@ -228,13 +217,7 @@ namespace EUSignCP
 
             public EU_CERT_OWNER_INFO(IntPtr info)
             {
-                var certInfo = new EU_CERT_INFO(info);
-                filled = certInfo.filled;
-                issuer = certInfo.issuer;
-                issuerCN = certInfo.issuerCN;
-                serial = certInfo.serial;
-                subject = certInfo.subject;
-                subjectCN = certInfo.subjectCN;
+                ReadSubject(info, out filled, out issuer, out issuerCN, out serial, out subject, out subjectCN);
             }
         }
 
@@ -282,10 +265,8 @@ namespace EUSignCP
 
             public EU_CR_INFO(IntPtr info, byte[] request)
             {
-                var certInfo = new EU_CERT_INFO(info);
-                filled = certInfo.filled;
-                subject = certInfo.subject;
-                subjectCN = certInfo.subjectCN;
+                string issuer, issuerCN, serial;
+                ReadSubject(info, out filled, out issuer, out issuerCN, out serial, out subject, out subjectCN);
                 this.request = request;
             }
         }
