@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Security.Tests
 {
-    // The GNAU department updaters: one path, each part with its own data (the part's _renew and _remove).
+    // The GNAU department updaters: one path, each part with its own data (the part's _renew and _remove);
+    // afterwards the table holds exactly the part's departments (their count from the parts' list).
     public class GnauUpdateTests
     {
         public const string Schema =
@@ -12,32 +13,32 @@ namespace Security.Tests
             "CREATE TABLE Organizations(Id integer primary key, InspectionId int64 null, GnauEdrpou text null);";
 
         [Theory]
-        [InlineData("001", false, false)]
-        [InlineData("002", true, false)]
-        [InlineData("003", true, false)]
-        [InlineData("004", false, true)]
-        [InlineData("005", false, true)]
-        [InlineData("006", false, true)]
-        [InlineData("007", false, true)]
-        [InlineData("014", false, true)]
-        [InlineData("019", false, true)]
-        [InlineData("020", true, false)]
-        [InlineData("023", true, false)]
-        [InlineData("024", false, true)]
-        [InlineData("027", false, false)]
-        [InlineData("029", false, true)]
-        [InlineData("030", false, true)]
-        [InlineData("031", false, true)]
-        [InlineData("032", false, true)]
-        [InlineData("033", false, true)]
-        [InlineData("034", false, true)]
-        [InlineData("035", false, false)]
-        [InlineData("036", false, true)]
-        [InlineData("037", false, true)]
-        [InlineData("039", false, false)]
-        [InlineData("055", true, false)]
-        [InlineData("056", true, false)]
-        public void Update_renews_inserts_and_removes_departments(string part, bool jet, bool autoUpdate)
+        [InlineData("001", false, false, 67)]
+        [InlineData("002", true, false, 8)]
+        [InlineData("003", true, false, 24)]
+        [InlineData("004", false, true, 20)]
+        [InlineData("005", false, true, 35)]
+        [InlineData("006", false, true, 35)]
+        [InlineData("007", false, true, 31)]
+        [InlineData("014", false, true, 28)]
+        [InlineData("019", false, true, 29)]
+        [InlineData("020", true, false, 73)]
+        [InlineData("023", true, false, 17)]
+        [InlineData("024", false, true, 43)]
+        [InlineData("027", false, false, 7)]
+        [InlineData("029", false, true, 4)]
+        [InlineData("030", false, true, 25)]
+        [InlineData("031", false, true, 18)]
+        [InlineData("032", false, true, 22)]
+        [InlineData("033", false, true, 26)]
+        [InlineData("034", false, true, 8)]
+        [InlineData("035", false, false, 16)]
+        [InlineData("036", false, true, 8)]
+        [InlineData("037", false, true, 11)]
+        [InlineData("039", false, false, 1)]
+        [InlineData("055", true, false, 17)]
+        [InlineData("056", true, false, 11)]
+        public void Update_renews_inserts_and_removes_departments(string part, bool jet, bool autoUpdate, int departments)
         {
             using var db = new Db();
             var file = jet ? db.UserMdb : db.User;
@@ -59,6 +60,7 @@ namespace Security.Tests
 
             Assert.Null(result.Item2);
             Assert.Equal(0, result.Item1);
+            Assert.Equal((long)departments, Db.Scalar(file, "SELECT COUNT(*) FROM GNAUDepartments"));
             Assert.Equal(new object[] { present.Edrpou, present.NAME_STI, present.Address },
                 Db.Rows(file, "SELECT Edrpou, NAME_STI, Address FROM GNAUDepartments WHERE ID=100").Single());
             Assert.Equal(present.Edrpou, Db.Scalar(file, "SELECT GnauEdrpou FROM Organizations WHERE Id=1"));
