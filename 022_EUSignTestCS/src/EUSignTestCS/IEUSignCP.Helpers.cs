@@ -11,61 +11,54 @@ namespace EUSignCP
 			out bool dynamicKey, out EU_CERT_INFO_EX info, ref byte[] certificate, IntPtr context)
 		{
 			EUMarshal envelopedMarshal = null, envelopedBinaryMarshal = null, recipientCertMarshal = null;
-			EUMarshal dynamicKeyMarshal = null, infoMarshal = null, certificateMarshal = null;
-			dynamicKey = false;
-			info = new EU_CERT_INFO_EX();
 			try {
 				envelopedMarshal = envelopedDataString != null ? new EUMarshal(envelopedDataString) : new EUMarshal();
 				envelopedBinaryMarshal = new EUMarshal(envelopedDataBinary);
 				recipientCertMarshal = new EUMarshal(recipientCert);
-				dynamicKeyMarshal = new EUMarshal(EUMarshal.INT_SIZE);
-				infoMarshal = new EUMarshal(IntPtr.Size);
-				certificateMarshal = certificate != null ? new EUMarshal(true, context) : new EUMarshal();
-				int result = context == IntPtr.Zero
+				return _SenderInfo(context, (dynamicKeyPtr, infoPtr, certificatePtr, certificateLengthPtr) => context == IntPtr.Zero
 					? EUGetSenderInfo(envelopedMarshal.DataPtr, envelopedBinaryMarshal.DataPtr, envelopedBinaryMarshal.DataLength,
-						recipientCertMarshal.DataPtr, recipientCertMarshal.DataLength, dynamicKeyMarshal.DataPtr, infoMarshal.DataPtr,
-						certificateMarshal.DataPtr, certificateMarshal.BinaryDataLengthPtr)
+						recipientCertMarshal.DataPtr, recipientCertMarshal.DataLength, dynamicKeyPtr, infoPtr, certificatePtr, certificateLengthPtr)
 					: EUCtxGetSenderInfo(context, envelopedMarshal.DataPtr, envelopedBinaryMarshal.DataPtr, envelopedBinaryMarshal.DataLength,
-						recipientCertMarshal.DataPtr, recipientCertMarshal.DataLength, dynamicKeyMarshal.DataPtr, infoMarshal.DataPtr,
-						certificateMarshal.DataPtr, certificateMarshal.BinaryDataLengthPtr);
-				if (result != 0)
-					return result;
-				dynamicKey = dynamicKeyMarshal.GetBoolData();
-				info = new EU_CERT_INFO_EX(infoMarshal.GetPointerData());
-				if (certificate != null)
-					certificate = certificateMarshal.GetBinaryData();
-			}
-			catch (EUSignCPException e) {
-				return e.errorCode;
-			}
-			catch (Exception) {
-				return EU_ERROR_UNKNOWN;
+						recipientCertMarshal.DataPtr, recipientCertMarshal.DataLength, dynamicKeyPtr, infoPtr, certificatePtr, certificateLengthPtr),
+					out dynamicKey, out info, ref certificate);
 			}
 			finally {
-				_FreeCertInfoEx(infoMarshal, context);
 				if (envelopedMarshal != null) envelopedMarshal.Dispose();
 				if (envelopedBinaryMarshal != null) envelopedBinaryMarshal.Dispose();
 				if (recipientCertMarshal != null) recipientCertMarshal.Dispose();
-				if (dynamicKeyMarshal != null) dynamicKeyMarshal.Dispose();
-				if (certificateMarshal != null) certificateMarshal.Dispose();
 			}
-			return 0;
 		}
 
 		private static int _GetFileSenderInfo(string envelopedFileName, byte[] recipientCert,
 			out bool dynamicKey, out EU_CERT_INFO_EX info, ref byte[] certificate, IntPtr context)
 		{
-			EUMarshal fileNameMarshal = null, recipientCertMarshal = null, dynamicKeyMarshal = null, infoMarshal = null, certificateMarshal = null;
-			dynamicKey = false;
-			info = new EU_CERT_INFO_EX();
+			EUMarshal fileNameMarshal = null, recipientCertMarshal = null;
 			try {
 				fileNameMarshal = new EUMarshal(envelopedFileName);
 				recipientCertMarshal = new EUMarshal(recipientCert);
+				return _SenderInfo(context, (dynamicKeyPtr, infoPtr, certificatePtr, certificateLengthPtr) =>
+					EUCtxGetFileSenderInfo(context, fileNameMarshal.DataPtr, recipientCertMarshal.DataPtr, recipientCertMarshal.DataLength,
+						dynamicKeyPtr, infoPtr, certificatePtr, certificateLengthPtr),
+					out dynamicKey, out info, ref certificate);
+			}
+			finally {
+				if (fileNameMarshal != null) fileNameMarshal.Dispose();
+				if (recipientCertMarshal != null) recipientCertMarshal.Dispose();
+			}
+		}
+
+		/// <summary>Calls a native sender-info function with its outputs: dynamic key flag, certificate info, certificate.</summary>
+		private static int _SenderInfo(IntPtr context, Func<IntPtr, IntPtr, IntPtr, IntPtr, int> call,
+			out bool dynamicKey, out EU_CERT_INFO_EX info, ref byte[] certificate)
+		{
+			EUMarshal dynamicKeyMarshal = null, infoMarshal = null, certificateMarshal = null;
+			dynamicKey = false;
+			info = new EU_CERT_INFO_EX();
+			try {
 				dynamicKeyMarshal = new EUMarshal(EUMarshal.INT_SIZE);
 				infoMarshal = new EUMarshal(IntPtr.Size);
 				certificateMarshal = certificate != null ? new EUMarshal(true, context) : new EUMarshal();
-				int result = EUCtxGetFileSenderInfo(context, fileNameMarshal.DataPtr, recipientCertMarshal.DataPtr, recipientCertMarshal.DataLength,
-					dynamicKeyMarshal.DataPtr, infoMarshal.DataPtr, certificateMarshal.DataPtr, certificateMarshal.BinaryDataLengthPtr);
+				int result = call(dynamicKeyMarshal.DataPtr, infoMarshal.DataPtr, certificateMarshal.DataPtr, certificateMarshal.BinaryDataLengthPtr);
 				if (result != 0)
 					return result;
 				dynamicKey = dynamicKeyMarshal.GetBoolData();
@@ -81,8 +74,6 @@ namespace EUSignCP
 			}
 			finally {
 				_FreeCertInfoEx(infoMarshal, context);
-				if (fileNameMarshal != null) fileNameMarshal.Dispose();
-				if (recipientCertMarshal != null) recipientCertMarshal.Dispose();
 				if (dynamicKeyMarshal != null) dynamicKeyMarshal.Dispose();
 				if (certificateMarshal != null) certificateMarshal.Dispose();
 			}
