@@ -50,6 +50,7 @@ namespace eCmrXml
     }
 
 
+#if false // AmountType stands in XmlAttributesIncomplete/classes/AmountType.cs
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3761.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -69,6 +70,7 @@ namespace eCmrXml
         [System.Xml.Serialization.XmlTextAttribute()]
         public decimal Value { get; set; }
     }
+#endif
 
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3761.0")]
