@@ -3,7 +3,7 @@ using System.Text;
 
 namespace CSPLibNET
 {
-	public abstract class Codec
+	public abstract partial class Codec
 	{
 		public const string TAB = "  ";
 		public const string EOL = "\n";
