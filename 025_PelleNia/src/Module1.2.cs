@@ -264,11 +264,6 @@ internal partial class Module1
         return _Val;
     }
 
-    internal static unsafe Blob* ForwardBlob(Blob* _Arg)
-    {
-        return _Arg;
-    }
-
     internal static unsafe Blob* UnfancyBlob(Blob* _Ptr)
     {
         return _Ptr;

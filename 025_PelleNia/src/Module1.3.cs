@@ -45,7 +45,6 @@ internal partial class Module1
     public unsafe static extern void* EncodePointer(void* _Ptr);
 
     [DllImport("msvcrt.dll", EntryPoint = "_cexit", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal static extern void _cexit();
 

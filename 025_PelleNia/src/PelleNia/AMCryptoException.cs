@@ -4,7 +4,7 @@ using System.Security.Permissions;
 
 namespace PelleNia
 {
-    public class AMCryptoError
+    public partial class AMCryptoError
     {
         public AMCryptoError()
         {

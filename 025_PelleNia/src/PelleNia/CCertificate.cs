@@ -2,7 +2,7 @@ using System;
 
 namespace PelleNia
 {
-    public class CCertificate : BaseDispose
+    public partial class CCertificate : BaseDispose
     {
         public string GetIssuer()
         {

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace PelleNia
 {
-    public class CHashIterator : BaseDispose
+    public partial class CHashIterator : BaseDispose
     {
 
         public unsafe void Begin([In] CPrivateKey privateKey)

@@ -16,7 +16,7 @@
 
 namespace PelleNia
 {
-    public class CTimeStamp : PelleNia.BaseDispose
+    public partial class CTimeStamp : PelleNia.BaseDispose
     {
         private unsafe _SYSTEMTIME* m_stTime;
         private bool m_bIsAvailable;
@@ -62,7 +62,7 @@ namespace PelleNia
     }
 
 
-    public class CEnvelopIterator : PelleNia.BaseDispose
+    public partial class CEnvelopIterator : PelleNia.BaseDispose
     {
         private unsafe Blob* m_EndBlob;
         private unsafe ICipher* m_CryptCtx;
@@ -95,7 +95,7 @@ namespace PelleNia
     }
 
 
-    public class CDevelopIterator : PelleNia.BaseDispose
+    public partial class CDevelopIterator : PelleNia.BaseDispose
     {
         private unsafe GOST28147* m_CryptCtx;
         private bool m_IsInit;
