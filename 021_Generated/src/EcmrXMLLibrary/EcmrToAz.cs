@@ -31,29 +31,25 @@ namespace eCmrXmlLibrary
             result.IsHashValid = request.Document != null && request.Document.Signature != null
                 && request.Document.Signature.SequenceEqual(AzToEttnRequest.Sha256Base64(ecmrXml));
 
-            if (act.UaSignatureStorage != null && act.UaSignatureStorage.Signature != null)
-            {
-                string visual = Text(act.UaSignatureStorage.VisualReferencedDocument?.Remarks);
-                byte[] signedData = string.IsNullOrEmpty(visual) ? new byte[0] : System.Convert.FromBase64String(visual);
-                foreach (SignatureType signature in act.UaSignatureStorage.Signature)
-                {
-                    SignVerifyResult verifyResult = new SignVerifyResult();
-                    try
-                    {
-                        AzProxy.Verify(signedData, signature.PartySignature);
-                        verifyResult.IsSignValid = true;
-                    }
-                    catch (Exception ex)
-                    {
-                        verifyResult.ErrorException = ex.InnerException ?? ex;
-                    }
-                    result.SignVerifyResults.Add(verifyResult);
-                }
-            }
-
             DBody body = Fill(act, convertInfo);
             FillFromRequest(body, request);
             result.AzBody = GetBytes(body);
+
+            // the signatures are of the visual document, which Fill took into SIGNREMARKS
+            foreach (SignatureType signature in act.UaSignatureStorage?.Signature ?? new SignatureType[0])
+            {
+                SignVerifyResult verifyResult = new SignVerifyResult();
+                try
+                {
+                    AzProxy.Verify(body.SIGNREMARKS ?? new byte[0], signature.PartySignature);
+                    verifyResult.IsSignValid = true;
+                }
+                catch (Exception ex)
+                {
+                    verifyResult.ErrorException = ex.InnerException ?? ex;
+                }
+                result.SignVerifyResults.Add(verifyResult);
+            }
             return result;
         }
 
@@ -82,21 +78,18 @@ namespace eCmrXmlLibrary
             }
 
             List<TransportPayload> transports = request.Payload?.Transports ?? new List<TransportPayload>();
-            foreach (TransportPayload transport in transports)
+            if (transports.Count > 0)
             {
-                string type = transport.Type.GetXmlEnumAttributeValueFromEnum();
-                if (transport == transports[0])
+                body.Set("AUTOCOUNTRY", transports[0].Country);
+                body.Set("AUTOTYPECODE", transports[0].Type.GetXmlEnumAttributeValueFromEnum());
+            }
+            for (int i = 0; body.T7RXXXXTRAILERID != null && i < body.T7RXXXXTRAILERID.Length; i++)
+            {
+                TransportPayload trailer = transports.Skip(1).LastOrDefault(t => t.Tn == body.T7RXXXXTRAILERID[i]?.Value);
+                if (trailer != null)
                 {
-                    body.Set("AUTOCOUNTRY", transport.Country);
-                    body.Set("AUTOTYPECODE", type);
-                }
-                for (int i = 0; body.T7RXXXXTRAILERID != null && i < body.T7RXXXXTRAILERID.Length; i++)
-                {
-                    if (transport != transports[0] && body.T7RXXXXTRAILERID[i]?.Value == transport.Tn)
-                    {
-                        body.Set("T7RXXXXTRAILERCOUNTRY", transport.Country, i);
-                        body.Set("T7RXXXXTRAILERTYPECODEAPI", type, i);
-                    }
+                    body.Set("T7RXXXXTRAILERCOUNTRY", trailer.Country, i);
+                    body.Set("T7RXXXXTRAILERTYPECODEAPI", trailer.Type.GetXmlEnumAttributeValueFromEnum(), i);
                 }
             }
 
