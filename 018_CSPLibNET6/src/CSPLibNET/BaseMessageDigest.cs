@@ -7,6 +7,37 @@ namespace CSPLibNET
 	/// </summary>
 	public abstract class MessageDigest
 	{
+		/// <summary>The algorithms, in the order of BaseHasher.infos.</summary>
+		public enum DigestType { SHA1 = 1, SHA256, SHA512, SHA384, MD2, MD4, MD5, DSTU256, DSTU384, DSTU512 }
+
+		public static MessageDigest getInstance(DigestType type)
+		{
+			switch (type)
+			{
+				case DigestType.MD4: return new MD4();
+				case DigestType.MD5: return new MD5();
+				case DigestType.SHA1: return new Digest(new Org.BouncyCastle.Crypto.Digests.Sha1Digest());
+				case DigestType.SHA256: return new Digest(new Org.BouncyCastle.Crypto.Digests.Sha256Digest());
+				case DigestType.SHA384: return new Digest(new Org.BouncyCastle.Crypto.Digests.Sha384Digest());
+				case DigestType.SHA512: return new Digest(new Org.BouncyCastle.Crypto.Digests.Sha512Digest());
+				case DigestType.MD2: return new Digest(new Org.BouncyCastle.Crypto.Digests.MD2Digest());
+				case DigestType.DSTU256: return new Digest(new Org.BouncyCastle.Crypto.Digests.Dstu7564Digest(256));
+				case DigestType.DSTU384: return new Digest(new Org.BouncyCastle.Crypto.Digests.Dstu7564Digest(384));
+				case DigestType.DSTU512: return new Digest(new Org.BouncyCastle.Crypto.Digests.Dstu7564Digest(512));
+			}
+			throw new CryptoLibException(2025, "Unknown Digest " + type);
+		}
+
+		/// <summary>A digest of BouncyCastle.</summary>
+		public class Digest : MessageDigest
+		{
+			readonly Org.BouncyCastle.Crypto.IDigest d;
+			public Digest(Org.BouncyCastle.Crypto.IDigest digest) { d = digest; }
+			public override void reset() { d.Reset(); }
+			public override void update(byte[] data, int offset, int length) { d.BlockUpdate(data, offset, length); }
+			public override byte[] digest() { return Org.BouncyCastle.Security.DigestUtilities.DoFinal(d); }
+		}
+
 		public abstract void reset();
 		public abstract void update(byte[] data, int offset, int length);
 		public abstract byte[] digest();

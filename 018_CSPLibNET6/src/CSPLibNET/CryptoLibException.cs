@@ -9,6 +9,8 @@ namespace CSPLibNET
 	{
 		public CryptoLibException(string message) : base(message) { }
 
+		public CryptoLibException(CryptoLibErrorCode errorCode) : this((int)errorCode, errorCode.ToString()) { }
+
 		public CryptoLibException(int errorCode, string message) : base(message)
 		{
 			HResult = errorCode;

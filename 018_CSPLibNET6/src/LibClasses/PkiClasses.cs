@@ -792,7 +792,7 @@ namespace CSPLibNET
 			return SHA256ECDSAOID;
 		}
 		public virtual void setOID(string _oid) {
-			signerAndHasherOid = _oid;
+			if (!Utils.Equals(_oid, ECDSAPUBOID)) signerAndHasherOid = _oid;
 		}
 		public virtual string getOID() {
 			return signerAndHasherOid;
@@ -987,10 +987,10 @@ namespace CSPLibNET
 			}
 			public PrivateKey(Org.BouncyCastle.Math.BigInteger D)
 				: this() {
-				privateKey.setValue(Org.BouncyCastle.Utilities.BigIntegers.AsUnsignedByteArray(Org.BouncyCastle.Utilities.BigIntegers.normalize(D)));
+				privateKey.setValue(Org.BouncyCastle.Utilities.BigIntegers.AsUnsignedByteArray(D));
 			}
 			public Org.BouncyCastle.Math.BigInteger getD() {
-				return Org.BouncyCastle.Utilities.BigIntegers.fromUnsignedByteArray(privateKey.getValue());
+				return Org.BouncyCastle.Utilities.BigIntegers.FromUnsignedByteArray(privateKey.getValue());
 			}
 		};
 	}

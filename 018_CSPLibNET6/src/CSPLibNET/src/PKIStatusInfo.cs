@@ -26,10 +26,12 @@ public class PKIStatusInfo : Sequence
 	internal static string[] statusName = { "granted", "grantedWithMods", "rejection", "waiting", "revocationWarning", "revocationNotification" };
 	internal ShortInteger code = new ShortInteger();
 	internal ShortInteger failinfo = new ShortInteger();
+	internal Sequence statusString = new Sequence();
 
 	public PKIStatusInfo()
 	{
 		add(code);
+		add(statusString.of(AnyString.newUTF8String()).optional());
 		add(failinfo.@in(3).optional());
 	}
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Interface;
+using CSPLibNET.Interface;
 
 namespace CSPLibNET {
 
@@ -277,7 +277,7 @@ public class CMSEnvelopedData : CMSContent
             case 1: /* KeyAgreeRecipientInfo */
                 var keyAgreeInfo = recip.kari;
                 PublicKeyInfo pki = null;
-                Boolean IsAgreeKeyPairWasCreated = false;
+                bool IsAgreeKeyPairWasCreated = false;
                 switch (keyAgreeInfo.originator.index)
                 {
                 case 0:

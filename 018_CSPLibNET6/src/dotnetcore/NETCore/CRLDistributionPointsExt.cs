@@ -102,7 +102,7 @@ namespace CSPLibNET
 				dp.name.select(dp.fullName);
 				try
 				{
-					dp.fullName.putvalue(134, nameArray[i]);
+					dp.fullName.putvalue(GeneralName.uRI, nameArray[i]);
 					par.add(dp);
 				}
 				catch (EEncode e)

@@ -8,6 +8,7 @@ namespace CSPLibNET
 public class Extension : Codec, CSPLibNET.Interface.StoreOid
 {
 	internal String oid = null;
+	public const String Ext_Oid = Constants.CertificateExtensionOID;
 	protected internal Token content = null;
 	public Boolean critical = new Boolean();
 	public OctetString @params = new OctetString();

@@ -1,6 +1,6 @@
 using System;
 
-using Interface;
+using CSPLibNET.Interface;
 
 namespace CSPLibNET
 {

@@ -135,7 +135,7 @@ namespace CSPLibNET
             
             if (signer != null) 
             {
-                certs.add(Codec.copy(signer));
+                certs.add((Token)Codec.copy(signer));
             }
             
             if (signerIdent == Interface.IdentificationMode.imBySerialNumber && signer != null)

@@ -18,6 +18,8 @@ namespace CSPLibNET
 		protected internal int tagmask = 0xFF;
 		protected internal bool m_optional = false;
 		protected internal bool m_updated = false;
+		/// <summary>Flags of derived tokens (ObjectToken sets 8).</summary>
+		protected internal int flags = 0;
 
 		public Token() { }
 
@@ -32,6 +34,7 @@ namespace CSPLibNET
 		public bool isoptional() { return m_optional; }
 		public void updated() { m_updated = true; }
 		public virtual bool isupdated() { return m_updated; }
+		public bool present() { return isupdated(); }
 
 		public virtual bool tagExpected(byte trytag)
 		{
@@ -161,6 +164,7 @@ namespace CSPLibNET
 			{
 				@in(tag | BER_CONSTRUCTED);
 				inner = t;
+				m_optional = t.isoptional();
 			}
 
 			public override object Clone() { return CloneTag(new Explicit(hastag, (Token)inner.Clone())); }

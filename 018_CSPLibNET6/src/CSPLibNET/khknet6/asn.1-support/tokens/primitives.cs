@@ -12,6 +12,10 @@ namespace CSPLibNET
 		public int unused = 0;
 
 		public AnyToken() : base() { @in(0x10000); }
+		protected internal AnyToken(AnyToken a) : base() { a.CloneTag(this); value = a.value; unused = a.unused; }
+		public static AnyToken factory = new AnyToken();
+		public void initialize(int tag) { @in(tag); }
+		public void setBytes(byte[] v) { setValue(v); }
 		public override object Clone() { return CloneTag(new AnyToken()); }
 
 		public byte[] getValue() { return value; }
@@ -99,6 +103,8 @@ namespace CSPLibNET
 		public bool pseudoNegative = false;
 
 		public LongInteger() : base() { @in(INTEGER); }
+		public byte[] getValue() { return value; }
+		public void setValue(byte[] v) { value = v; updated(); }
 		public override object Clone() { return CloneTag(new LongInteger()); }
 
 		public override void DecodeBody(bytesource src)

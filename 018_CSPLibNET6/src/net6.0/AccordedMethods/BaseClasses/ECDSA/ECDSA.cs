@@ -114,7 +114,7 @@ namespace CSPLibNET
     public Org.BouncyCastle.Crypto.Parameters.ECDomainParameters Parameters => parameters;
     public void InitRng(byte[] seed)
     {
-      rng = new Org.BouncyCastle.Security.SecureRandom(seed);
+      rng = new Org.BouncyCastle.Security.SecureRandom(); rng.SetSeed(seed);
     }
 
     public Org.BouncyCastle.Math.BigInteger[] GenerateSignature(Byte[] h, Org.BouncyCastle.Math.BigInteger d,
@@ -132,7 +132,7 @@ namespace CSPLibNET
       return GenerateSignature(h, d, null, null);
     }
 
-    public Boolean VerifySignature(Byte[] h, Org.BouncyCastle.Math.EC.ECPoint Q, Org.BouncyCastle.Math.BigInteger[] sig)
+    public bool VerifySignature(Byte[] h, Org.BouncyCastle.Math.EC.ECPoint Q, Org.BouncyCastle.Math.BigInteger[] sig)
     {
       Org.BouncyCastle.Crypto.Signers.ECDsaSigner verifier = new Org.BouncyCastle.Crypto.Signers.ECDsaSigner();
       Org.BouncyCastle.Crypto.Parameters.ECPublicKeyParameters verifyKey = new Org.BouncyCastle.Crypto.Parameters.ECPublicKeyParameters(Q, parameters);
@@ -155,12 +155,12 @@ namespace CSPLibNET
       return Q.GetEncoded();
     }
 
-    public Boolean VerifyKeyPair(Org.BouncyCastle.Math.BigInteger d, Org.BouncyCastle.Math.EC.ECPoint Q)
+    public bool VerifyKeyPair(Org.BouncyCastle.Math.BigInteger d, Org.BouncyCastle.Math.EC.ECPoint Q)
     {
       return new Org.BouncyCastle.Math.EC.Multiplier.FixedPointCombMultiplier().Multiply(this.parameters.G, d).Equals(Q);
     }
 
-    public Boolean VerifyKeyPair(KeyPair keyPair)
+    public bool VerifyKeyPair(KeyPair keyPair)
     {
       return VerifyKeyPair(keyPair.D, keyPair.Q);
     }

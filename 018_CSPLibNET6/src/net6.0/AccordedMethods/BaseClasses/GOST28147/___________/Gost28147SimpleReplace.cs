@@ -7,7 +7,7 @@ namespace CSPLibNET
 {
   public class Gost28147SimpleReplace : Gost28147
   {
-    public Gost28147SimpleReplace(byte[] dke, byte[] key, Boolean encryption)
+    public Gost28147SimpleReplace(byte[] dke, byte[] key, bool encryption)
     {
       setDKE(dke);
       setRKE(key, encryption);
