@@ -59,6 +59,7 @@ namespace CSPLibNET
 			{
 				s.statusRevoked.time.setTime(ri.revocationDate);
 				s.statusRevoked.reason.value = ri.crlReason;
+				s.statusRevoked.reason.updated();
 			}
 			if (ri.thisUpdate == null)
 			{
@@ -111,7 +112,6 @@ namespace CSPLibNET
 				bor.responderID.select(-1);
 				signerIdent = IdentificationMode.imAsIs;
 			}
-			bor.producedAt.setTime(basicInfo.producedAt);
 			bor.responses.clear();
 			bor.includeCert = includeCert;
 			bor.includeVersion = includeVersion;
@@ -131,6 +131,7 @@ namespace CSPLibNET
                     {
                         s.statusRevoked.time.setTime(certInfo.revocationDate);
                         s.statusRevoked.reason.value = certInfo.crlReason;
+                        s.statusRevoked.reason.updated();
                     }
                     if (certInfo.thisUpdate == null)
                     {

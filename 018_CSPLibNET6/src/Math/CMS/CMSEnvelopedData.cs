@@ -599,7 +599,7 @@ public class KeyTransRecipientInfo : Sequence
     {
         add(version);
         add(rid.add(issuerAndSerialNumber).
-        add(subjectKeyIdentifier));
+        add(Token.IMPLICIT(0x80, subjectKeyIdentifier)));
         add(encrAlg);
         add(encryptedKey);
     }
