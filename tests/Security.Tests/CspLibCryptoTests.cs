@@ -42,7 +42,7 @@ namespace Security.Tests
         }
 
         // a DSTU 4145 key on a named curve with a self-signed certificate made by the library
-        static (Certificate cert, PrivateKeyInfo key) Dstu(string cn)
+        internal static (Certificate cert, PrivateKeyInfo key) Dstu(string cn)
         {
             var pki = new LibPublicKeyInfo();
             pki.Import(Dstu4145Signer.encodeStdAlgorithm(6, Gost28147.DefaultDke, Dstu4145Signer.DSTU4145OID_DSTU), null);

@@ -25,7 +25,7 @@ namespace CSPLibNET
 	/// the two keys (with the cofactor or without) goes through the ANSI X9.63 KDF with the ECC-CMS-SharedInfo
 	/// and gives the key that the wrap algorithm (the parameter) wraps the content key with.
 	/// </summary>
-	public class EcdhKeyExchanger : ObjectToken, Interface.KeyExchanger, Interface.StoreDKE
+	public class EcdhKeyExchanger : ObjectToken, Interface.KeyExchanger, Interface.StoreDKE, Interface.StoreOid
 	{
 		protected enum Kdf { Gost34311, Dstu7564, Sha1, Sha256, Sha384, Sha512 }
 
@@ -46,6 +46,8 @@ namespace CSPLibNET
 		readonly bool cofactor;
 		/// <summary>The key algorithm both keys must share.</summary>
 		Codec keyParams;
+		/// <summary>The OID it is registered under.</summary>
+		string agreementOid;
 
 		protected EcdhKeyExchanger(Kdf _kdf, bool _cofactor) : base()
 		{
@@ -56,6 +58,8 @@ namespace CSPLibNET
 		public override object Clone() { return new EcdhKeyExchanger(kdf, cofactor); }
 
 		public int sizeofUKM() { return 64; }
+		public void setOID(string oid) { agreementOid = oid; }
+		public string getOID() { return agreementOid; }
 
 		Interface.Hasher hasher()
 		{
@@ -79,6 +83,7 @@ namespace CSPLibNET
 			{
 				keyParams = (Codec)@params.Clone();
 				keyParams.CopyFrom(@params);
+				wrapper();
 				return true;
 			}
 			return keyParams.GetType() == @params.GetType() && Utils.Equals(keyParams.EncodeByteArray(), @params.EncodeByteArray());
