@@ -1,5 +1,5 @@
 // Example of 018 CSPLibNET: a distinguished name decoded, changed and encoded again, general names,
-// a time, and the MD4 and MD5 digests of a text.
+// a time, the MD4 and MD5 digests of a text, and a DSTU 4145 certificate and signature.
 using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
@@ -28,3 +28,16 @@ foreach (BaseMessageDigest md in new BaseMessageDigest[] { new MD4(), new MD5() 
     md.update(text, 0, text.Length);
     Console.WriteLine($"{md.GetType().Name}(\"message digest\") = {Codec.toHexString(md.digest())}");
 }
+
+// A DSTU 4145 key (parameter set 6), its self-signed certificate, and a CMS signature checked by the library.
+var pki = new PublicKeyInfo();
+pki.Import(Dstu4145Signer.encodeStdAlgorithm(6, Gost28147.DefaultDke, Dstu4145Signer.DSTU4145OID_DSTU), null);
+var key = pki.GenerateNewKey(null);
+var cert = new Certificate();
+cert.Import(new UACertificateInfo { subject = new UASubjectInfo { commonName = "Приклад" }, validAfter = "20260101000000Z", validBefore = "20360101000000Z", keyUsage = 0xC0 }, pki);
+cert.SetSignature(key);
+Console.WriteLine($"Certificate: {cert.toUACertificateInfo()}");
+var signed = new ObjectToken().setObject(new CMSSignedData(new CMSContent(text), key, cert, true));
+var message = new ObjectToken();
+message.DecodeByteArray(signed.EncodeByteArray());
+Console.WriteLine($"Signed data of {signed.EncodeByteArray().Length} bytes verifies: {((CMSSignedData)message.getObject()).VerifySignature(null)}");

@@ -125,9 +125,13 @@ namespace CSPLibNET
 				buf.Append(Quote(value.ToString()));
 		}
 
+		static readonly System.Text.Json.JsonSerializerOptions quoting = new System.Text.Json.JsonSerializerOptions
+			{ Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
+		/// <summary>A JSON string; letters of any script are kept as they are.</summary>
 		static string Quote(string s)
 		{
-			return System.Text.Json.JsonSerializer.Serialize(s);
+			return System.Text.Json.JsonSerializer.Serialize(s, quoting);
 		}
 	}
 }
