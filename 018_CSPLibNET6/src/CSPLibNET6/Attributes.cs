@@ -59,8 +59,8 @@ namespace CSPLibNET
 		public byte[] getBytes() { return concat(new byte[1], reverse(value)); }
 	}
 
-	// The attributes and parameters of the DALNEZA key container. The repository names no OIDs for them:
-	// they stand under the arc 1.3.6.1.4.1.19398.1.1.2 that the other key attributes use.
+	// The attributes and parameters of the DALNEZA key container. The repository names no OIDs for them: they are
+	// given under 1.3.6.1.4.1.19398.1.1.2, beside the 1.3.6.1.4.1.19398.1.1.4 request attributes of Constants.
 
 	/// <summary>Seed parameters of the random generator of a key container.</summary>
 	public class DALNEZAPrivateKeyPRNGParameters : AttributeValues
