@@ -138,20 +138,28 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void Signed_request_is_read_by_dotnet()
+        public void Signed_request_is_read_by_dotnet_and_its_extensions_back_into_UARequestInfo()
         {
             var ec = Ec("Key");
             var p10 = new PKCS10();
-            var ri = new UARequestInfo();
-            ri.subject.commonName = "Requester";
-            ri.subject.serialNumber = "TINUA-1234567890";
-            ri.keyUsage = 0x80;
+            var ri = new UARequestInfo { keyUsage = 0x80, qualified = true, limitValue = true, currencyCode = "UAH", amount = 1000, exponent = 2, keyInDevice = true, basicConstraints = true, extKeyUsageExt = new[] { "1.2.3.4" } };
+            ri.subject = new UASubjectInfo { commonName = "Requester", EDRPOU = "12345678", DRFO = "1234567890", email = "r@test.ua", organizationName = "Org" };
             p10.Import(ri, ec.cert.pkinfo);
             p10.SetSignature(ec.key);
-            var read = CertificateRequest.LoadSigningRequest(p10.EncodeByteArray(), HashAlgorithmName.SHA256, CertificateRequestLoadOptions.UnsafeLoadCertificateExtensions); // checks the signature
+            byte[] der = p10.EncodeByteArray();
+            var read = CertificateRequest.LoadSigningRequest(der, HashAlgorithmName.SHA256, CertificateRequestLoadOptions.UnsafeLoadCertificateExtensions); // checks the signature
             Assert.Contains("CN=Requester", read.SubjectName.Name);
             var keyUsage = read.CertificateExtensions.Single(e => e.Oid.Value == "2.5.29.15");
             Assert.Equal(X509KeyUsageFlags.DigitalSignature, new X509KeyUsageExtension(keyUsage, false).KeyUsages);
+            Assert.Equal(new[] { "2.5.29.9", "2.5.29.17", "2.5.29.37", "2.5.29.15", "2.5.29.32", "1.3.6.1.5.5.7.1.3", "2.5.29.14", "2.5.29.19" },
+                read.CertificateExtensions.Select(e => e.Oid.Value).ToArray());
+
+            var back = new PKCS10();
+            back.DecodeByteArray(der);
+            var info = back.toUARequestInfo();
+            Assert.Equal(("12345678", "1234567890", "r@test.ua", "Org"), (info.subject.EDRPOU, info.subject.DRFO, info.subject.email, info.subject.organizationName));
+            Assert.Equal((0x80, true, true, "UAH", 1000, 2, true, true), (info.keyUsage, info.qualified, info.limitValue, info.currencyCode, info.amount, info.exponent, info.keyInDevice, info.basicConstraints));
+            Assert.Equal(new[] { "1.2.3.4" }, info.extKeyUsageExt);
         }
 
         [Fact]
