@@ -14,7 +14,6 @@ namespace CSPLibNET
 		/// <summary>The length of key in bytes.</summary>
 		protected int m_keyBytes;
 		Dstu7624Engine encryptor;
-		Dstu7624Engine decryptor;
 
 		/// <param name="l">The length of data block in bits: 128, 256 or 512.</param>
 		/// <param name="k">The length of key in bits: 128, 256 or 512, equal to l or twice l.</param>
@@ -40,8 +39,6 @@ namespace CSPLibNET
 				throw new CryptoLibException(2003, "Dstu7624: wrong key length");
 			encryptor = new Dstu7624Engine(m_blockBytes * 8);
 			encryptor.Init(true, new KeyParameter(key));
-			decryptor = new Dstu7624Engine(m_blockBytes * 8);
-			decryptor.Init(false, new KeyParameter(key));
 		}
 
 		/// <summary>Encrypts one block.</summary>
@@ -49,14 +46,6 @@ namespace CSPLibNET
 		{
 			byte[] result = new byte[m_blockBytes];
 			encryptor.ProcessBlock(block, 0, result, 0);
-			return result;
-		}
-
-		/// <summary>Decrypts one block.</summary>
-		public byte[] decrypt(byte[] block)
-		{
-			byte[] result = new byte[m_blockBytes];
-			decryptor.ProcessBlock(block, 0, result, 0);
 			return result;
 		}
 	}

@@ -67,7 +67,12 @@ namespace CSPLibNET
 			IBufferedCipher c = cipher(encryption, key);
 			if (mode == Constants.MODE_ECB || mode == Constants.MODE_CBC)
 				return c.DoFinal(data);
-			// stream modes: the last block may be partial
+			return ProcessStream(c, data);
+		}
+
+		/// <summary>A stream mode over data whose last block may be partial.</summary>
+		internal static byte[] ProcessStream(IBufferedCipher c, byte[] data)
+		{
 			int block = c.GetBlockSize();
 			byte[] padded = new byte[(data.Length + block - 1) / block * block];
 			Utils.bytearraycopy(data, 0, padded, 0, data.Length);
@@ -218,18 +223,20 @@ namespace CSPLibNET
 
 		public byte[] Encrypt(byte[] data, byte[] key)
 		{
+			Gost28147 g = gost(key, true);
 			byte[] iv = new Dstu4145Rng().NextBytes(8);
-			byte[] inner = gost(key, true).ProcessCFB(Utils.arrayconcat(data, gost(key, true).Mac(data)), iv);
-			return gost(key, true).ProcessCFB(Utils.reverse(Utils.arrayconcat(iv, inner)), wrapIV);
+			byte[] inner = g.ProcessCFB(Utils.arrayconcat(data, g.Mac(data)), iv);
+			return g.ProcessCFB(Utils.reverse(Utils.arrayconcat(iv, inner)), wrapIV);
 		}
 
 		public byte[] Decrypt(byte[] data, byte[] key)
 		{
-			byte[] outer = Utils.reverse(gost(key, false).ProcessCFB(data, wrapIV));
+			Gost28147 g = gost(key, false);
+			byte[] outer = Utils.reverse(g.ProcessCFB(data, wrapIV));
 			byte[] iv = Utils.subarray(outer, 0, 8);
-			byte[] inner = gost(key, false).ProcessCFB(Utils.subarray(outer, 8, outer.Length - 8), iv);
+			byte[] inner = g.ProcessCFB(Utils.subarray(outer, 8, outer.Length - 8), iv);
 			byte[] cek = Utils.subarray(inner, 0, inner.Length - 4);
-			if (!Utils.Equals(Utils.subarray(inner, inner.Length - 4, 4), gost(key, true).Mac(cek)))
+			if (!Utils.Equals(Utils.subarray(inner, inner.Length - 4, 4), g.Mac(cek)))
 				throw new CryptoLibException(2004, "Gost28147Wrapper wrapped key invalid");
 			return cek;
 		}

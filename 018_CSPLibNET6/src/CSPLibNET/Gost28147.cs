@@ -88,12 +88,7 @@ namespace CSPLibNET
 		{
 			BufferedBlockCipher cipher = new BufferedBlockCipher(mode);
 			cipher.Init(forEncryption, new ParametersWithIV(keyParameters(), iv));
-			byte[] padded = new byte[(data.Length + 7) / 8 * 8];
-			Utils.bytearraycopy(data, 0, padded, 0, data.Length);
-			byte[] result = new byte[padded.Length];
-			int n = cipher.ProcessBytes(padded, 0, padded.Length, result, 0);
-			cipher.DoFinal(result, n);
-			return Utils.subarray(result, 0, data.Length);
+			return BlockCypher.ProcessStream(cipher, data);
 		}
 
 		/// <summary>The 4-byte imitovstavka (MAC) of the data.</summary>

@@ -81,8 +81,6 @@ namespace CSPLibNET
 
 		public override object Clone() { return new HMAC(hasher); }
 
-		public Interface.Hasher getHasher() { return hasher; }
-
 		public void SetKey(byte[] _key)
 		{
 			key = _key.Length > hasher.getBlockSize() ? hasher.EvalHash(_key) : _key;

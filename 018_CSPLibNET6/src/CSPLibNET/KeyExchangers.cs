@@ -86,7 +86,7 @@ namespace CSPLibNET
 				wrapper();
 				return true;
 			}
-			return keyParams.GetType() == @params.GetType() && Utils.Equals(keyParams.EncodeByteArray(), @params.EncodeByteArray());
+			return keyParams.GetType() == @params.GetType() && keyParams.EqualsTo(@params);
 		}
 
 		/// <summary>The wrap algorithm: the parameter, or the GOST wrap for DSTU keys and the 3DES wrap else.</summary>
@@ -101,13 +101,12 @@ namespace CSPLibNET
 
 		public byte[] getDKE()
 		{
-			return wrapper() is Interface.StoreDKE ? ((Interface.StoreDKE)wrapper()).getDKE() : null;
+			return (wrapper() as Interface.StoreDKE)?.getDKE();
 		}
 
 		public void setDKE(byte[] dke)
 		{
-			if (wrapper() is Interface.StoreDKE)
-				((Interface.StoreDKE)wrapper()).setDKE(dke);
+			(wrapper() as Interface.StoreDKE)?.setDKE(dke);
 		}
 
 		byte[] sharedSecret(byte[] publicKey, Interface.PrivateKeyInfo privateKey)

@@ -368,7 +368,6 @@ namespace CSPLibNET
 		}
 
 		public static string getoid() { return Constants.bagTypeOID; }
-		public string getBagOID() { return Constants.bagTypeOID + IntToString(bagType); }
 		public override object Clone() { return new SafeBag(bagType, valueTag); }
 
 		public override bytesource Decode(bytesource src)
@@ -419,14 +418,20 @@ namespace CSPLibNET
 		public static new string getoid() { return Constants.certBagOID; }
 		public override object Clone() { return new CertificateBag(); }
 
+		/// <summary>CertBag ::= SEQUENCE { certId (x509Certificate), certValue [0] EXPLICIT OCTET STRING }</summary>
+		static Sequence bag(OctetString cert)
+		{
+			Sequence bag = new Sequence();
+			bag.add(new ObjectIdentifier(x509CertificateOID)).add(Token.EXPLICIT(0xA0, cert));
+			return bag;
+		}
+
 		/// <summary>Reads the bag; value is then the encoded certificate.</summary>
 		public override bytesource Decode(bytesource src)
 		{
 			bytesource rest = base.Decode(src);
-			Sequence bag = new Sequence();
 			OctetString cert = new OctetString();
-			bag.add(new ObjectIdentifier()).add(Token.EXPLICIT(0xA0, cert));
-			bag.DecodeByteArray(value);
+			bag(cert).DecodeByteArray(value);
 			value = cert.value;
 			return rest;
 		}
@@ -434,13 +439,9 @@ namespace CSPLibNET
 		public override void Encode(bytesink buf)
 		{
 			byte[] cert = value;
-			Sequence bag = new Sequence();
-			ObjectIdentifier certId = new ObjectIdentifier();
 			OctetString octets = new OctetString();
-			bag.add(certId).add(Token.EXPLICIT(0xA0, octets));
-			certId.value = x509CertificateOID;
 			octets.setValue(cert);
-			value = bag.EncodeByteArray();
+			value = bag(octets).EncodeByteArray();
 			base.Encode(buf);
 			value = cert;
 		}

@@ -110,7 +110,13 @@ namespace CSPLibNET.quicklib2.asn.dsig
 			request.signerAlg.CopyFrom(signerAlg);
 			byte[] id = add(request);
 			// a DSTU 4145 signature comes as an encoded OCTET STRING
-			return Dstu4145Signer.isDstu(s.getSignerOID()) ? new OctetString { value = id }.EncodeByteArray() : id;
+			return Dstu4145Signer.isDstu(s.getSignerOID()) ? encoded(id) : id;
+		}
+
+		/// <summary>The id as an encoded OCTET STRING, the form a DSTU 4145 signature takes.</summary>
+		static byte[] encoded(byte[] id)
+		{
+			return new OctetString { value = id }.EncodeByteArray();
 		}
 
 		/// <summary>Hashes the data as the local key would and requests the signature of the hash.</summary>
@@ -135,41 +141,40 @@ namespace CSPLibNET.quicklib2.asn.dsig
 			return signatureRequest(hash, signerAlg, signer(signerAlg));
 		}
 
-		byte[] keyExchangeRequest(bool encryption, Interface.KeyExchanger keyExchanger, byte[] key, byte[] publicKey, byte[] ukm)
+		byte[] keyExchangeRequest(bool encryption, ObjectToken exchanger, byte[] key, byte[] publicKey, byte[] ukm, byte[] dke)
 		{
 			KeyExchangeRequest request = new KeyExchangeRequest();
 			request.token = activeToken;
 			request.encryption.value = encryption;
-			request.exchanger.CopyFrom(new ObjectToken(((Interface.StoreOid)keyExchanger).getOID(), (Codec)keyExchanger));
+			request.exchanger.CopyFrom(exchanger);
 			request.publicKey.setValue(publicKey);
 			request.ukm.setValue(ukm ?? new byte[0]);
 			request.key.setValue(key);
+			request.decryptionDKE = dke;
 			return add(request);
+		}
+
+		static ObjectToken agreement(Interface.KeyExchanger keyExchanger)
+		{
+			return new ObjectToken(((Interface.StoreOid)keyExchanger).getOID(), (Codec)keyExchanger);
 		}
 
 		/// <summary>Requests the key wrapped under the secret agreed with the public key.</summary>
 		public new byte[] EncryptKeyAgree(Interface.KeyExchanger keyExchanger, byte[] key, byte[] publicKey, byte[] ukm)
 		{
-			return keyExchangeRequest(true, keyExchanger, key, publicKey, ukm);
+			return keyExchangeRequest(true, agreement(keyExchanger), key, publicKey, ukm, null);
 		}
 
 		/// <summary>Requests the key unwrapped under the secret agreed with the public key.</summary>
 		public new byte[] DecryptKeyAgree(Interface.KeyExchanger keyExchanger, byte[] key, byte[] publicKey, byte[] ukm)
 		{
-			return keyExchangeRequest(false, keyExchanger, key, publicKey, ukm);
+			return keyExchangeRequest(false, agreement(keyExchanger), key, publicKey, ukm, null);
 		}
 
 		/// <summary>Requests the key decrypted by the key transport algorithm (exchanger) with the remote key.</summary>
 		public byte[] DecryptKeyTrans(ObjectToken keyTransport, byte[] encryptedKey, byte[] dke)
 		{
-			KeyExchangeRequest request = new KeyExchangeRequest();
-			request.token = activeToken;
-			request.exchanger.CopyFrom(keyTransport);
-			request.publicKey.setValue(new byte[0]);
-			request.ukm.setValue(new byte[0]);
-			request.key.setValue(encryptedKey);
-			request.decryptionDKE = dke;
-			return add(request);
+			return keyExchangeRequest(false, keyTransport, encryptedKey, new byte[0], null, dke);
 		}
 
 		/// <summary>The pending requests.</summary>
@@ -206,7 +211,7 @@ namespace CSPLibNET.quicklib2.asn.dsig
 				if (r is SignatureRequest)
 				{
 					bool dstu = Dstu4145Signer.isDstu(((SignatureRequest)r).signerAlg.getoid());
-					Replace(((SignatureRequest)r).token, rid, dstu ? new OctetString { value = rid }.EncodeByteArray() : null, answer);
+					Replace(((SignatureRequest)r).token, rid, dstu ? encoded(rid) : null, answer);
 				}
 				else if (((KeyExchangeRequest)r).encryption.value)
 					Replace(((KeyExchangeRequest)r).token, rid, null, answer);
