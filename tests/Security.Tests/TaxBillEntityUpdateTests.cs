@@ -9,7 +9,7 @@ namespace Security.Tests
     public class TaxBillEntityUpdateTests
     {
         // a J1201009 file name (version "09": index 21 is '9') and a J1201010 one
-        const string V09 = "26591234567890J1201009100000017031220182659.XML", V09b = "26591234567890J1201009100000019031220182659.XML", V10 = "26591234567890J1201010100000018031220182659.XML";
+        const string V09 = "26591234567890J1201009100000017031220182659.XML", V09b = "26591234567890J1201009100000019031220182659.XML", V09c = "26591234567890J1201009100000021031220182659.XML", V10 = "26591234567890J1201010100000018031220182659.XML", V10b = "26591234567890J1201010100000020031220182659.XML";
 
         static Db With(string taxBillColumns, params (int type, string name, byte[] file)[] reports)
         {
@@ -40,14 +40,15 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void U043_fills_sums_at_the_zero_rate()
+        public void U043_fills_sums_at_the_zero_rate_and_the_total_of_a_packing_list_as_049()
         {
             using var db = With("Sum double, Sum0 double, Sum0_901 double, Sum0_903 double",
-                (95, V09, Parts.Data("J1201010.xml")), (93, V09b, Parts.Data("J1201010.xml")));
+                (95, V09, Parts.Data("J1201010.xml")), (93, V09b, Parts.Data("J1201010.xml")), (327, V09c, Parts.Data("J1201012.xml")));
 
             Assert.Equal(0, Parts.Execute("043", db.UserMdb).Item1);
 
-            Assert.Equal(new[] { "1200.5|10|20.5|30", "|||" }, TaxBills(db, "Sum, Sum0, Sum0_901, Sum0_903"));
+            // the totals 049 writes for the same files (BinaryDbUpdateTests): 1200.5 and 197
+            Assert.Equal(new[] { "1200.5|10|20.5|30", "|||", "197|0|100|50" }, TaxBills(db, "Sum, Sum0, Sum0_901, Sum0_903"));
         }
 
         [Fact]
@@ -62,14 +63,15 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void U048_fills_the_UKTZED_code_also_after_a_file_header()
+        public void U048_fills_the_UKTZED_code_also_after_a_file_header_and_empty_without_goods_rows()
         {
             var withHeader = Encoding.ASCII.GetBytes("FNS HEADER 0001\r\n").Concat(Parts.Data("J1201012.xml")).ToArray();
-            using var db = With("UKTZED text", (1264, V10, Parts.Data("J1201010.xml")), (1273, V09, withHeader), (93, V09b, Parts.Data("J1201010.xml")));
+            var noGoods = Encoding.UTF8.GetBytes(Encoding.UTF8.GetString(Parts.Data("J1201012.xml")).Replace("<RXXXXG4 ROWNUM=\"1\">4415</RXXXXG4>", ""));
+            using var db = With("UKTZED text", (1264, V10, Parts.Data("J1201010.xml")), (1273, V09, withHeader), (93, V09b, Parts.Data("J1201010.xml")), (1263, V10b, noGoods));
 
             Assert.Equal(0, Parts.Execute("048", db.UserMdb).Item1);
 
-            Assert.Equal(new[] { "4802", "4415", "" }, TaxBills(db, "UKTZED"));
+            Assert.Equal(new[] { "4802|0", "4415|0", "|1", "|0" }, TaxBills(db, "UKTZED, UKTZED IS NULL"));
         }
     }
 }

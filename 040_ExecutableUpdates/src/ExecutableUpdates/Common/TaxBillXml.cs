@@ -16,7 +16,7 @@ namespace ExecutableUpdates.Common
         public const string Head = "/DECLAR/DECLARHEAD/";
         public const string Body = "/DECLAR/DECLARBODY/";
 
-        /// <returns>The document, or null where the file holds no DECLAR.</returns>
+        /// <returns>The file as an XML document whatever its root; where it does not parse, the part from "&lt;?xml" to "&lt;/DECLAR&gt;" read in windows-1251 (after an FNS header); null where the file has no such part.</returns>
         public static XDocument Load(byte[] item)
         {
             try

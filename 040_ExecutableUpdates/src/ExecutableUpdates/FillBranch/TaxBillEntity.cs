@@ -15,7 +15,7 @@ namespace FillBranch
         public string R03G10S { get; set; }
         public string HTYPR { get; set; }
 
-        /// <returns>The tax bill, or null where the file holds no DECLAR.</returns>
+        /// <returns>The tax bill, or null where <see cref="TaxBillXml.Load"/> finds no XML in the file.</returns>
         public static TaxBillEntity CreateTaxBillEntity(string filename, byte[] item)
         {
             var xmlDoc = TaxBillXml.Load(item);

@@ -9,7 +9,7 @@ namespace FillSumVat
         public double SumVat { get; set; }
         public double SumVat7Percent { get; set; }
 
-        /// <returns>The tax bill, or null where the file holds no DECLAR.</returns>
+        /// <returns>The tax bill, or null where <see cref="TaxBillXml.Load"/> finds no XML in the file.</returns>
         public static TaxBillEntity CreateTaxBillEntity(string filename, byte[] item)
         {
             var xmlDoc = TaxBillXml.Load(item);
