@@ -28,9 +28,9 @@ namespace RunUpdate
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             var type = Assembly.LoadFrom(assemblyPath).GetType("ExecutableUpdates.Program", true);
-            var update = Activator.CreateInstance(type, true);
             try
             {
+                var update = Activator.CreateInstance(type, true);
                 return (Tuple<int, Exception>)type.GetMethod(method).Invoke(update, arguments);
             }
             catch (TargetInvocationException ex)

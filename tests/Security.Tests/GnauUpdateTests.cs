@@ -6,6 +6,9 @@ namespace Security.Tests
 {
     // The GNAU department updaters: one path, each part with its own data (the part's _renew and _remove);
     // afterwards the table holds exactly the part's departments (their count from the parts' list).
+    // A removed department's organisations are released by its Edrpou ("E") or by its ID ("I"; null: the part
+    // removes none); an organisation of a department with AutoUpdate = 0 is re-pointed to the new Edrpou, though
+    // the department is kept.
     public class GnauUpdateTests
     {
         public const string Schema =
@@ -13,32 +16,32 @@ namespace Security.Tests
             "CREATE TABLE Organizations(Id integer primary key, InspectionId int64 null, GnauEdrpou text null);";
 
         [Theory]
-        [InlineData("001", false, false, 67)]
-        [InlineData("002", true, false, 8)]
-        [InlineData("003", true, false, 24)]
-        [InlineData("004", false, true, 20)]
-        [InlineData("005", false, true, 35)]
-        [InlineData("006", false, true, 35)]
-        [InlineData("007", false, true, 31)]
-        [InlineData("014", false, true, 28)]
-        [InlineData("019", false, true, 29)]
-        [InlineData("020", true, false, 73)]
-        [InlineData("023", true, false, 17)]
-        [InlineData("024", false, true, 43)]
-        [InlineData("027", false, false, 7)]
-        [InlineData("029", false, true, 4)]
-        [InlineData("030", false, true, 25)]
-        [InlineData("031", false, true, 18)]
-        [InlineData("032", false, true, 22)]
-        [InlineData("033", false, true, 26)]
-        [InlineData("034", false, true, 8)]
-        [InlineData("035", false, false, 16)]
-        [InlineData("036", false, true, 8)]
-        [InlineData("037", false, true, 11)]
-        [InlineData("039", false, false, 1)]
-        [InlineData("055", true, false, 17)]
-        [InlineData("056", true, false, 11)]
-        public void Update_renews_inserts_and_removes_departments(string part, bool jet, bool autoUpdate, int departments)
+        [InlineData("001", false, false, null, 67)]
+        [InlineData("002", true, false, null, 8)]
+        [InlineData("003", true, false, null, 24)]
+        [InlineData("004", false, true, null, 20)]
+        [InlineData("005", false, true, null, 35)]
+        [InlineData("006", false, true, null, 35)]
+        [InlineData("007", false, true, null, 31)]
+        [InlineData("014", false, true, null, 28)]
+        [InlineData("019", false, true, null, 29)]
+        [InlineData("020", true, false, null, 73)]
+        [InlineData("023", true, false, null, 17)]
+        [InlineData("024", false, true, null, 43)]
+        [InlineData("027", false, false, null, 7)]
+        [InlineData("029", false, true, null, 4)]
+        [InlineData("030", false, true, null, 25)]
+        [InlineData("031", false, true, null, 18)]
+        [InlineData("032", false, true, null, 22)]
+        [InlineData("033", false, true, null, 26)]
+        [InlineData("034", false, true, null, 8)]
+        [InlineData("035", false, false, null, 16)]
+        [InlineData("036", false, true, null, 8)]
+        [InlineData("037", false, true, "I", 11)]
+        [InlineData("039", false, false, "E", 1)]
+        [InlineData("055", true, false, null, 17)]
+        [InlineData("056", true, false, null, 11)]
+        public void Update_renews_inserts_and_removes_departments(string part, bool jet, bool autoUpdate, string releaseBy, int departments)
         {
             using var db = new Db();
             var file = jet ? db.UserMdb : db.User;
@@ -49,11 +52,14 @@ namespace Security.Tests
             Db.Exec(file, "INSERT INTO GNAUDepartments VALUES (100,?,?,0,'x','old','old','OLD','old',1)", present.C_REG, present.C_RAJ);
             Db.Exec(file, "INSERT INTO Organizations VALUES (1,100,'OLD'),(9,777,'OTHER')");
             if (frozen != null)
+            {
                 Db.Exec(file, "INSERT INTO GNAUDepartments VALUES (102,?,?,0,'x','keep','keep','KEEP','keep',0)", frozen.C_REG, frozen.C_RAJ);
+                Db.Exec(file, "INSERT INTO Organizations VALUES (2,102,'KEEP')");
+            }
             if (removed != null)
             {
                 Db.Exec(file, "INSERT INTO GNAUDepartments VALUES (103,?,?,0,'x','gone','gone','GONE','gone',1)", removed.C_REG, removed.C_RAJ);
-                Db.Exec(file, "INSERT INTO Organizations VALUES (3,103,'GONE')");
+                Db.Exec(file, "INSERT INTO Organizations VALUES (3,103,'GONE'),(4,103,'STALE')");
             }
 
             var result = Parts.Execute(part, db.UserMdb);
@@ -69,11 +75,16 @@ namespace Security.Tests
                 Assert.Equal(new object[] { absent.Edrpou, absent.NAME_STI, absent.C_STI },
                     Db.Rows(file, $"SELECT Edrpou, NAME_STI, C_STI FROM GNAUDepartments WHERE C_REG={absent.C_REG} AND C_RAJ={absent.C_RAJ}").Single());
             if (frozen != null)
+            {
                 Assert.Equal("keep", Db.Scalar(file, "SELECT NAME_STI FROM GNAUDepartments WHERE ID=102"));
+                Assert.Equal(new object[] { 102L, frozen.Edrpou }, Db.Rows(file, "SELECT InspectionId, GnauEdrpou FROM Organizations WHERE Id=2").Single());
+            }
             if (removed != null)
             {
                 Assert.Empty(Db.Rows(file, $"SELECT * FROM GNAUDepartments WHERE C_REG={removed.C_REG} AND C_RAJ={removed.C_RAJ}"));
-                Assert.Equal(DBNull.Value, Db.Scalar(file, "SELECT GnauEdrpou FROM Organizations WHERE Id=3"));
+                Assert.Equal(new object[] { DBNull.Value, DBNull.Value }, Db.Rows(file, "SELECT InspectionId, GnauEdrpou FROM Organizations WHERE Id=3").Single());
+                Assert.Equal(releaseBy == "E" ? new object[] { 103L, "STALE" } : new object[] { DBNull.Value, DBNull.Value },
+                    Db.Rows(file, "SELECT InspectionId, GnauEdrpou FROM Organizations WHERE Id=4").Single());
             }
         }
     }

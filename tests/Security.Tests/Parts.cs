@@ -13,7 +13,7 @@ namespace Security.Tests
         static string FindRoot()
         {
             var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Security.sln")))
+            while (!File.Exists(Path.Combine(dir.FullName, "Security.slnx")))
                 dir = dir.Parent;
             return dir.FullName;
         }
