@@ -237,7 +237,8 @@ namespace eCmrXmlLibrary
                 var r = new ActorRepresentative
                 {
                     Name = d.Value(prefix + "PERSONNAME"),
-                    Role = d.ActorRepresentativeRole(prefix + "REPRESENTATIVEROLE"),
+                    // у склада колонка роли — T9RXXXXREPRESENTATIVEROLE
+                    Role = d.ActorRepresentativeRole((prefix == "T9RXXXXTEMPORARYWAREHOUSE" ? "T9RXXXX" : prefix) + "REPRESENTATIVEROLE"),
                     SignatureRequired = "1".Equals(d.Value(prefix + "SIGNREQUIRED")),
                     Identification = new List<IdentificationItem>()
                 };

@@ -68,6 +68,12 @@ namespace eCmrXmlLibrary
                             if (decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out _0))
                                 ListWithValues[index.Value] = new Decimal0Column { ROWNUM = index.Value + 1, Value = _0 };
                             break;
+                        case "IntNegativeColumn[]":
+                            ListWithValues[index.Value] = new IntNegativeColumn { ROWNUM = index.Value + 1, Value = value };
+                            break;
+                        case "ChkColumn[]":
+                            ListWithValues[index.Value] = new ChkColumn { ROWNUM = index.Value + 1, Value = value };
+                            break;
                         case "TinColumn[]":
                             ListWithValues[index.Value] = new TinColumn { ROWNUM = index.Value + 1, Value = value };
                             break;
@@ -82,7 +88,13 @@ namespace eCmrXmlLibrary
                 else
                 {
                     string name1 = PropertyInfo.PropertyType.Name;
-                    PropertyInfo.SetValue(body, value, null);
+                    if (PropertyInfo.PropertyType == typeof(int?))
+                    {
+                        PropertyInfo.SetValue(body, value == null ? (int?)null : int.Parse(value, CultureInfo.InvariantCulture), null);
+                        body.GetType().GetProperty(name + "Specified")?.SetValue(body, value != null, null);
+                    }
+                    else
+                        PropertyInfo.SetValue(body, value, null);
                 }
             }
         }

@@ -427,7 +427,7 @@ namespace eCmrXmlLibrary
 
         private void FillLogisticsTransportEquipmentType(List<LogisticsTransportEquipmentType> items, Dictionary<string, string> d, List<Dictionary<string, string>> list)
         {
-            items.Add(FillLogisticsTransportEquipmentType("AUTO", "T61RXXXXAUTOSEAL", d));
+            items.Add(FillLogisticsTransportEquipmentType("AUTO", "T61RXXXXAUTOSEAL", new Dictionary<string, string>(d) { ["T61RXXXXAUTOSEAL"] = list[1].Value("T61RXXXXAUTOSEAL") }));
 
             for (int i = 1; ; i++)
             {

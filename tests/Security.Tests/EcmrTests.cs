@@ -97,19 +97,47 @@ namespace Security.Tests
             Assert.Equal("RNOKPP", (string)request["signedBy"]["representative"][0]["identification"][0]["type"]);
         }
 
+        // data/ecmr-milk.xml: three goods rows (one in bags), a consignee in Poland, a truck with a seal, two trailers and
+        // a container with seals, documents 290, 723 and 916, two third parties, a storage row, signatures required.
+        static readonly byte[] Milk = Parts.Data("ecmr-milk.xml");
+
         [Fact]
-        public void Az_report_to_eCMR_and_request_comes_back_as_an_Az_body_with_the_same_values()
+        public void Az_report_to_eCMR_and_request_comes_back_as_an_Az_body_with_the_same_values_seals_included()
         {
-            byte[] ecmr = Convert.AzToEcmr(Report);
-            string request = Convert.AzToJson(Report, ecmr, "https://ettn.example/ttn-17.xml", EttnStatus.PLANNED);
+            byte[] ecmr = Convert.AzToEcmr(Milk);
+            string request = Convert.AzToJson(Milk, ecmr, "https://ettn.example/ttn-milk-3.xml", EttnStatus.PLANNED);
 
             var result = Convert.EcmrAndRequestToAz(ecmr, request, new ConvertInfo());
 
             Assert.True(result.IsSizeValid);
             Assert.True(result.IsHashValid);
-            var expected = Body(Report);
+            Assert.Empty(Convert.Validate(ecmr));
+            var back = XDocument.Parse(Encoding.UTF8.GetString(result.AzBody)).Root;
+            Assert.Equal(new[] { "SEAL-0001", "SEAL-0002", "SEAL-0003", "SEAL-0004" }, XDocument.Load(new MemoryStream(ecmr)).Descendants(Ram + "AffixedLogisticsSeal").Select(e => e.Value));
+            Assert.Equal("1", (string)back.Element("T61RXXXXAUTOSEAL").Attribute("ROWNUM"));
+            // the rows carry only the columns that have values
+            Assert.DoesNotContain(back.Elements(), e => e.Name.LocalName.Contains("RXXXX") && e.Attribute("ROWNUM") == null);
+            var expected = Body(Milk);
             expected.Element("SECURITYCOMPANYCOUNTRYID").Remove(); // the Az body has no such column
-            Assert.Equal(Values(expected), Values(XDocument.Parse(Encoding.UTF8.GetString(result.AzBody)).Root));
+            expected.Element("DRIVERMOBTEL").Remove(); // AzToEcmr does not write it
+            Assert.Equal(Values(expected), Values(back));
+        }
+
+        [Fact]
+        public void What_only_the_request_carries_comes_back_from_it()
+        {
+            byte[] ecmr = Convert.AzToEcmr(Milk);
+            string request = Convert.AzToJson(Milk, ecmr, "https://ettn.example/ttn-milk-3.xml", EttnStatus.PLANNED);
+
+            var withRequest = Values(Body(Convert.EcmrAndRequestToAz(ecmr, request, new ConvertInfo()).AzBody));
+
+            Assert.Equal(new[] { "AUTOCOUNTRY[]=UA", "AUTOTYPECODE[]=1", "CARRIERREPRESENTATIVEROLE[]=1", "CARRIERSIGNREQUIRED[]=1",
+                    "CONSIGNEEREPRESENTATIVEROLE[]=1", "CONSIGNORREPRESENTATIVEROLE[]=1", "CONSIGNORSIGNREQUIRED[]=1", "CUSTOMERREPRESENTATIVEROLE[]=1",
+                    "DRIVERCERTEXPIRES[]=2030-01-01", "DRIVERNAME[]=Петро Шевчук", "FORWARDERREPRESENTATIVEROLE[]=1",
+                    "T10RXXXXSIGNREPRESENTATIVEROLE[1]=1", "T10RXXXXSIGNRNTRCEXPIRES[1]=2028-06-30", "T2RXXXXREPRESENTATIVEROLE[1]=2", "T2RXXXXREPRESENTATIVEROLE[2]=1",
+                    "T7RXXXXTRAILERCOUNTRY[1]=UA", "T7RXXXXTRAILERCOUNTRY[2]=PL", "T7RXXXXTRAILERTYPECODEAPI[1]=2", "T7RXXXXTRAILERTYPECODEAPI[2]=2",
+                    "T9RXXXXREPRESENTATIVEROLE[1]=2" },
+                withRequest.Except(Values(Body(Convert.EcmrToAz(ecmr, new ConvertInfo())))).OrderBy(v => v, StringComparer.Ordinal));
         }
 
         [Fact]

@@ -70,10 +70,27 @@ namespace eCmrXmlLibrary
                 if (representative == null || !prefixes.TryGetValue(actor.Role, out prefix))
                     continue;
                 body.Set(prefix + "REPRESENTATIVEROLE", representative.Role.GetXmlEnumAttributeValueFromEnum());
+                if (representative.SignatureRequired)
+                    body.Set(prefix + "SIGNREQUIRED", "1");
                 if (actor.Role == ActorRole.CARRIER)
                 {
                     body.Set("DRIVERNAME", representative.Name);
                     body.Set("DRIVERCERTEXPIRES", representative.Identification?.FirstOrDefault()?.Expires);
+                }
+            }
+
+            // третьи лица и склады по порядку их строк
+            foreach (var table in new[] { new { Role = ActorRole.THIRD_PARTY, Prefix = "T2RXXXX" }, new { Role = ActorRole.STORAGE, Prefix = "T9RXXXX" } })
+            {
+                ActorRepresentative[] representatives = (request.Payload?.Actors ?? new List<Actor>()).Where(a => a.Role == table.Role)
+                    .Select(a => a.Representative?.FirstOrDefault()).ToArray();
+                for (int i = 0; i < representatives.Length; i++)
+                {
+                    if (representatives[i] == null)
+                        continue;
+                    body.Set(table.Prefix + "REPRESENTATIVEROLE", representatives[i].Role.GetXmlEnumAttributeValueFromEnum(), i);
+                    if (representatives[i].SignatureRequired && table.Role == ActorRole.STORAGE)
+                        body.Set("T9RXXXXTEMPORARYWAREHOUSESIGNREQUIRED", "1", i);
                 }
             }
 
@@ -95,7 +112,10 @@ namespace eCmrXmlLibrary
 
             ActorRepresentative signer = request.SignedBy?.Representative?.FirstOrDefault();
             if (signer != null && body.T10RXXXXSIGNREPRESENTATIVEROLE != null && body.T10RXXXXSIGNREPRESENTATIVEROLE.Length > 0)
+            {
                 body.T10RXXXXSIGNREPRESENTATIVEROLE[0] = new IntNegativeColumn { ROWNUM = 1, Value = signer.Role.GetXmlEnumAttributeValueFromEnum() };
+                body.Set("T10RXXXXSIGNRNTRCEXPIRES", signer.Identification?.FirstOrDefault()?.Expires, 0);
+            }
         }
 
         internal static UAECMR Read(byte[] ecmrXml)
@@ -337,7 +357,8 @@ namespace eCmrXmlLibrary
             if (equipment.Length == 0)
                 return;
             FillEquipment(body, "AUTO", equipment[0], null);
-            body.Set("T61RXXXXAUTOSEAL", Text(equipment[0].AffixedLogisticsSeal?.FirstOrDefault()?.ID));
+            Rows(body, 1, "T61RXXXX");
+            body.Set("T61RXXXXAUTOSEAL", Text(equipment[0].AffixedLogisticsSeal?.FirstOrDefault()?.ID), 0);
             LogisticsTransportEquipmentType[] rest = equipment.Skip(1).ToArray();
             LogisticsTransportEquipmentType[] containers = rest.Where(e => e.CategoryCode != null && e.CategoryCode.Value == TransportEquipmentCategoryCodeContentType.CN).ToArray();
             LogisticsTransportEquipmentType[] trailers = rest.Except(containers).ToArray();
@@ -412,6 +433,23 @@ namespace eCmrXmlLibrary
             }
         }
 
+        /// <summary>
+        /// Колонки таблиц без значения не пишутся: в строках остаётся то, что задано
+        /// </summary>
+        private static void OmitUnset(DBody body)
+        {
+            foreach (var property in body.GetType().GetProperties().Where(p => p.PropertyType.IsArray && p.PropertyType != typeof(byte[])))
+            {
+                Array rows = (Array)property.GetValue(body);
+                if (rows == null)
+                    continue;
+                object[] set = rows.Cast<object>().Where(r => r != null && r.GetType().GetProperty("Value")?.GetValue(r) != null).ToArray();
+                Array kept = Array.CreateInstance(property.PropertyType.GetElementType(), set.Length);
+                Array.Copy(set, kept, set.Length);
+                property.SetValue(body, set.Length > 0 ? kept : null);
+            }
+        }
+
         private static string Text(IDType id)
         {
             return id == null ? null : id.Value;
@@ -450,6 +488,7 @@ namespace eCmrXmlLibrary
             using (MemoryStream ms = new MemoryStream())
             {
                 XmlWriterSettings settings = new XmlWriterSettings() { Encoding = new UTF8Encoding(false), Indent = true };
+                OmitUnset(body);
                 using (XmlWriter xw = XmlWriter.Create(ms, settings))
                 {
                     new XmlSerializer(typeof(DBody), new XmlRootAttribute("DECLARBODY")).Serialize(xw, body);
