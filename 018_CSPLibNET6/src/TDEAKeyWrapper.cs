@@ -23,7 +23,7 @@ namespace CSPLibNET
             byte[] data_and_hash = new byte[dataBytes.Length + ivLen];
             Utils.bytearraycopy(dataBytes, 0, data_and_hash, 0, dataBytes.Length);
             Utils.bytearraycopy(cek_hash, 0, data_and_hash, dataBytes.Length, ivLen);
-            DESCypher des = new DESCypher(1, true);
+            DESCypher des = new DESCypher(1, true) { unpadded = true };
             byte[] randombytes = new Dstu4145Rng().NextBytes(ivLen);
             des.setValue(randombytes);
             byte[] wrappedKey = Utils.reverse(Utils.arrayconcat(randombytes, des.Encrypt(data_and_hash, keyBytes)));
@@ -36,7 +36,7 @@ namespace CSPLibNET
         {
             byte[] keyBytes = key;
             int ivLen = 8;
-            DESCypher des = new DESCypher(1, true);
+            DESCypher des = new DESCypher(1, true) { unpadded = true };
 
             des.setValue(iv1_tdea_data);
             byte[] wrappedKey = Utils.reverse(des.Decrypt(data, keyBytes));

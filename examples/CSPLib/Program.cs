@@ -34,7 +34,7 @@ var pki = new PublicKeyInfo();
 pki.Import(Dstu4145Signer.encodeStdAlgorithm(6, Gost28147.DefaultDke, Dstu4145Signer.DSTU4145OID_DSTU), null);
 var key = pki.GenerateNewKey(null);
 var cert = new Certificate();
-cert.Import(new UACertificateInfo { subject = new UASubjectInfo { commonName = "Приклад" }, validAfter = "20260101000000Z", validBefore = "20360101000000Z", keyUsage = 0xC0 }, pki);
+cert.Import(new UACertificateInfo { subject = new UASubjectInfo { commonName = "Приклад" }, validAfter = "260101000000Z", validBefore = "360101000000Z", keyUsage = 0xC0 }, pki);
 cert.SetSignature(key);
 Console.WriteLine($"Certificate: {cert.toUACertificateInfo()}");
 var signed = new ObjectToken().setObject(new CMSSignedData(new CMSContent(text), key, cert, true));

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Pkcs;
@@ -18,9 +19,9 @@ namespace Security.Tests
     {
         static readonly byte[] Data = Encoding.ASCII.GetBytes("The quick brown fox jumps over the lazy dog");
 
-        static (Certificate cert, PrivateKeyInfo key, X509Certificate2 dotnet) Ec(string cn)
+        static (Certificate cert, PrivateKeyInfo key, X509Certificate2 dotnet) Ec(string cn, ECCurve? curve = null)
         {
-            var ec = ECDsa.Create(ECCurve.NamedCurves.nistP256);
+            var ec = ECDsa.Create(curve ?? ECCurve.NamedCurves.nistP256);
             var req = new CertificateRequest("CN=" + cn + ", C=UA", ec, HashAlgorithmName.SHA256);
             req.CertificateExtensions.Add(new X509SubjectKeyIdentifierExtension(req.PublicKey, false));
             req.CertificateExtensions.Add(new X509EnhancedKeyUsageExtension(new OidCollection { new Oid("1.3.6.1.5.5.7.3.8") }, true));
@@ -47,7 +48,7 @@ namespace Security.Tests
             var pki = new LibPublicKeyInfo();
             pki.Import(Dstu4145Signer.encodeStdAlgorithm(6, Gost28147.DefaultDke, Dstu4145Signer.DSTU4145OID_DSTU), null);
             var key = pki.GenerateNewKey(Encoding.ASCII.GetBytes(cn));
-            var ci = new UACertificateInfo { subject = new UASubjectInfo { commonName = cn }, validAfter = "20260101000000Z", validBefore = "20360101000000Z", keyUsage = 0xC8 };
+            var ci = new UACertificateInfo { subject = new UASubjectInfo { commonName = cn }, validAfter = "260101000000Z", validBefore = "360101000000Z", keyUsage = 0xC8 };
             var cert = new Certificate();
             cert.Import(ci, pki);
             cert.SetSignature(key);
@@ -163,11 +164,12 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void Signed_data_with_cades_attributes_is_checked_by_dotnet_and_both_ways()
+        public void Signed_data_with_cades_attributes_is_checked_by_dotnet_bouncycastle_and_both_ways()
         {
             var rsa = Rsa();
             var attrs = new ObjectTokenList();
-            attrs.add(new ObjectToken().setObject(SigningTime.getoid(), new SigningTime("260304050607Z")));
+            var now = DateTime.UtcNow.AddSeconds(-1);
+            attrs.add(new ObjectToken().setObject(SigningTime.getoid(), new SigningTime(now.ToString("yyMMddHHmmss") + "Z")));
             var signed = new CMSSignedData(new CMSContent(Data), rsa.key, rsa.cert, true, attrs);
             byte[] der = Encode(new ObjectToken().setObject(signed));
 
@@ -175,9 +177,15 @@ namespace Security.Tests
             cms.Decode(der);
             cms.CheckSignature(true);
             Assert.Equal(Data, cms.ContentInfo.Content);
+            // signed and written in DER order, so that BouncyCastle, which checks the DER of the attributes, verifies too
             var signedAttrs = cms.SignerInfos[0].SignedAttributes.Cast<CryptographicAttributeObject>().Select(a => a.Oid.Value).ToArray();
-            Assert.Equal(new[] { "1.2.840.113549.1.9.4", "1.2.840.113549.1.9.3", "1.2.840.113549.1.9.16.2.47", "1.2.840.113549.1.9.5" }, signedAttrs);
-            Assert.Equal(new DateTime(2026, 3, 4, 5, 6, 7), ((Pkcs9SigningTime)cms.SignerInfos[0].SignedAttributes[3].Values[0]).SigningTime);
+            Assert.Equal(new[] { "1.2.840.113549.1.9.3", "1.2.840.113549.1.9.5", "1.2.840.113549.1.9.4", "1.2.840.113549.1.9.16.2.47" }, signedAttrs);
+            Assert.Equal(now.ToString("s"), ((Pkcs9SigningTime)cms.SignerInfos[0].SignedAttributes[1].Values[0]).SigningTime.ToString("s"));
+            var ec = Ec("EC signer");
+            byte[] ecDer = Encode(new ObjectToken().setObject(new CMSSignedData(new CMSContent(Data), ec.key, ec.cert, true, attrs)));
+            foreach (var (message, cert) in new[] { (der, rsa.dotnet), (ecDer, ec.dotnet) })
+                Assert.True(new Org.BouncyCastle.Cms.CmsSignedData(message).GetSignerInfos().GetSigners().Single()
+                    .Verify(new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificate(cert.RawData)));
 
             var read = new ObjectToken();
             read.DecodeByteArray(der);
@@ -239,6 +247,29 @@ namespace Security.Tests
             var read = new ObjectToken();
             read.DecodeByteArray(Encode(envelope));
             Assert.Equal(Data, CMSEnvelopedData.DecryptData(read, null, to.key, to.cert, null).getBytes());
+
+            // a sender key of another curve makes an ephemeral originator key, the form openssl opens (the 3DES wrap of
+            // RFC 3217, the SharedInfo with the wrap's parameters); openssl's own comes without ukm
+            var p384 = Ec("P-384", ECCurve.NamedCurves.nistP384);
+            var ephemeral = CMSEnvelopedData.EncryptData(new CMSContent(Data), p384.cert, p384.key, to.cert, null, AESCypher.OID128[Constants.MODE_CBC], "1.3.133.16.840.63.0.2", 2);
+            var dir = Directory.CreateTempSubdirectory().FullName;
+            File.WriteAllBytes(Path.Combine(dir, "envelope.der"), Encode(ephemeral));
+            File.WriteAllBytes(Path.Combine(dir, "data.txt"), Data);
+            File.WriteAllText(Path.Combine(dir, "key.pem"), to.dotnet.GetECDsaPrivateKey().ExportPkcs8PrivateKeyPem());
+            File.WriteAllText(Path.Combine(dir, "cert.pem"), to.dotnet.ExportCertificatePem());
+            byte[] Openssl(string args)
+            {
+                var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("openssl", "cms " + args) { WorkingDirectory = dir, RedirectStandardOutput = true });
+                var output = new MemoryStream();
+                p.StandardOutput.BaseStream.CopyTo(output);
+                p.WaitForExit();
+                return output.ToArray();
+            }
+            Assert.Equal(Data, Openssl("-decrypt -inform DER -in envelope.der -inkey key.pem -recip cert.pem"));
+            var theirs = new ObjectToken();
+            theirs.DecodeByteArray(Openssl("-encrypt -des3 -binary -outform DER -in data.txt cert.pem"));
+            Directory.Delete(dir, true);
+            Assert.Equal(Data, CMSEnvelopedData.DecryptData(theirs, null, to.key, to.cert, null).getBytes());
 
             var dFrom = Dstu("Sender");
             var dTo = Dstu("Recipient");

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Formats.Asn1;
 using System.Security.Cryptography;
 using System.Security.Cryptography.Pkcs;
@@ -81,8 +82,9 @@ namespace Security.Tests
             cms.Decode(der);
             cms.CheckSignature(new X509Certificate2Collection(dotnet), true);
             Assert.Equal(Data, cms.ContentInfo.Content);
-            Assert.Equal(new DateTime(2026, 5, 6, 7, 8, 9), ((Pkcs9SigningTime)cms.SignerInfos[0].SignedAttributes[3].Values[0]).SigningTime);
-            Assert.Equal("1.2.840.113549.1.9.16.2.15", cms.SignerInfos[0].SignedAttributes[4].Oid.Value);
+            var signedAttrs = cms.SignerInfos[0].SignedAttributes.Cast<CryptographicAttributeObject>().ToArray();
+            Assert.Equal(new DateTime(2026, 5, 6, 7, 8, 9), ((Pkcs9SigningTime)signedAttrs.Single(a => a.Oid.Value == "1.2.840.113549.1.9.5").Values[0]).SigningTime);
+            Assert.Contains(signedAttrs, a => a.Oid.Value == "1.2.840.113549.1.9.16.2.15");
             Assert.Equal(dotnet.RawData, info.signerCert);
             Assert.Equal(Codec.toHexString(ctx.GetCertificate().serialNumber.value), info.signerSerialNumber);
             Assert.Equal(new byte[] { 0x30, 0 }, ctx.GetRequest()); // answered requests are not asked again

@@ -14,6 +14,8 @@ namespace CSPLibNET
 	public abstract class BlockCypher : OctetString, Interface.Cypher, Interface.SymmetricKeyGenerator
 	{
 		protected readonly int mode;
+		/// <summary>CBC without padding, for data of whole blocks (the 3DES key wrap of RFC 3217).</summary>
+		internal bool unpadded;
 
 		protected BlockCypher(int _mode) : base()
 		{
@@ -51,7 +53,7 @@ namespace CSPLibNET
 			switch (mode)
 			{
 				case Constants.MODE_ECB: c = new PaddedBufferedBlockCipher(e, new Pkcs7Padding()); break;
-				case Constants.MODE_CBC: c = new PaddedBufferedBlockCipher(new CbcBlockCipher(e), new Pkcs7Padding()); break;
+				case Constants.MODE_CBC: c = unpadded ? new BufferedBlockCipher(new CbcBlockCipher(e)) : new PaddedBufferedBlockCipher(new CbcBlockCipher(e), new Pkcs7Padding()); break;
 				case Constants.MODE_OFB: c = new BufferedBlockCipher(new OfbBlockCipher(e, bits)); break;
 				case Constants.MODE_CFB: c = new BufferedBlockCipher(new CfbBlockCipher(e, bits)); break;
 				default: c = new BufferedBlockCipher(new SicBlockCipher(e)); break;

@@ -120,15 +120,17 @@ namespace CSPLibNET
 			throw new CryptoLibException(2028, "EcdhKeyExchanger: no key agreement with " + privateKey.getAlgOid());
 		}
 
-		/// <summary>KEK = Hash(Z || counter || ECC-CMS-SharedInfo) for counter 1, 2, ... up to the key length.</summary>
+		/// <summary>
+		/// KEK = Hash(Z || counter || ECC-CMS-SharedInfo) for counter 1, 2, ... up to the key length; the keyInfo of the
+		/// SharedInfo is the wrap algorithm with its parameters, as this token writes it.
+		/// </summary>
 		byte[] kek(byte[] z, byte[] ukm, Interface.Cypher wrap)
 		{
 			int length = wrap.GetKeyLength();
-			ObjectToken keyInfo = new ObjectToken(wrap.getCypherOID(), null);
 			OctetString entityUInfo = new OctetString();
 			OctetString suppPubInfo = new OctetString();
 			Sequence sharedInfo = new Sequence();
-			sharedInfo.add(keyInfo).add(Token.EXPLICIT(0xA0, entityUInfo.optional())).add(Token.EXPLICIT(0xA2, suppPubInfo));
+			sharedInfo.add(this).add(Token.EXPLICIT(0xA0, entityUInfo.optional())).add(Token.EXPLICIT(0xA2, suppPubInfo));
 			if (ukm != null)
 				entityUInfo.setValue(ukm);
 			int bits = length * 8;

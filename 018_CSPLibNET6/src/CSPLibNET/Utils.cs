@@ -259,6 +259,20 @@ namespace CSPLibNET
                 return (Equals(a1, a2, a1.Length));
             }
 
+            /// <summary>
+            /// The order of encodings in a DER SET OF: as octet strings, the shorter padded with zeros at its end.
+            /// </summary>
+            public static int CompareDer(byte[] a1, byte[] a2)
+            {
+                for (int i = 0; i < Math.Max(a1.Length, a2.Length); i++)
+                {
+                    int c = (i < a1.Length ? a1[i] : 0) - (i < a2.Length ? a2[i] : 0);
+                    if (c != 0)
+                        return c;
+                }
+                return 0;
+            }
+
             public static bool Equals(byte[] a1, int offset1, byte[] a2, int offset2, int length)
             {
                 if ((offset1 + length > a1.Length) || (offset2 + length > a2.Length))

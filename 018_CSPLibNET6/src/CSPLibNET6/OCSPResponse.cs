@@ -43,7 +43,6 @@ namespace CSPLibNET
 			BasicOCSPResponse bor = (BasicOCSPResponse) responseBytes.getObject();
 
 			bor.responderID.select(-1);
-			bor.producedAt.setTime(ri.producedAt);
 			bor.responses.clear();
 			bor.includeCert = includeCert;
 			bor.includeVersion = includeVersion;

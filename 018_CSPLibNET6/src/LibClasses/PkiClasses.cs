@@ -573,6 +573,8 @@ namespace CSPLibNET
 							_ = si.signedAttrs.@add(attrs.at(i));
 						}
 					}
+					// DER: the SET OF in the order of its encodings (X.690 11.6), so that a DER verifier checks these bytes
+					si.signedAttrs.children.Sort((a, b) => Utils.CompareDer(a.EncodeByteArray(), b.EncodeByteArray()));
 					// Always keep the explicit tag for signedAttrs! (see A.1.1 Syntax)
 					msg = si.signedAttrs.getEncoded();
 					msg[0] = 0x31; // SET

@@ -151,7 +151,7 @@ public class CMSEnvelopedData : CMSContent
             }
         }
         key_agree.version.value = 3;
-	key_agree.ukm.value = new Dstu4145Rng().NextBytes(key_encr.sizeofUKM());
+	key_agree.ukm.setValue(new Dstu4145Rng().NextBytes(key_encr.sizeofUKM()));
         if (key_encr is StoreDKE && encrdke != null) {
             ((StoreDKE)key_encr).setDKE(encrdke);
         }
@@ -639,7 +639,7 @@ public class KeyAgreeRecipientInfo : Sequence
             add(issuerAndSerialNumber).
             add(Token.IMPLICIT(128, subjectKeyIdentifier)).
             add(Token.IMPLICIT(161, originatorKey))));
-        add(Token.EXPLICIT(129, ukm));
+        add(Token.EXPLICIT(129, ukm.optional()));
         add(encrAlg);
         add(keys.of(RecipientEncryptedKey.factory));
     }
