@@ -1,10 +1,14 @@
 /* Stand-in for IIT's native EUSignCP library (libEUSignCP), which can't be had here. It exports the functions
-   that 022's wrapper reaches for enveloping and developing data, password protection, contexts and private
-   keys, client/server sessions, the secure-connection client and transport/crypto headers, and does
-   reversible work instead of real cryptography: data is XORed with a key stream (from the password, the
-   session key, or a fixed envelope key) and wrapped in small tagged formats, so that what is enveloped
+   that 022's wrapper reaches for enveloping and developing data and files, password protection, contexts and
+   private keys, client/server sessions, the secure-connection client, transport/crypto headers and raw hash
+   verification, and does reversible work instead of real cryptography: data is XORed with a key stream (from
+   the password, the session key, or a fixed envelope key) and wrapped in small tagged formats, so that what is enveloped
    develops back, what a password protects unprotects with it alone, and a session pair exchanges data.
-   Certificates are taken as opaque bytes: their "serial" is the hex of their first bytes. */
+   A certificate's serial is the serial number of its DER (the hex of a hash of its bytes when they aren't DER);
+   an envelope names its recipients by serial (or by organisation code), and a key develops it when its
+   certificate's serial (or code) is among them. A private key is its certificate protected by its password, as
+   EUProtectDataByPassword makes it; the key media device is a file in the working directory. */
+#define _GNU_SOURCE
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
@@ -16,6 +20,7 @@
 #define EU_ERROR_BAD_PASSWORD 0x0013
 #define EU_ERROR_NOT_RECIPIENT 0x0014
 #define EU_ERROR_NOT_FOUND 0x0015
+#define EU_ERROR_BAD_SIGNATURE 0x0016
 
 typedef unsigned char BYTE;
 typedef uint32_t DWORD;
@@ -37,16 +42,36 @@ static uint32_t hash(const BYTE *data, size_t len) { uint32_t h = 2166136261u; w
 static void xor_stream(BYTE *data, DWORD len, uint32_t key) {
     for (DWORD i = 0; i < len; i++) { key = key * 1103515245u + 12345u; data[i] ^= (BYTE)(key >> 16); }
 }
+/* a DER header at *p with this tag: moves past it and gives the length of the contents, 0 if they don't fit */
+static int der(const BYTE **p, const BYTE *end, BYTE tag, DWORD *len) {
+    DWORD n, k;
+    if (end - *p < 2 || **p != tag) return 0;
+    n = (*p)[1]; *p += 2;
+    if (n & 0x80) {
+        if ((k = n & 0x7F) > 3 || (DWORD)(end - *p) < k) return 0;
+        for (n = 0; k--; ) n = n << 8 | *(*p)++;
+    }
+    *len = n;
+    return (DWORD)(end - *p) >= n;
+}
+/* Certificate ::= SEQUENCE { tbsCertificate SEQUENCE { [0] version OPTIONAL, serialNumber INTEGER, ... } ... } */
 static char *serial_of(const BYTE *cert, DWORD len) {
-    char *s = malloc(17); s[0] = 0;
-    for (DWORD i = 0; i < len && i < 8; i++) sprintf(s + 2 * i, "%02X", cert[i]);
+    const BYTE *p = cert, *end = cert + len; DWORD n; char *s;
+    if (cert && der(&p, end, 0x30, &n) && der(&p, end, 0x30, &n) && (p == end || *p != 0xA0 || (der(&p, end, 0xA0, &n) && (p += n)))
+        && der(&p, end, 0x02, &n) && n) {
+        s = malloc(2 * n + 1);
+        for (DWORD i = 0; i < n; i++) sprintf(s + 2 * i, "%02X", p[i]);
+        return s;
+    }
+    s = malloc(9); sprintf(s, "%08X", cert ? hash(cert, len) : 0);
     return s;
 }
-static void fill_info(SUBJECT_INFO *info, const BYTE *cert, DWORD len, const char *subjectCN) {
+/* takes the serial it is given */
+static void fill_info(SUBJECT_INFO *info, char *serial, const char *subjectCN) {
     char subject[128];
     memset(info, 0, sizeof *info);
     info->filled = 1;
-    info->issuer = dup(ISSUER); info->issuerCN = dup("Stand-in CA"); info->serial = serial_of(cert, len);
+    info->issuer = dup(ISSUER); info->issuerCN = dup("Stand-in CA"); info->serial = serial;
     snprintf(subject, sizeof subject, "CN=%s", subjectCN);
     info->subject = dup(subject); info->subjectCN = dup(subjectCN);
 }
@@ -63,6 +88,7 @@ int EUFreeCertificateInfo(SUBJECT_INFO *info) { free_info(info); return EU_ERROR
 int EUFreeCertificateInfoEx(SUBJECT_INFO *info) { free_info(info); free(info); return EU_ERROR_NONE; }
 int EUCtxFreeCertificateInfoEx(void *context, SUBJECT_INFO *info) { (void)context; return EUFreeCertificateInfoEx(info); }
 int EUCtxFreeCertOwnerInfo(void *context, SUBJECT_INFO *info) { (void)context; free_info(info); return EU_ERROR_NONE; }
+int EUFreeCertOwnerInfo(SUBJECT_INFO *info) { free_info(info); return EU_ERROR_NONE; }
 
 /* ---- base64, for the string forms ---- */
 static const char B64[] = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+/";
@@ -99,68 +125,6 @@ static int output(BYTE *data, DWORD len, char **text, BYTE **out, DWORD *outLen)
     return EU_ERROR_NONE;
 }
 
-/* ---- envelopes: "EUENV1" | n | (len, cert)* | senderLen | sender | dataLen | data ^ stream ---- */
-static void put32(BYTE **p, uint32_t v) { memcpy(*p, &v, 4); *p += 4; }
-static int get32(const BYTE **p, const BYTE *end, uint32_t *v) { if (end - *p < 4) return 0; memcpy(v, *p, 4); *p += 4; return 1; }
-static const uint32_t ENVELOPE_KEY = 0x45555349u;
-
-static int envelop(int n, BYTE **certs, DWORD *lens, const BYTE *sender, DWORD senderLen, const BYTE *data, DWORD len, BYTE **out, DWORD *outLen) {
-    if (n <= 0 || !certs || !data) return EU_ERROR_BAD_PARAMETER;
-    DWORD size = 6 + 4 + 4 + senderLen + 4 + len;
-    for (int i = 0; i < n; i++) size += 4 + lens[i];
-    BYTE *env = malloc(size), *p = env;
-    memcpy(p, "EUENV1", 6); p += 6;
-    put32(&p, (uint32_t)n);
-    for (int i = 0; i < n; i++) { put32(&p, lens[i]); memcpy(p, certs[i], lens[i]); p += lens[i]; }
-    put32(&p, senderLen); if (senderLen) memcpy(p, sender, senderLen); p += senderLen;
-    put32(&p, len); memcpy(p, data, len); xor_stream(p, len, ENVELOPE_KEY);
-    *out = env; *outLen = size;
-    return EU_ERROR_NONE;
-}
-typedef struct { uint32_t n; const BYTE *cert[64]; uint32_t certLen[64]; const BYTE *sender; uint32_t senderLen; const BYTE *data; uint32_t len; } ENVELOPE;
-static int parse_envelope(const BYTE *env, DWORD size, ENVELOPE *e) {
-    const BYTE *p = env + 6, *end = env + size;
-    if (!env || size < 6 || memcmp(env, "EUENV1", 6) || !get32(&p, end, &e->n) || e->n > 64) return EU_ERROR_BAD_DATA;
-    for (uint32_t i = 0; i < e->n; i++) {
-        if (!get32(&p, end, &e->certLen[i]) || (DWORD)(end - p) < e->certLen[i]) return EU_ERROR_BAD_DATA;
-        e->cert[i] = p; p += e->certLen[i];
-    }
-    if (!get32(&p, end, &e->senderLen) || (DWORD)(end - p) < e->senderLen) return EU_ERROR_BAD_DATA;
-    e->sender = p; p += e->senderLen;
-    if (!get32(&p, end, &e->len) || (DWORD)(end - p) < e->len) return EU_ERROR_BAD_DATA;
-    e->data = p;
-    return EU_ERROR_NONE;
-}
-static int develop(const char *text, const BYTE *bin, DWORD binLen, const PRIVATE_KEY *key, BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
-    DWORD size; BYTE *owned; ENVELOPE e;
-    const BYTE *env = input(text, bin, binLen, &size, &owned);
-    int result = parse_envelope(env, size, &e);
-    if (result == EU_ERROR_NONE && key) {
-        result = EU_ERROR_NOT_RECIPIENT;
-        for (uint32_t i = 0; i < e.n; i++)
-            if (e.certLen[i] == key->certLen && !memcmp(e.cert[i], key->cert, key->certLen)) result = EU_ERROR_NONE;
-    }
-    if (result == EU_ERROR_NONE) {
-        *data = copy(e.data, e.len); *len = e.len; xor_stream(*data, e.len, ENVELOPE_KEY);
-        if (sender) fill_info(sender, e.sender, e.senderLen, "Sender");
-    }
-    free(owned);
-    return result;
-}
-
-int EUEnvelopDataToRecipientsEx(int n, BYTE **certs, DWORD *lens, int appendType, int signData, const BYTE *data, DWORD len,
-                                char **envText, BYTE **env, DWORD *envLen) {
-    (void)appendType; (void)signData;
-    BYTE *out; DWORD outLen;
-    int result = envelop(n, certs, lens, NULL, 0, data, len, &out, &outLen);
-    return result ? result : output(out, outLen, envText, env, envLen);
-}
-int EUDevelopDataEx(const char *envText, const BYTE *env, DWORD envLen, const BYTE *senderCert, DWORD senderLen,
-                    BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
-    (void)senderCert; (void)senderLen;
-    return develop(envText, env, envLen, NULL, data, len, sender);
-}
-
 /* ---- password protection: "EUPWD1" | hash(password) | data ^ stream(password) ---- */
 int EUProtectDataByPassword(const BYTE *data, DWORD len, const char *password, char **text, BYTE **out, DWORD *outLen) {
     if (!data || !password) return EU_ERROR_BAD_PARAMETER;
@@ -181,46 +145,304 @@ int EUUnprotectDataByPassword(const char *text, const BYTE *bin, DWORD binLen, c
     return result;
 }
 
-/* ---- contexts and private keys: a key's certificate is the key's bytes ---- */
+/* ---- files, for the file forms of the data functions ---- */
+static int read_file(const char *name, BYTE **data, DWORD *len) {
+    FILE *f = name ? fopen(name, "rb") : NULL;
+    long size;
+    if (!f) return EU_ERROR_BAD_PARAMETER;
+    fseek(f, 0, SEEK_END); size = ftell(f); rewind(f);
+    *data = malloc(size ? size : 1); *len = (DWORD)fread(*data, 1, size, f);
+    fclose(f);
+    return EU_ERROR_NONE;
+}
+/* writes and frees the data */
+static int write_file(const char *name, BYTE *data, DWORD len) {
+    FILE *f = name ? fopen(name, "wb") : NULL;
+    int written = f && fwrite(data, 1, len, f) == len;
+    if (f) fclose(f);
+    free(data);
+    return written ? EU_ERROR_NONE : EU_ERROR_BAD_PARAMETER;
+}
+
+/* ---- envelopes: "EUENV2" | flags | n | (len, recipient)* | senderLen | sender | dataLen | data ^ stream;
+   a recipient is a certificate's serial or "O=" and an organisation code ---- */
+static void put32(BYTE **p, uint32_t v) { memcpy(*p, &v, 4); *p += 4; }
+static int get32(const BYTE **p, const BYTE *end, uint32_t *v) { if (end - *p < 4) return 0; memcpy(v, *p, 4); *p += 4; return 1; }
+static const uint32_t ENVELOPE_KEY = 0x45555349u;
+#define DYNAMIC_KEY 1
+#define MAX_RECIPIENTS 64
+
+typedef struct { int n; char *id[MAX_RECIPIENTS]; } RECIPIENTS;
+static void free_recipients(RECIPIENTS *r) { while (r->n) free(r->id[--r->n]); }
+static int add_recipient(RECIPIENTS *r, char *id) {
+    if (r->n == MAX_RECIPIENTS) { free(id); return EU_ERROR_BAD_PARAMETER; }
+    r->id[r->n++] = id;
+    return EU_ERROR_NONE;
+}
+static int by_certs(RECIPIENTS *r, int n, BYTE **certs, DWORD *lens) {
+    int result = n > 0 && certs && lens ? EU_ERROR_NONE : EU_ERROR_BAD_PARAMETER;
+    for (int i = 0; i < n && result == EU_ERROR_NONE; i++) result = add_recipient(r, serial_of(certs[i], lens[i]));
+    return result;
+}
+/* issuers and serials: strings one after another, each zero-terminated, and one more zero at the end */
+static int by_serials(RECIPIENTS *r, const char *issuers, const char *serials) {
+    int result = issuers && serials && *serials ? EU_ERROR_NONE : EU_ERROR_BAD_PARAMETER;
+    for (; result == EU_ERROR_NONE && *serials; issuers += strlen(issuers) + 1, serials += strlen(serials) + 1)
+        result = *issuers ? add_recipient(r, dup(serials)) : EU_ERROR_BAD_PARAMETER;
+    return result;
+}
+
+static void envelop(const RECIPIENTS *r, uint32_t flags, const BYTE *sender, DWORD senderLen, const BYTE *data, DWORD len, BYTE **out, DWORD *outLen) {
+    DWORD size = 6 + 4 + 4 + 4 + senderLen + 4 + len;
+    for (int i = 0; i < r->n; i++) size += 4 + (DWORD)strlen(r->id[i]);
+    BYTE *env = malloc(size), *p = env;
+    memcpy(p, "EUENV2", 6); p += 6;
+    put32(&p, flags); put32(&p, (uint32_t)r->n);
+    for (int i = 0; i < r->n; i++) { DWORD n = (DWORD)strlen(r->id[i]); put32(&p, n); memcpy(p, r->id[i], n); p += n; }
+    put32(&p, senderLen); if (senderLen) memcpy(p, sender, senderLen); p += senderLen;
+    put32(&p, len); if (len) memcpy(p, data, len); xor_stream(p, len, ENVELOPE_KEY);
+    *out = env; *outLen = size;
+}
+typedef struct { uint32_t flags, n; const BYTE *id[MAX_RECIPIENTS]; uint32_t idLen[MAX_RECIPIENTS]; const BYTE *sender; uint32_t senderLen; const BYTE *data; uint32_t len; } ENVELOPE;
+static int parse_envelope(const BYTE *env, DWORD size, ENVELOPE *e) {
+    const BYTE *p = env + 6, *end = env + size;
+    if (!env || size < 6 || memcmp(env, "EUENV2", 6) || !get32(&p, end, &e->flags) || !get32(&p, end, &e->n) || e->n > MAX_RECIPIENTS)
+        return EU_ERROR_BAD_DATA;
+    for (uint32_t i = 0; i < e->n; i++) {
+        if (!get32(&p, end, &e->idLen[i]) || (DWORD)(end - p) < e->idLen[i]) return EU_ERROR_BAD_DATA;
+        e->id[i] = p; p += e->idLen[i];
+    }
+    if (!get32(&p, end, &e->senderLen) || (DWORD)(end - p) < e->senderLen) return EU_ERROR_BAD_DATA;
+    e->sender = p; p += e->senderLen;
+    if (!get32(&p, end, &e->len) || (DWORD)(end - p) < e->len) return EU_ERROR_BAD_DATA;
+    e->data = p;
+    return EU_ERROR_NONE;
+}
+static int with_envelope(const char *text, const BYTE *bin, DWORD binLen, ENVELOPE *e, BYTE **owned) {
+    DWORD size; const BYTE *env = input(text, bin, binLen, &size, owned);
+    return parse_envelope(env, size, e);
+}
+/* an envelope from its file, kept in *owned */
+static int with_envelope_file(const char *name, ENVELOPE *e, BYTE **owned) {
+    DWORD size;
+    int result = read_file(name, owned, &size);
+    if (result) *owned = NULL;
+    return result ? result : parse_envelope(*owned, size, e);
+}
+static int is_recipient(const ENVELOPE *e, const BYTE *cert, DWORD certLen) {
+    char *serial = serial_of(cert, certLen);
+    int found = 0;
+    for (uint32_t i = 0; i < e->n && !found; i++)
+        found = e->idLen[i] > 2 && !memcmp(e->id[i], "O=", 2)
+            ? memmem(cert, certLen, e->id[i] + 2, e->idLen[i] - 2) != NULL
+            : e->idLen[i] == strlen(serial) && !memcmp(e->id[i], serial, e->idLen[i]);
+    free(serial);
+    return found;
+}
+/* what the key's certificate (if any) may develop; the sender's info */
+static int develop_envelope(const ENVELOPE *e, const PRIVATE_KEY *key, BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
+    if (key && !is_recipient(e, key->cert, key->certLen)) return EU_ERROR_NOT_RECIPIENT;
+    *data = copy(e->data, e->len); *len = e->len; xor_stream(*data, e->len, ENVELOPE_KEY);
+    if (sender) fill_info(sender, serial_of(e->sender, e->senderLen), e->senderLen ? "Sender" : "Dynamic key");
+    return EU_ERROR_NONE;
+}
+static int develop(const char *text, const BYTE *bin, DWORD binLen, const PRIVATE_KEY *key, BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
+    BYTE *owned; ENVELOPE e;
+    int result = with_envelope(text, bin, binLen, &e, &owned);
+    if (result == EU_ERROR_NONE) result = develop_envelope(&e, key, data, len, sender);
+    free(owned);
+    return result;
+}
+static int develop_file(const char *envFile, const PRIVATE_KEY *key, const char *file, SUBJECT_INFO *sender) {
+    BYTE *owned, *data; DWORD len; ENVELOPE e;
+    int result = with_envelope_file(envFile, &e, &owned);
+    if (result == EU_ERROR_NONE) result = develop_envelope(&e, key, &data, &len, sender);
+    if (result == EU_ERROR_NONE) result = write_file(file, data, len);
+    free(owned);
+    return result;
+}
+/* the data to the recipients, as a string or bytes or (when file names the output) into a file; frees the recipients */
+static int envelop_to(RECIPIENTS *r, int result, uint32_t flags, const PRIVATE_KEY *key, const BYTE *data, DWORD len,
+                      char **envText, BYTE **env, DWORD *envLen, const char *file) {
+    BYTE *out; DWORD outLen;
+    if (result == EU_ERROR_NONE && !data) result = EU_ERROR_BAD_PARAMETER;
+    if (result == EU_ERROR_NONE) {
+        envelop(r, flags, key ? key->cert : NULL, key ? key->certLen : 0, data, len, &out, &outLen);
+        result = file ? write_file(file, out, outLen) : output(out, outLen, envText, env, envLen);
+    }
+    free_recipients(r);
+    return result;
+}
+static int envelop_file_to(RECIPIENTS *r, int result, uint32_t flags, const PRIVATE_KEY *key, const char *file, const char *envFile) {
+    BYTE *data = NULL; DWORD len;
+    if (result == EU_ERROR_NONE) result = read_file(file, &data, &len);
+    result = envelop_to(r, result, flags, key, data, len, NULL, NULL, NULL, envFile);
+    free(data);
+    return result;
+}
+
+int EUEnvelopDataToRecipientsEx(int n, BYTE **certs, DWORD *lens, int appendType, int signData, const BYTE *data, DWORD len,
+                                char **envText, BYTE **env, DWORD *envLen) {
+    (void)appendType; (void)signData; RECIPIENTS r = { 0 };
+    return envelop_to(&r, by_certs(&r, n, certs, lens), 0, NULL, data, len, envText, env, envLen, NULL);
+}
+int EUEnvelopFileToRecipientsEx(int n, BYTE **certs, DWORD *lens, int appendType, int signData, const char *file, const char *envFile) {
+    (void)appendType; (void)signData; RECIPIENTS r = { 0 };
+    return envelop_file_to(&r, by_certs(&r, n, certs, lens), 0, NULL, file, envFile);
+}
+int EUEnvelopDataEx(const char *issuers, const char *serials, int signData, const BYTE *data, DWORD len, char **envText, BYTE **env, DWORD *envLen) {
+    (void)signData; RECIPIENTS r = { 0 };
+    return envelop_to(&r, by_serials(&r, issuers, serials), 0, NULL, data, len, envText, env, envLen, NULL);
+}
+int EUEnvelopDataToRecipientsWithOCode(const char *code, int appendType, int signData, const BYTE *data, DWORD len,
+                                       char **envText, BYTE **env, DWORD *envLen) {
+    (void)appendType; (void)signData; RECIPIENTS r = { 0 };
+    char *id = NULL;
+    if (code && *code) { id = malloc(strlen(code) + 3); sprintf(id, "O=%s", code); }
+    return envelop_to(&r, id ? add_recipient(&r, id) : EU_ERROR_BAD_PARAMETER, 0, NULL, data, len, envText, env, envLen, NULL);
+}
+/* dynamic key: made with a key of the moment, not the sender's */
+int EUEnvelopDataExWithDynamicKey(const char *issuers, const char *serials, int signData, int appendCert, const BYTE *data, DWORD len,
+                                  char **envText, BYTE **env, DWORD *envLen) {
+    (void)signData; (void)appendCert; RECIPIENTS r = { 0 };
+    return envelop_to(&r, by_serials(&r, issuers, serials), DYNAMIC_KEY, NULL, data, len, envText, env, envLen, NULL);
+}
+int EUEnvelopFileExWithDynamicKey(const char *issuers, const char *serials, int signData, int appendCert, const char *file, const char *envFile) {
+    (void)signData; (void)appendCert; RECIPIENTS r = { 0 };
+    return envelop_file_to(&r, by_serials(&r, issuers, serials), DYNAMIC_KEY, NULL, file, envFile);
+}
+int EUEnvelopDataToRecipientsWithDynamicKey(int n, BYTE **certs, DWORD *lens, int signData, int appendCert, const BYTE *data, DWORD len,
+                                            char **envText, BYTE **env, DWORD *envLen) {
+    (void)signData; (void)appendCert; RECIPIENTS r = { 0 };
+    return envelop_to(&r, by_certs(&r, n, certs, lens), DYNAMIC_KEY, NULL, data, len, envText, env, envLen, NULL);
+}
+int EUEnvelopFileToRecipientsWithDynamicKey(int n, BYTE **certs, DWORD *lens, int signData, int appendCert, const char *file, const char *envFile) {
+    (void)signData; (void)appendCert; RECIPIENTS r = { 0 };
+    return envelop_file_to(&r, by_certs(&r, n, certs, lens), DYNAMIC_KEY, NULL, file, envFile);
+}
+int EUDevelopDataEx(const char *envText, const BYTE *env, DWORD envLen, const BYTE *senderCert, DWORD senderLen,
+                    BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
+    (void)senderCert; (void)senderLen;
+    return develop(envText, env, envLen, NULL, data, len, sender);
+}
+int EUDevelopFileEx(const char *envFile, const BYTE *senderCert, DWORD senderLen, const char *file, SUBJECT_INFO *sender) {
+    (void)senderCert; (void)senderLen;
+    return develop_file(envFile, NULL, file, sender);
+}
+
+/* ---- appending a recipient: the data enveloped again to the previous envelope's recipients and one more, the
+   holder of the key (Ctx forms), else the given sender's certificate, else the certificate the envelope carries ---- */
+static int append(const ENVELOPE *e, int result, const BYTE *added, DWORD addedLen, const BYTE *data, DWORD len,
+                  char **envText, BYTE **env, DWORD *envLen, const char *file) {
+    RECIPIENTS r = { 0 }; PRIVATE_KEY sender = { (BYTE *)e->sender, e->senderLen };
+    if (result == EU_ERROR_NONE && !(added && addedLen) && !(added = e->sender, addedLen = e->senderLen)) result = EU_ERROR_NOT_FOUND;
+    for (uint32_t i = 0; result == EU_ERROR_NONE && i < e->n; i++) {
+        char *id = malloc(e->idLen[i] + 1); memcpy(id, e->id[i], e->idLen[i]); id[e->idLen[i]] = 0;
+        result = add_recipient(&r, id);
+    }
+    if (result == EU_ERROR_NONE) result = add_recipient(&r, serial_of(added, addedLen));
+    return envelop_to(&r, result, e->flags, e->senderLen ? &sender : NULL, data, len, envText, env, envLen, file);
+}
+static int append_data(const BYTE *added, DWORD addedLen, const BYTE *data, DWORD len, const char *prevText, const BYTE *prev, DWORD prevLen,
+                       char **envText, BYTE **env, DWORD *envLen) {
+    BYTE *owned; ENVELOPE e;
+    int result = append(&e, with_envelope(prevText, prev, prevLen, &e, &owned), added, addedLen, data, len, envText, env, envLen, NULL);
+    free(owned);
+    return result;
+}
+static int append_file(const BYTE *added, DWORD addedLen, const char *file, const char *prevFile, const char *envFile) {
+    BYTE *owned, *data = NULL; DWORD len = 0; ENVELOPE e;
+    int result = with_envelope_file(prevFile, &e, &owned);
+    if (result == EU_ERROR_NONE) result = read_file(file, &data, &len);
+    result = append(&e, result, added, addedLen, data, len, NULL, NULL, NULL, envFile);
+    free(owned); free(data);
+    return result;
+}
+int EUEnvelopAppendData(const BYTE *data, DWORD len, const char *prevText, const BYTE *prev, DWORD prevLen, char **envText, BYTE **env, DWORD *envLen) {
+    return append_data(NULL, 0, data, len, prevText, prev, prevLen, envText, env, envLen);
+}
+int EUEnvelopAppendDataEx(const BYTE *data, DWORD len, const BYTE *senderCert, DWORD senderLen, const char *prevText, const BYTE *prev, DWORD prevLen,
+                          char **envText, BYTE **env, DWORD *envLen) {
+    return append_data(senderCert, senderLen, data, len, prevText, prev, prevLen, envText, env, envLen);
+}
+int EUEnvelopAppendFile(const char *file, const char *prevFile, const char *envFile) { return append_file(NULL, 0, file, prevFile, envFile); }
+int EUEnvelopAppendFileEx(const char *file, const BYTE *senderCert, DWORD senderLen, const char *prevFile, const char *envFile) {
+    return append_file(senderCert, senderLen, file, prevFile, envFile);
+}
+int EUCtxEnvelopAppendData(PRIVATE_KEY *key, const BYTE *data, DWORD len, const BYTE *senderCert, DWORD senderLen, const BYTE *prev, DWORD prevLen,
+                           BYTE **env, DWORD *envLen) {
+    (void)senderCert; (void)senderLen;
+    return key ? append_data(key->cert, key->certLen, data, len, NULL, prev, prevLen, NULL, env, envLen) : EU_ERROR_BAD_PARAMETER;
+}
+int EUCtxEnvelopAppendFile(PRIVATE_KEY *key, const char *file, const BYTE *senderCert, DWORD senderLen, const char *prevFile, const char *envFile) {
+    (void)senderCert; (void)senderLen;
+    return key ? append_file(key->cert, key->certLen, file, prevFile, envFile) : EU_ERROR_BAD_PARAMETER;
+}
+
+/* ---- contexts and private keys: a key is its certificate protected by the key's password ---- */
 int EUCtxCreate(void **context) { *context = calloc(1, sizeof(int)); return EU_ERROR_NONE; }
 int EUCtxFree(void *context) { free(context); return EU_ERROR_NONE; }
 int EUCtxSetParameter(void *context, const char *name, const void *value, DWORD size) {
     return context && name && value && size ? EU_ERROR_NONE : EU_ERROR_BAD_PARAMETER;
 }
 int EUCtxReadPrivateKeyBinary(void *context, const BYTE *key, DWORD len, const char *password, void **privateKey, SUBJECT_INFO *owner) {
+    BYTE *cert; DWORD certLen;
     if (!context || !key || !len || !password || !*password) return EU_ERROR_BAD_PARAMETER;
+    int result = EUUnprotectDataByPassword(NULL, key, len, password, &cert, &certLen);
+    if (result) return result;
     PRIVATE_KEY *pk = malloc(sizeof *pk);
-    pk->cert = copy(key, len); pk->certLen = len;
+    pk->cert = cert; pk->certLen = certLen;
     *privateKey = pk;
-    fill_info(owner, key, len, "Key owner");
+    fill_info(owner, serial_of(cert, certLen), "Key owner");
     return EU_ERROR_NONE;
+}
+/* the key media device: the file EUSignCP-key-<type>-<device>.dat in the working directory holds its key */
+typedef struct { int typeIndex, deviceIndex; char password[65]; } KEY_MEDIA;
+int EUCtxReadPrivateKey(void *context, const KEY_MEDIA *media, void **privateKey, SUBJECT_INFO *owner) {
+    char name[64]; BYTE *key; DWORD len;
+    if (!media) return EU_ERROR_BAD_PARAMETER;
+    snprintf(name, sizeof name, "EUSignCP-key-%d-%d.dat", media->typeIndex, media->deviceIndex);
+    if (read_file(name, &key, &len)) return EU_ERROR_NOT_FOUND;
+    int result = EUCtxReadPrivateKeyBinary(context, key, len, media->password, privateKey, owner);
+    free(key);
+    return result;
 }
 int EUCtxFreePrivateKey(PRIVATE_KEY *key) { if (key) { free(key->cert); free(key); } return EU_ERROR_NONE; }
 int EUCtxEnvelopData(PRIVATE_KEY *key, int n, BYTE **certs, DWORD *lens, int appendType, int signData, int appendCert,
                      const BYTE *data, DWORD len, BYTE **env, DWORD *envLen) {
-    (void)appendType; (void)signData; (void)appendCert;
-    return key ? envelop(n, certs, lens, key->cert, key->certLen, data, len, env, envLen) : EU_ERROR_BAD_PARAMETER;
+    (void)appendType; (void)signData; (void)appendCert; RECIPIENTS r = { 0 };
+    return envelop_to(&r, key ? by_certs(&r, n, certs, lens) : EU_ERROR_BAD_PARAMETER, 0, key, data, len, NULL, env, envLen, NULL);
+}
+int EUCtxEnvelopFile(PRIVATE_KEY *key, int n, BYTE **certs, DWORD *lens, int appendType, int signData, int appendCert,
+                     const char *file, const char *envFile) {
+    (void)appendType; (void)signData; (void)appendCert; RECIPIENTS r = { 0 };
+    return envelop_file_to(&r, key ? by_certs(&r, n, certs, lens) : EU_ERROR_BAD_PARAMETER, 0, key, file, envFile);
 }
 int EUCtxDevelopData(PRIVATE_KEY *key, const char *envText, const BYTE *env, DWORD envLen, const BYTE *senderCert, DWORD senderLen,
                      BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
     (void)senderCert; (void)senderLen;
     return key ? develop(envText, env, envLen, key, data, len, sender) : EU_ERROR_BAD_PARAMETER;
 }
-static int with_envelope(const char *text, const BYTE *bin, DWORD binLen, ENVELOPE *e, BYTE **owned) {
-    DWORD size; const BYTE *env = input(text, bin, binLen, &size, owned);
-    return parse_envelope(env, size, e);
+int EUCtxDevelopFile(PRIVATE_KEY *key, const char *envFile, const BYTE *senderCert, DWORD senderLen, const char *file, SUBJECT_INFO *sender) {
+    (void)senderCert; (void)senderLen;
+    return key ? develop_file(envFile, key, file, sender) : EU_ERROR_BAD_PARAMETER;
+}
+/* the sender of an envelope: its certificate, or a dynamic key */
+static int sender_info(const ENVELOPE *e, int result, int *dynamicKey, SUBJECT_INFO **info, BYTE **cert, DWORD *certLen) {
+    if (result == EU_ERROR_NONE && !e->senderLen && !(e->flags & DYNAMIC_KEY)) result = EU_ERROR_NOT_FOUND;
+    if (result == EU_ERROR_NONE) {
+        *dynamicKey = (e->flags & DYNAMIC_KEY) != 0;
+        *info = malloc(sizeof **info);
+        fill_info(*info, serial_of(e->sender, e->senderLen), e->senderLen ? "Sender" : "Dynamic key");
+        if (cert) { *cert = copy(e->sender, e->senderLen); *certLen = e->senderLen; }
+    }
+    return result;
 }
 int EUCtxGetSenderInfo(void *context, const char *text, const BYTE *bin, DWORD binLen, const BYTE *recipient, DWORD recipientLen,
                        int *dynamicKey, SUBJECT_INFO **info, BYTE **cert, DWORD *certLen) {
     (void)context; (void)recipient; (void)recipientLen;
     ENVELOPE e; BYTE *owned;
-    int result = with_envelope(text, bin, binLen, &e, &owned);
-    if (result == EU_ERROR_NONE && !e.senderLen) result = EU_ERROR_NOT_FOUND;
-    if (result == EU_ERROR_NONE) {
-        *dynamicKey = 0;
-        *info = malloc(sizeof **info); fill_info(*info, e.sender, e.senderLen, "Sender");
-        if (cert) { *cert = copy(e.sender, e.senderLen); *certLen = e.senderLen; }
-    }
+    int result = sender_info(&e, with_envelope(text, bin, binLen, &e, &owned), dynamicKey, info, cert, certLen);
     free(owned);
     return result;
 }
@@ -228,22 +450,61 @@ int EUGetSenderInfo(const char *text, const BYTE *bin, DWORD binLen, const BYTE 
                     int *dynamicKey, SUBJECT_INFO **info, BYTE **cert, DWORD *certLen) {
     return EUCtxGetSenderInfo(NULL, text, bin, binLen, recipient, recipientLen, dynamicKey, info, cert, certLen);
 }
+int EUCtxGetFileSenderInfo(void *context, const char *file, const BYTE *recipient, DWORD recipientLen,
+                           int *dynamicKey, SUBJECT_INFO **info, BYTE **cert, DWORD *certLen) {
+    (void)context; (void)recipient; (void)recipientLen;
+    ENVELOPE e; BYTE *owned;
+    int result = sender_info(&e, with_envelope_file(file, &e, &owned), dynamicKey, info, cert, certLen);
+    free(owned);
+    return result;
+}
+static int recipients_count(const ENVELOPE *e, int result, int *count) {
+    if (result == EU_ERROR_NONE) *count = (int)e->n;
+    return result;
+}
 int EUCtxGetRecipientsCount(void *context, const char *text, const BYTE *bin, DWORD binLen, int *count) {
     (void)context; ENVELOPE e; BYTE *owned;
-    int result = with_envelope(text, bin, binLen, &e, &owned);
-    if (result == EU_ERROR_NONE) *count = (int)e.n;
+    int result = recipients_count(&e, with_envelope(text, bin, binLen, &e, &owned), count);
     free(owned);
+    return result;
+}
+int EUCtxGetFileRecipientsCount(void *context, const char *file, int *count) {
+    (void)context; ENVELOPE e; BYTE *owned;
+    int result = recipients_count(&e, with_envelope_file(file, &e, &owned), count);
+    free(owned);
+    return result;
+}
+static int recipient_info(const ENVELOPE *e, int result, int index, int *type, char **issuer, char **serial, char **keyID) {
+    if (result == EU_ERROR_NONE && (index < 0 || (uint32_t)index >= e->n)) result = EU_ERROR_BAD_PARAMETER;
+    if (result == EU_ERROR_NONE) {
+        *type = 1; *issuer = dup(ISSUER); *keyID = dup("");
+        *serial = malloc(e->idLen[index] + 1); memcpy(*serial, e->id[index], e->idLen[index]); (*serial)[e->idLen[index]] = 0;
+    }
     return result;
 }
 int EUCtxGetRecipientInfo(void *context, int index, const char *text, const BYTE *bin, DWORD binLen,
                           int *type, char **issuer, char **serial, char **keyID) {
     (void)context; ENVELOPE e; BYTE *owned;
-    int result = with_envelope(text, bin, binLen, &e, &owned);
-    if (result == EU_ERROR_NONE && (index < 0 || (uint32_t)index >= e.n)) result = EU_ERROR_BAD_PARAMETER;
-    if (result == EU_ERROR_NONE) {
-        *type = 1; *issuer = dup(ISSUER); *serial = serial_of(e.cert[index], e.certLen[index]); *keyID = dup("");
-    }
+    int result = recipient_info(&e, with_envelope(text, bin, binLen, &e, &owned), index, type, issuer, serial, keyID);
     free(owned);
+    return result;
+}
+int EUCtxGetFileRecipientInfo(void *context, int index, const char *file, int *type, char **issuer, char **serial, char **keyID) {
+    (void)context; ENVELOPE e; BYTE *owned;
+    int result = recipient_info(&e, with_envelope_file(file, &e, &owned), index, type, issuer, serial, keyID);
+    free(owned);
+    return result;
+}
+
+/* ---- raw signatures: the stand-in's form is the signer's serial, a zero, and the hash it signs ---- */
+int EURawVerifyHash(const char *hashText, const BYTE *hash, DWORD hashLen, const char *signText, const BYTE *sign, DWORD signLen, SUBJECT_INFO *info) {
+    DWORD h, s; BYTE *hashOwned, *signOwned;
+    const BYTE *hashBytes = input(hashText, hash, hashLen, &h, &hashOwned), *signature = input(signText, sign, signLen, &s, &signOwned);
+    const BYTE *zero = signature ? memchr(signature, 0, s) : NULL;
+    int result = !hashBytes || !signature ? EU_ERROR_BAD_PARAMETER
+        : zero && zero > signature && (DWORD)(signature + s - zero - 1) == h && !memcmp(zero + 1, hashBytes, h) ? EU_ERROR_NONE : EU_ERROR_BAD_SIGNATURE;
+    if (result == EU_ERROR_NONE) fill_info(info, dup((const char *)signature), "Signer");
+    free(hashOwned); free(signOwned);
     return result;
 }
 
@@ -334,7 +595,7 @@ int EUSessionDecryptContinue(SESSION *session, BYTE *data, DWORD len) { return s
 int EUSessionGetPeerCertificateInfo(SESSION *session, SUBJECT_INFO *info) {
     if (!session || !session->initialized) return EU_ERROR_BAD_PARAMETER;
     BYTE peer[4]; memcpy(peer, &session->key, 4);
-    fill_info(info, peer, 4, session->isServer ? "Client" : "Server");
+    fill_info(info, serial_of(peer, 4), session->isServer ? "Client" : "Server");
     return EU_ERROR_NONE;
 }
 
