@@ -218,16 +218,12 @@ static int parse_envelope(const BYTE *env, DWORD size, ENVELOPE *e) {
     e->data = p;
     return EU_ERROR_NONE;
 }
-static int with_envelope(const char *text, const BYTE *bin, DWORD binLen, ENVELOPE *e, BYTE **owned) {
-    DWORD size; const BYTE *env = input(text, bin, binLen, &size, owned);
+/* an envelope given as a string (base64), as bytes, or (when file names one) in a file; *owned is what to free */
+static int open_envelope(const char *text, const BYTE *bin, DWORD binLen, const char *file, ENVELOPE *e, BYTE **owned) {
+    DWORD size; const BYTE *env;
+    if (file && read_file(file, owned, &size)) { *owned = NULL; return EU_ERROR_BAD_PARAMETER; }
+    env = file ? *owned : input(text, bin, binLen, &size, owned);
     return parse_envelope(env, size, e);
-}
-/* an envelope from its file, kept in *owned */
-static int with_envelope_file(const char *name, ENVELOPE *e, BYTE **owned) {
-    DWORD size;
-    int result = read_file(name, owned, &size);
-    if (result) *owned = NULL;
-    return result ? result : parse_envelope(*owned, size, e);
 }
 static int is_recipient(const ENVELOPE *e, const BYTE *cert, DWORD certLen) {
     char *serial = serial_of(cert, certLen);
@@ -240,26 +236,22 @@ static int is_recipient(const ENVELOPE *e, const BYTE *cert, DWORD certLen) {
     return found;
 }
 /* what the key's certificate (if any) may develop; the sender's info */
-static int develop_envelope(const ENVELOPE *e, const PRIVATE_KEY *key, BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
-    if (key && !is_recipient(e, key->cert, key->certLen)) return EU_ERROR_NOT_RECIPIENT;
-    *data = copy(e->data, e->len); *len = e->len; xor_stream(*data, e->len, ENVELOPE_KEY);
-    if (sender) fill_info(sender, serial_of(e->sender, e->senderLen), e->senderLen ? "Sender" : "Dynamic key");
-    return EU_ERROR_NONE;
-}
-static int develop(const char *text, const BYTE *bin, DWORD binLen, const PRIVATE_KEY *key, BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
+static int develop(const char *text, const BYTE *bin, DWORD binLen, const char *envFile, const PRIVATE_KEY *key,
+                   BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
     BYTE *owned; ENVELOPE e;
-    int result = with_envelope(text, bin, binLen, &e, &owned);
-    if (result == EU_ERROR_NONE) result = develop_envelope(&e, key, data, len, sender);
+    int result = open_envelope(text, bin, binLen, envFile, &e, &owned);
+    if (result == EU_ERROR_NONE && key && !is_recipient(&e, key->cert, key->certLen)) result = EU_ERROR_NOT_RECIPIENT;
+    if (result == EU_ERROR_NONE) {
+        *data = copy(e.data, e.len); *len = e.len; xor_stream(*data, e.len, ENVELOPE_KEY);
+        if (sender) fill_info(sender, serial_of(e.sender, e.senderLen), e.senderLen ? "Sender" : "Dynamic key");
+    }
     free(owned);
     return result;
 }
 static int develop_file(const char *envFile, const PRIVATE_KEY *key, const char *file, SUBJECT_INFO *sender) {
-    BYTE *owned, *data; DWORD len; ENVELOPE e;
-    int result = with_envelope_file(envFile, &e, &owned);
-    if (result == EU_ERROR_NONE) result = develop_envelope(&e, key, &data, &len, sender);
-    if (result == EU_ERROR_NONE) result = write_file(file, data, len);
-    free(owned);
-    return result;
+    BYTE *data; DWORD len;
+    int result = develop(NULL, NULL, 0, envFile, key, &data, &len, sender);
+    return result ? result : write_file(file, data, len);
 }
 /* the data to the recipients, as a string or bytes or (when file names the output) into a file; frees the recipients */
 static int envelop_to(RECIPIENTS *r, int result, uint32_t flags, const PRIVATE_KEY *key, const BYTE *data, DWORD len,
@@ -323,7 +315,7 @@ int EUEnvelopFileToRecipientsWithDynamicKey(int n, BYTE **certs, DWORD *lens, in
 int EUDevelopDataEx(const char *envText, const BYTE *env, DWORD envLen, const BYTE *senderCert, DWORD senderLen,
                     BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
     (void)senderCert; (void)senderLen;
-    return develop(envText, env, envLen, NULL, data, len, sender);
+    return develop(envText, env, envLen, NULL, NULL, data, len, sender);
 }
 int EUDevelopFileEx(const char *envFile, const BYTE *senderCert, DWORD senderLen, const char *file, SUBJECT_INFO *sender) {
     (void)senderCert; (void)senderLen;
@@ -332,30 +324,31 @@ int EUDevelopFileEx(const char *envFile, const BYTE *senderCert, DWORD senderLen
 
 /* ---- appending a recipient: the data enveloped again to the previous envelope's recipients and one more, the
    holder of the key (Ctx forms), else the given sender's certificate, else the certificate the envelope carries ---- */
-static int append(const ENVELOPE *e, int result, const BYTE *added, DWORD addedLen, const BYTE *data, DWORD len,
-                  char **envText, BYTE **env, DWORD *envLen, const char *file) {
-    RECIPIENTS r = { 0 }; PRIVATE_KEY sender = { (BYTE *)e->sender, e->senderLen };
-    if (result == EU_ERROR_NONE && !(added && addedLen) && !(added = e->sender, addedLen = e->senderLen)) result = EU_ERROR_NOT_FOUND;
-    for (uint32_t i = 0; result == EU_ERROR_NONE && i < e->n; i++) {
-        char *id = malloc(e->idLen[i] + 1); memcpy(id, e->id[i], e->idLen[i]); id[e->idLen[i]] = 0;
+static int append(const BYTE *added, DWORD addedLen, const BYTE *data, DWORD len, const char *prevText, const BYTE *prev, DWORD prevLen,
+                  const char *prevFile, char **envText, BYTE **env, DWORD *envLen, const char *file) {
+    RECIPIENTS r = { 0 }; BYTE *owned; ENVELOPE e = { 0 };
+    int result = open_envelope(prevText, prev, prevLen, prevFile, &e, &owned);
+    PRIVATE_KEY sender = { (BYTE *)e.sender, e.senderLen };
+    if (result == EU_ERROR_NONE && !(added && addedLen) && !(added = e.sender, addedLen = e.senderLen)) result = EU_ERROR_NOT_FOUND;
+    for (uint32_t i = 0; result == EU_ERROR_NONE && i < e.n; i++) {
+        char *id = malloc(e.idLen[i] + 1); memcpy(id, e.id[i], e.idLen[i]); id[e.idLen[i]] = 0;
         result = add_recipient(&r, id);
     }
     if (result == EU_ERROR_NONE) result = add_recipient(&r, serial_of(added, addedLen));
-    return envelop_to(&r, result, e->flags, e->senderLen ? &sender : NULL, data, len, envText, env, envLen, file);
-}
-static int append_data(const BYTE *added, DWORD addedLen, const BYTE *data, DWORD len, const char *prevText, const BYTE *prev, DWORD prevLen,
-                       char **envText, BYTE **env, DWORD *envLen) {
-    BYTE *owned; ENVELOPE e;
-    int result = append(&e, with_envelope(prevText, prev, prevLen, &e, &owned), added, addedLen, data, len, envText, env, envLen, NULL);
+    result = envelop_to(&r, result, e.flags, e.senderLen ? &sender : NULL, data, len, envText, env, envLen, file);
     free(owned);
     return result;
 }
+static int append_data(const BYTE *added, DWORD addedLen, const BYTE *data, DWORD len, const char *prevText, const BYTE *prev, DWORD prevLen,
+                       char **envText, BYTE **env, DWORD *envLen) {
+    return append(added, addedLen, data, len, prevText, prev, prevLen, NULL, envText, env, envLen, NULL);
+}
 static int append_file(const BYTE *added, DWORD addedLen, const char *file, const char *prevFile, const char *envFile) {
-    BYTE *owned, *data = NULL; DWORD len = 0; ENVELOPE e;
-    int result = with_envelope_file(prevFile, &e, &owned);
-    if (result == EU_ERROR_NONE) result = read_file(file, &data, &len);
-    result = append(&e, result, added, addedLen, data, len, NULL, NULL, NULL, envFile);
-    free(owned); free(data);
+    BYTE *data; DWORD len;
+    int result = read_file(file, &data, &len);
+    if (result) return result;
+    result = append(added, addedLen, data, len, NULL, NULL, 0, prevFile, NULL, NULL, NULL, envFile);
+    free(data);
     return result;
 }
 int EUEnvelopAppendData(const BYTE *data, DWORD len, const char *prevText, const BYTE *prev, DWORD prevLen, char **envText, BYTE **env, DWORD *envLen) {
@@ -421,30 +414,31 @@ int EUCtxEnvelopFile(PRIVATE_KEY *key, int n, BYTE **certs, DWORD *lens, int app
 int EUCtxDevelopData(PRIVATE_KEY *key, const char *envText, const BYTE *env, DWORD envLen, const BYTE *senderCert, DWORD senderLen,
                      BYTE **data, DWORD *len, SUBJECT_INFO *sender) {
     (void)senderCert; (void)senderLen;
-    return key ? develop(envText, env, envLen, key, data, len, sender) : EU_ERROR_BAD_PARAMETER;
+    return key ? develop(envText, env, envLen, NULL, key, data, len, sender) : EU_ERROR_BAD_PARAMETER;
 }
 int EUCtxDevelopFile(PRIVATE_KEY *key, const char *envFile, const BYTE *senderCert, DWORD senderLen, const char *file, SUBJECT_INFO *sender) {
     (void)senderCert; (void)senderLen;
     return key ? develop_file(envFile, key, file, sender) : EU_ERROR_BAD_PARAMETER;
 }
 /* the sender of an envelope: its certificate, or a dynamic key */
-static int sender_info(const ENVELOPE *e, int result, int *dynamicKey, SUBJECT_INFO **info, BYTE **cert, DWORD *certLen) {
-    if (result == EU_ERROR_NONE && !e->senderLen && !(e->flags & DYNAMIC_KEY)) result = EU_ERROR_NOT_FOUND;
+static int sender_info(const char *text, const BYTE *bin, DWORD binLen, const char *file,
+                       int *dynamicKey, SUBJECT_INFO **info, BYTE **cert, DWORD *certLen) {
+    BYTE *owned; ENVELOPE e;
+    int result = open_envelope(text, bin, binLen, file, &e, &owned);
+    if (result == EU_ERROR_NONE && !e.senderLen && !(e.flags & DYNAMIC_KEY)) result = EU_ERROR_NOT_FOUND;
     if (result == EU_ERROR_NONE) {
-        *dynamicKey = (e->flags & DYNAMIC_KEY) != 0;
+        *dynamicKey = (e.flags & DYNAMIC_KEY) != 0;
         *info = malloc(sizeof **info);
-        fill_info(*info, serial_of(e->sender, e->senderLen), e->senderLen ? "Sender" : "Dynamic key");
-        if (cert) { *cert = copy(e->sender, e->senderLen); *certLen = e->senderLen; }
+        fill_info(*info, serial_of(e.sender, e.senderLen), e.senderLen ? "Sender" : "Dynamic key");
+        if (cert) { *cert = copy(e.sender, e.senderLen); *certLen = e.senderLen; }
     }
+    free(owned);
     return result;
 }
 int EUCtxGetSenderInfo(void *context, const char *text, const BYTE *bin, DWORD binLen, const BYTE *recipient, DWORD recipientLen,
                        int *dynamicKey, SUBJECT_INFO **info, BYTE **cert, DWORD *certLen) {
     (void)context; (void)recipient; (void)recipientLen;
-    ENVELOPE e; BYTE *owned;
-    int result = sender_info(&e, with_envelope(text, bin, binLen, &e, &owned), dynamicKey, info, cert, certLen);
-    free(owned);
-    return result;
+    return sender_info(text, bin, binLen, NULL, dynamicKey, info, cert, certLen);
 }
 int EUGetSenderInfo(const char *text, const BYTE *bin, DWORD binLen, const BYTE *recipient, DWORD recipientLen,
                     int *dynamicKey, SUBJECT_INFO **info, BYTE **cert, DWORD *certLen) {
@@ -453,47 +447,43 @@ int EUGetSenderInfo(const char *text, const BYTE *bin, DWORD binLen, const BYTE 
 int EUCtxGetFileSenderInfo(void *context, const char *file, const BYTE *recipient, DWORD recipientLen,
                            int *dynamicKey, SUBJECT_INFO **info, BYTE **cert, DWORD *certLen) {
     (void)context; (void)recipient; (void)recipientLen;
-    ENVELOPE e; BYTE *owned;
-    int result = sender_info(&e, with_envelope_file(file, &e, &owned), dynamicKey, info, cert, certLen);
-    free(owned);
-    return result;
+    return sender_info(NULL, NULL, 0, file, dynamicKey, info, cert, certLen);
 }
-static int recipients_count(const ENVELOPE *e, int result, int *count) {
-    if (result == EU_ERROR_NONE) *count = (int)e->n;
+static int recipients_count(const char *text, const BYTE *bin, DWORD binLen, const char *file, int *count) {
+    BYTE *owned; ENVELOPE e;
+    int result = open_envelope(text, bin, binLen, file, &e, &owned);
+    if (result == EU_ERROR_NONE) *count = (int)e.n;
+    free(owned);
     return result;
 }
 int EUCtxGetRecipientsCount(void *context, const char *text, const BYTE *bin, DWORD binLen, int *count) {
-    (void)context; ENVELOPE e; BYTE *owned;
-    int result = recipients_count(&e, with_envelope(text, bin, binLen, &e, &owned), count);
-    free(owned);
-    return result;
+    (void)context;
+    return recipients_count(text, bin, binLen, NULL, count);
 }
 int EUCtxGetFileRecipientsCount(void *context, const char *file, int *count) {
-    (void)context; ENVELOPE e; BYTE *owned;
-    int result = recipients_count(&e, with_envelope_file(file, &e, &owned), count);
-    free(owned);
-    return result;
+    (void)context;
+    return recipients_count(NULL, NULL, 0, file, count);
 }
-static int recipient_info(const ENVELOPE *e, int result, int index, int *type, char **issuer, char **serial, char **keyID) {
-    if (result == EU_ERROR_NONE && (index < 0 || (uint32_t)index >= e->n)) result = EU_ERROR_BAD_PARAMETER;
+static int recipient_info(const char *text, const BYTE *bin, DWORD binLen, const char *file, int index,
+                          int *type, char **issuer, char **serial, char **keyID) {
+    BYTE *owned; ENVELOPE e;
+    int result = open_envelope(text, bin, binLen, file, &e, &owned);
+    if (result == EU_ERROR_NONE && (index < 0 || (uint32_t)index >= e.n)) result = EU_ERROR_BAD_PARAMETER;
     if (result == EU_ERROR_NONE) {
         *type = 1; *issuer = dup(ISSUER); *keyID = dup("");
-        *serial = malloc(e->idLen[index] + 1); memcpy(*serial, e->id[index], e->idLen[index]); (*serial)[e->idLen[index]] = 0;
+        *serial = malloc(e.idLen[index] + 1); memcpy(*serial, e.id[index], e.idLen[index]); (*serial)[e.idLen[index]] = 0;
     }
+    free(owned);
     return result;
 }
 int EUCtxGetRecipientInfo(void *context, int index, const char *text, const BYTE *bin, DWORD binLen,
                           int *type, char **issuer, char **serial, char **keyID) {
-    (void)context; ENVELOPE e; BYTE *owned;
-    int result = recipient_info(&e, with_envelope(text, bin, binLen, &e, &owned), index, type, issuer, serial, keyID);
-    free(owned);
-    return result;
+    (void)context;
+    return recipient_info(text, bin, binLen, NULL, index, type, issuer, serial, keyID);
 }
 int EUCtxGetFileRecipientInfo(void *context, int index, const char *file, int *type, char **issuer, char **serial, char **keyID) {
-    (void)context; ENVELOPE e; BYTE *owned;
-    int result = recipient_info(&e, with_envelope_file(file, &e, &owned), index, type, issuer, serial, keyID);
-    free(owned);
-    return result;
+    (void)context;
+    return recipient_info(NULL, NULL, 0, file, index, type, issuer, serial, keyID);
 }
 
 /* ---- raw signatures: the stand-in's form is the signer's serial, a zero, and the hash it signs ---- */
