@@ -169,6 +169,7 @@ namespace System.Data.OleDb
         public bool Read() => _reader.Read();
         public int GetInt32(int ordinal) => Convert.ToInt32(_reader.GetValue(ordinal));
         public string GetString(int ordinal) => _reader.GetString(ordinal);
+        public bool IsDBNull(int ordinal) => _reader.IsDBNull(ordinal);
         public int GetOrdinal(string name) => _reader.GetOrdinal(name);
         public long GetBytes(int ordinal, long dataOffset, byte[] buffer, int bufferOffset, int length) => _reader.GetBytes(ordinal, dataOffset, buffer, bufferOffset, length);
 

@@ -43,7 +43,7 @@ namespace ExecutableUpdates
 					while (reader.Read())
 					{
 						int id = reader.GetInt32(0);
-						String fileName = reader.GetString(1);
+						String fileName = reader.IsDBNull(1) ? null : reader.GetString(1);
 						if (!String.IsNullOrEmpty(fileName))
 							repDict.Add(fileName, id);
 					}
