@@ -211,7 +211,7 @@ namespace ClientCommunicationService.Source
                     waitingEmptyResponse: true
                 );
 
-                if (result.status_code == 401)
+                if (result.status_code < 200 || result.status_code >= 300)
                 {
                     return false;
                 }
