@@ -119,7 +119,7 @@ namespace CSPLibNET
 				}
 				array.closePrinter();
 			}
-			else if (value is IFormattable)
+			else if (value is IFormattable && !(value is Enum))
 				buf.Append(((IFormattable)value).ToString(null, CultureInfo.InvariantCulture));
 			else
 				buf.Append(Quote(value.ToString()));
