@@ -25,10 +25,12 @@ public class AnyString : Token
 
 	public override void DecodeBody(bytesource src) {
 		if (hastag == 12) value = StrFromUTF8(src.getBytes());
+		else if (hastag == 30) value = Encoding.BigEndianUnicode.GetString(src.getBytes());
 		else value = StrFromIA5(src.getBytes());
 	}
 	public override void EncodeBody(bytesink buf) {
 		if (hastag == 12) buf.append(StrToUTF8(value));
+		else if (hastag == 30) buf.append(Encoding.BigEndianUnicode.GetBytes(value));
 		else buf.append(StrToIA5(value));
 	}
 	public override void PrintBody(StringBuilder buf, String indent) { buf.Append(value); }
