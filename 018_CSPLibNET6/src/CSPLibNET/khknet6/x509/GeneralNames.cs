@@ -32,6 +32,8 @@ namespace CSPLibNET
 		public RDNSequence getDirectoryName(int skipcount)
 		{
 			GeneralName sel = (GeneralName) @get(0x11F84, skipcount);
+			if (sel == null)
+				return null;
 			return sel.getDirectoryName();
 		}
 
