@@ -101,6 +101,10 @@ namespace CSPLibNET
 			n = p.domain.N;
 			bp = p.domain.G;
 			m = curve.FieldSize;
+			F2mCurve fc = (F2mCurve)curve;
+			poly = fc.IsTrinomial() ? new[] { fc.K1 } : new[] { fc.K1, fc.K2, fc.K3 };
+			a = curve.A.ToBigInteger();
+			b = curve.B.ToBigInteger();
 		}
 
 		/// <summary>A curve y^2 + xy = x^3 + ax^2 + b over GF(2^m) with the polynomial x^m + x^k (+ x^j + x^i) + 1.</summary>
@@ -206,7 +210,7 @@ namespace CSPLibNET
 		{
 			BigInteger d = privateKey.toBigInteger();
 			if (kf != 0)
-				d = d.Multiply(curve.Cofactor ?? BigInteger.One).Mod(n);
+				d = d.Multiply(curve.Cofactor ?? BigInteger.One);
 			ECPoint s = publicKey.point.Multiply(d).Normalize();
 			return new BinaryBuffer(s.AffineXCoord.ToBigInteger(), (m + 7) / 8).bytes;
 		}
