@@ -114,6 +114,7 @@ namespace CSPLibNET
 			bor.responses.clear();
 			bor.includeCert = includeCert;
 			bor.includeVersion = includeVersion;
+			bor.signerIdent = signerIdent;
             
             if (certInfos != null)
             {
