@@ -46,7 +46,7 @@ namespace CSPLibNET
                     SafeContents sfc = new SafeContents();
                     for (int i = 0, cdlen = certs.Length; i < cdlen; i++)
                     {
-                        ShroudedKeyBag safeBag = (ShroudedKeyBag)sfc.put(ShroudedKeyBag.getoid());
+                        CertificateBag safeBag = (CertificateBag)sfc.put(CertificateBag.getoid());
                         safeBag.value = certs[i];
                     }
                     try
