@@ -70,6 +70,7 @@ namespace CSPLibNET
 				if (hasherAlg != null)
 				{
 					ObjectToken hasherToken = new ObjectToken(hasherAlg);
+					hasherToken.getObjectAnyway();
 					if (hasherToken.getObject() is Interface.Hasher)
 					{
 						Interface.Hasher md = (Interface.Hasher) hasherToken.getObject();
@@ -98,9 +99,9 @@ namespace CSPLibNET
 
 		public virtual byte[] EncryptKey(byte[] key)
 		{
-			if (alg is Interface.Cypher)
+			if (alg.getObject() is Interface.Cypher)
 			{
-				return ((Interface.Cypher) alg).Encrypt(key, getBytes());
+				return ((Interface.Cypher) alg.getObject()).Encrypt(key, getBytes());
 			}
 			else
 			{
