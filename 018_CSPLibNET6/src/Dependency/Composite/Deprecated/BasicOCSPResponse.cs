@@ -184,9 +184,9 @@ namespace CSPLibNET
                 if (c == null) continue;
 
                 if (responderID.index == 0 && ! byName.EqualsTo(c.subject))
-                    break;
+                    continue;
                 if (responderID.index == 1 && ! Codec.Equals(byKey.value, c.getSubjectKeyId()))
-                    break;
+                    continue;
                 if (responderID.index == -1)
                     break;
 
