@@ -855,8 +855,8 @@ namespace CSPLibNET
 			}
 			// Create curve
 			Org.BouncyCastle.Math.BigInteger p = Org.BouncyCastle.Math.Field.FiniteFields.GetPrimeField(new Org.BouncyCastle.Math.BigInteger(((PrimeFieldId)fieldId.getObject()).getBytes())).Characteristic;
-			Org.BouncyCastle.Math.BigInteger A = new Org.BouncyCastle.Math.BigInteger(parA.getValue());
-			Org.BouncyCastle.Math.BigInteger B = new Org.BouncyCastle.Math.BigInteger(parB.getValue());
+			Org.BouncyCastle.Math.BigInteger A = new Org.BouncyCastle.Math.BigInteger(1, parA.getValue());
+			Org.BouncyCastle.Math.BigInteger B = new Org.BouncyCastle.Math.BigInteger(1, parB.getValue());
 			byte[] S = seed.getValue();
 			Org.BouncyCastle.Math.BigInteger N = new Org.BouncyCastle.Math.BigInteger(parN.getValue());
 			Org.BouncyCastle.Math.BigInteger H = new Org.BouncyCastle.Math.BigInteger(parCF.getValue());
