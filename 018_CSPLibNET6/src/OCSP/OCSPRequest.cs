@@ -47,7 +47,7 @@ namespace CSPLibNET
 
         public void Import(Certificate cert) {
             if(includeVersion){
-                version.value = 1;
+                version.value = 0;
             } else {
                 version.optional();
             }
@@ -73,7 +73,7 @@ namespace CSPLibNET
 
         public void Import(Certificate[] certs) {
             if(includeVersion){
-                version.value = 1;
+                version.value = 0;
             } else {
                 version.optional();
             }
@@ -165,9 +165,6 @@ namespace CSPLibNET
                     certs.add((Certificate)Codec.copy(signer));
                 }else{
                     certs.optional();
-                }
-                if(signer != null) {
-                    certs.add((Token)Codec.copy(signer));
                 }
 
                 signatureAlg.CreateObject(signer.GetPublicKeyOID());
