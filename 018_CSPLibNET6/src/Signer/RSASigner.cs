@@ -92,8 +92,14 @@ namespace CSPLibNET
             byte[] em = new byte[emlen];
             Int32 i = 0;
             em[i++] = header;
+            byte[] rnd = new byte[1];
+            System.Security.Cryptography.RandomNumberGenerator rng = System.Security.Cryptography.RandomNumberGenerator.Create();
             for( ; i< emlen-m.Length-1; i++) {
             	em[i] = 0xFF;
+            	if (header == 2) {
+            		do { rng.GetBytes(rnd); } while (rnd[0] == 0);
+            		em[i] = rnd[0];
+            	}
             }
             em[i++] = 0x00;
             for (Int32 j = 0; j < m.Length; j++) {
