@@ -62,7 +62,7 @@ namespace CSPLibNET
 					{
 						arr.startField();
 						var c = arr.openObjectPrinter();
-						int crl = crlStored[i];
+						int crl = crlStored != null ? crlStored[i] : 0;
 						if (crl > 0) c.printField("index", crl);
 						c.printField("value", (JsonPrinter.Printable)CADES.getCrlReference(crlRefs[i]));
 						c.closePrinter();
@@ -80,7 +80,7 @@ namespace CSPLibNET
 					{
 						arr.startField();
 						var c = arr.openObjectPrinter();
-						int ocsp = ocspStored[i];
+						int ocsp = ocspStored != null ? ocspStored[i] : 0;
 						if (ocsp > 0) c.printField("index", ocsp);
 						c.printField("value", (JsonPrinter.Printable)CADES.getOcspReference(ocspRefs[i]));
 						c.closePrinter();
