@@ -487,7 +487,7 @@ namespace CSPLibNET
 
             ci.pkAlgOid = pkinfo.alg.getoid();
             ci.pkAlg = CSP.OidToAlg(pkinfo.alg.getSignerOID());
-            ci.issuerName = ExportSubjectInfo(issuer, extensions);
+            ci.issuerName = ExportSubjectInfo(issuer, null);
 
             List<String> strExtKeyUsage = new List<String>();
             ci.extKeyUsage = ExportExtendedKeyUsage(extensions, strExtKeyUsage);
