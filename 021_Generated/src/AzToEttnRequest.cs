@@ -172,13 +172,13 @@ namespace eCmrXmlLibrary
                 Expires = list[1].Value("T10RXXXXSIGNRNTRCEXPIRES")
             };
             string sn = list[1].Value("T10RXXXXSIGNRNTRC");
-            if (_passportRegex.IsMatch(sn))
+            if (sn != null && _passportRegex.IsMatch(sn))
             {
                 i79.Type = IdentificationTypeEnum.PASSPORT;
                 i79.Series = sn.Substring(0, 2);
                 i79.SeriesNo = sn.Substring(2);
             }
-            else if (_ipnRegex.IsMatch(sn))
+            else if (sn != null && _ipnRegex.IsMatch(sn))
             {
                 i79.Type = IdentificationTypeEnum.RNOKPP;
                 i79.SeriesNo = sn;
@@ -215,14 +215,14 @@ namespace eCmrXmlLibrary
                 {
                     Expires = d.Value("DRIVERCERTEXPIRES")
                 };
-                string sn = d.Value("DRIVERNUMCERT");
+                string sn = d.Value("DRIVERNUMCERT") ?? "";
                 d79.Series = new string(sn.Where(c => Char.IsLetter(c)).ToArray());
                 d79.SeriesNo = new string(sn.Where(c => Char.IsDigit(c)).ToArray());
                 d79.Type = IdentificationTypeEnum.DRIVERS_LICENSE;
                 r.Identification.Add(d79);
                 o.Representative.Add(r);
             }
-            return o;
+            return d.ContainsKey(prefix + "ID") ? o : null;
         }
 
         private Actor FillActor(string prefix, string table, Dictionary<string, string> d, List<Dictionary<string, string>> list)
@@ -251,15 +251,19 @@ namespace eCmrXmlLibrary
                             Expires = list[i].Value(table + "RNTRCEXPIRES")
                         };
                         string sn = list[i].Value(table + "RNTRC");
-                        if (_passportRegex.IsMatch(sn))
+                        if (sn != null && _passportRegex.IsMatch(sn))
                         {
                             i79.Type = IdentificationTypeEnum.PASSPORT;
                             i79.Series = sn.Substring(0, 2);
                             i79.SeriesNo = sn.Substring(2);
                         }
-                        else if (_ipnRegex.IsMatch(sn))
+                        else if (sn != null && _ipnRegex.IsMatch(sn))
                         {
                             i79.Type = IdentificationTypeEnum.RNOKPP;
+                            i79.SeriesNo = sn;
+                        }
+                        else
+                        {
                             i79.SeriesNo = sn;
                         }
 
@@ -268,7 +272,7 @@ namespace eCmrXmlLibrary
                     o.Representative.Add(r);
                 }
             }
-            return o;
+            return d.ContainsKey(prefix + "ID") ? o : null;
         }
 
         private EttnTypeEnum GetEttnType(string value)
