@@ -17,6 +17,7 @@ namespace eCmrXmlLibrary
     /// </summary>
     internal class EcmrToAz
     {
+        private static readonly XmlSerializer BodySerializer = new XmlSerializer(typeof(DBody), new XmlRootAttribute("DECLARBODY"));
         public byte[] Convert(byte[] ecmrXml, ConvertInfo convertInfo)
         {
             return GetBytes(Fill(Read(ecmrXml), convertInfo));
@@ -283,9 +284,13 @@ namespace eCmrXmlLibrary
 
         private void FillReferencedDocuments(DBody body, ReferencedDocumentType[] documents)
         {
-            foreach (var table in documents.GroupBy(d => "T" + d.TypeCode.Value.GetXmlEnumAttributeValueFromEnum() + "RXXXX"))
+            foreach (var table in documents.GroupBy(d =>
             {
-                string prefix = body.GetType().GetProperty(table.Key + "REFERENCEDDOCSTYPE") != null ? table.Key : "T3RXXXX";
+                string key = "T" + d.TypeCode.Value.GetXmlEnumAttributeValueFromEnum() + "RXXXX";
+                return body.GetType().GetProperty(key + "REFERENCEDDOCSTYPE") != null ? key : "T3RXXXX";
+            }))
+            {
+                string prefix = table.Key;
                 ReferencedDocumentType[] rows = table.ToArray();
                 Rows(body, rows.Length, prefix + "REFERENCEDDOCS");
                 for (int i = 0; i < rows.Length; i++)
@@ -315,7 +320,8 @@ namespace eCmrXmlLibrary
                     body.Set(parties[p] + "RNTRC", Text(certifying[p].ID), i);
                     body.Set(parties[p] + "POST", Text(certifying[p].Name), i);
                     body.Set(parties[p] + "NAME", Text(certifying[p].DefinedTradeContact?.PersonName), i);
-                    body.Set(parties[p] + "ROLECODE", certifying[p].RoleCode[0].Value.ToString(), i);
+                    if (certifying[p].RoleCode != null && certifying[p].RoleCode.Length > 0)
+                        body.Set(parties[p] + "ROLECODE", certifying[p].RoleCode[0].Value.ToString(), i);
                 }
             }
         }
@@ -333,10 +339,12 @@ namespace eCmrXmlLibrary
                 body.Set("T5RXXXXG1", item.SequenceNumeric.Value, 0, i);
                 body.Set("T5RXXXXG2", Text(item.NatureIdentificationTransportCargo), i);
                 body.Set("T5RXXXXG3", Text(package?.Type), i);
-                body.Set("T5RXXXXG4", package.ItemQuantity.Value, 0, i);
+                if (package != null)
+                    body.Set("T5RXXXXG4", package.ItemQuantity.Value, 0, i);
                 body.Set("T5RXXXXG5", item.TariffQuantity.Value, 2, i);
                 body.Set("T5RXXXXG6", item.InvoiceAmount.Value, 2, i);
-                body.Set("T5RXXXXG7", package.TypeCode[0].Value.GetXmlEnumAttributeValueFromEnum(), i);
+                if (package != null)
+                    body.Set("T5RXXXXG7", package.TypeCode[0].Value.GetXmlEnumAttributeValueFromEnum(), i);
                 body.Set("T5RXXXXG9", item.GrossWeightMeasure.Value, 1, i);
                 body.Set("T50RXXXXUKTZED", Text(item.GlobalID), i);
                 body.Set("T50RXXXXGDANGEROUSCODE", Text(dangerous?.UNDGIdentificationCode), i);
@@ -491,7 +499,7 @@ namespace eCmrXmlLibrary
                 OmitUnset(body);
                 using (XmlWriter xw = XmlWriter.Create(ms, settings))
                 {
-                    new XmlSerializer(typeof(DBody), new XmlRootAttribute("DECLARBODY")).Serialize(xw, body);
+                    BodySerializer.Serialize(xw, body);
                 }
                 return ms.ToArray();
             }
