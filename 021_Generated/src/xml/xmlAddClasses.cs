@@ -82,7 +82,7 @@ namespace eCmrXml
     {
 
         /// <remarks/>
-        [System.Xml.Serialization.XmlAttributeAttribute(DataType="token")]
+        [System.Xml.Serialization.XmlAttributeAttribute()]
         public ChargePayingPartyRoleCodeListAgencyIDContentType listAgencyID { get; set; }
 
         /// <remarks/>
