@@ -333,7 +333,7 @@ namespace ExecutableUpdates
                                     }
                             }
 
-                            if (string.IsNullOrEmpty(edrpou))
+                            if (edrpou == null)
                             {
                                 
                                 try
