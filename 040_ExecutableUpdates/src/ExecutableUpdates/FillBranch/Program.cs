@@ -222,6 +222,7 @@ namespace ExecutableUpdates
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex);
+                            throw;
                         }
                 }
 
