@@ -157,6 +157,7 @@ namespace ExecutableUpdates
 						}
 			}
 
+			reports.Sort((a, b) => String.CompareOrdinal(a.FileName, b.FileName));
 			Debug.WriteLine("Reports info done " + DateTime.Now);
 
 			List<TaxBill> taxBills = new List<TaxBill>();
@@ -177,6 +178,7 @@ namespace ExecutableUpdates
 							taxBills.Add(taxBill);
 						}
 			}
+			taxBills.Sort((a, b) => String.CompareOrdinal(a.FileName, b.FileName));
 			Debug.WriteLine("Taxbills info done " + DateTime.Now);
 
 			using (OleDbConnection connection = GetUserConnection())
