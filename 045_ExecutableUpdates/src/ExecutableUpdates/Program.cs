@@ -111,8 +111,8 @@ namespace ExecutableUpdates
         {
             return correction.TaxBillNumber == potentialTaxBill.Number 
                 && correction.TaxBillDate.Equals(potentialTaxBill.ReportDate)
-                && (potentialTaxBill.TaxBillNumber == null ||
-                    potentialTaxBill.TaxBillNumber == "" && 
+                && ((potentialTaxBill.TaxBillNumber == null ||
+                    potentialTaxBill.TaxBillNumber == "") && 
                         potentialTaxBill.FileName.Contains(GetReportCodeMask(correction)) &&
                         correction.OrgId.Equals(potentialTaxBill.OrgId) &&
                         correction.BuyerId.Equals(potentialTaxBill.BuyerId));
