@@ -98,28 +98,20 @@ namespace ExecutableUpdates
                     return;
 
                 updateCommand.Transaction = transaction;
-                updateCommand.CommandText = "UPDATE [Employees] SET [ProfessionId] = @NP WHERE [ProfessionId] = @OP";
-                DbParameter newParameter, oldParameter;
-                if (sqlite)
-                {
-                    newParameter = new SQLiteParameter("@NP", DbType.Int64);
-                    oldParameter = new SQLiteParameter("@OP", DbType.Int64);
-                }
-                else
-                {
-                    newParameter = new SqlParameter("@NP", SqlDbType.Int);
-                    oldParameter = new SqlParameter("@OP", SqlDbType.Int);
-                }
-                updateCommand.Parameters.AddRange(new[] { newParameter, oldParameter });
 
+                var cases = new System.Text.StringBuilder();
                 foreach (var professionId in professionIds)
                 {
                     var newId = Redirect.Value(professionId);
                     if (!newId.HasValue)
                         continue;
-                    newParameter.Value = newId.Value;
-                    oldParameter.Value = professionId;
 
+                    cases.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, " WHEN {0} THEN {1}", professionId, newId.Value);
+                }
+
+                if (cases.Length > 0)
+                {
+                    updateCommand.CommandText = "UPDATE [Employees] SET [ProfessionId] = CASE [ProfessionId]" + cases + " ELSE [ProfessionId] END";
                     updateCommand.ExecuteNonQuery();
                 }
 
