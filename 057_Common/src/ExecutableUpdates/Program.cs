@@ -18,8 +18,8 @@ namespace ExecutableUpdates {
                         CalculateMessagesHash(userCnn, sha1Provider);
                     }
                 }
-            } catch (Exception) {
-                return new Tuple<int, Exception>(0, null);
+            } catch (Exception ex) {
+                return new Tuple<int, Exception>(0, ex);
             }
             return new Tuple<int, Exception>(0, null);
         }
