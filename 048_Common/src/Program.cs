@@ -124,6 +124,7 @@ namespace ExecutableUpdates
                         catch (Exception ex)
                         {
                             Console.WriteLine(ex);
+                            throw;
                         }
                 }
 

@@ -135,6 +135,7 @@ namespace ExecutableUpdates
                         catch (Exception ex)
                         {
 				        	Console.WriteLine(ex);
+				        	throw;
                         }
 			        }
 			    }

@@ -156,6 +156,7 @@ namespace ExecutableUpdates
                                     catch (Exception e)
                                     {
                                         Console.WriteLine(e);
+                                        throw;
                                     }
                                 }
                             }

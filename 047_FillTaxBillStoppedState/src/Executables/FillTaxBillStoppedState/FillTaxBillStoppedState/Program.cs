@@ -128,6 +128,7 @@ namespace ExecutableUpdates
                             catch (Exception ex)
                             {
                                 Console.WriteLine(ex);
+                                throw;
                             }
                         }
                     }

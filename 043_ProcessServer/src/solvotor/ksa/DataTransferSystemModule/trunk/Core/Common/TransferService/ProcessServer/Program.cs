@@ -165,6 +165,7 @@ namespace ExecutableUpdates
                             catch (Exception e)
                             {
                                 Console.WriteLine(e);
+                                throw;
                             }
                         }
                     }
