@@ -332,7 +332,7 @@ namespace ExecutableUpdates
 													}
 												}
 
-												if (!string.IsNullOrEmpty(gnauEdrpou))
+												if (gnauEdrpou != null)
 												{
 													if (string.CompareOrdinal(item.Edrpou, gnauEdrpou) != 0)
 													{

@@ -272,7 +272,7 @@ namespace ExecutableUpdates
                                 }
                             }
 
-                            if (!String.IsNullOrEmpty(edrpou))
+                            if (edrpou != null)
                             {
 
                                 if (String.CompareOrdinal(item.Edrpou, edrpou) != 0)

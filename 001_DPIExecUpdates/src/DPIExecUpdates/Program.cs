@@ -978,7 +978,7 @@ namespace ExecutableUpdates
                             }
                         }
 
-                        if (!String.IsNullOrEmpty(oldEdrpou))
+                        if (oldEdrpou != null)
                         {
                             if (String.CompareOrdinal(item.Edrpou, oldEdrpou) != 0)
                             {

@@ -376,7 +376,7 @@ namespace ExecutableUpdates
                         }
                     }
 
-                    if (!string.IsNullOrEmpty(oldEdrpou))
+                    if (oldEdrpou != null)
                     {
                         if (string.CompareOrdinal(rit.Edrpou, oldEdrpou) != 0)
                         {

@@ -566,7 +566,7 @@ namespace ExecutableUpdates
                                     id = Convert.ToInt64(dataReader["ID"]);
                                 }
                             }
-                            if (!string.IsNullOrEmpty(edrpou))
+                            if (edrpou != null)
                             {
                                 if (
                                     string.CompareOrdinal(item.Edrpou, edrpou) != 0)

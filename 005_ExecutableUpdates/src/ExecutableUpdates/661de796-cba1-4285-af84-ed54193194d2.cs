@@ -278,7 +278,7 @@ namespace ExecutableUpdates
                                                     }
                                                 }
 
-                                                if (string.IsNullOrEmpty(edrpou))
+                                                if (edrpou == null)
                                                 {
                                                     try
                                                     {

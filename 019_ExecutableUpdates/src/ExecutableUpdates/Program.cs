@@ -533,7 +533,7 @@ namespace ExecutableUpdates
 						}
 					}
 					
-					if (!string.IsNullOrEmpty(edrpou))
+					if (edrpou != null)
 					{
 						if (string.CompareOrdinal(renewItem.Edrpou, edrpou) != 0)
 						{

@@ -253,7 +253,7 @@ namespace ExecutableUpdates
                             inspectionId = Convert.ToInt64(reader["ID"]);
                         }
                     }
-                    if (!string.IsNullOrEmpty(edrpou))
+                    if (edrpou != null)
                     {
                         if (string.CompareOrdinal(departament.Edrpou, edrpou) != 0)
                         {

@@ -485,7 +485,7 @@ namespace ExecutableUpdates
                                 }
                             }
 
-                            if (!string.IsNullOrEmpty(codedEdrpou))
+                            if (codedEdrpou != null)
                             {
                                 if (string.CompareOrdinal(renewItem.Edrpou, codedEdrpou) != 0)
                                 {

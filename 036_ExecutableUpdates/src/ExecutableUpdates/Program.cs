@@ -258,7 +258,7 @@ namespace ExecutableUpdates
                             iid = Convert.ToInt64(rdr["ID"]);
                         }
                     }
-                    if (!String.IsNullOrEmpty(edrpou))
+                    if (edrpou != null)
                     {
                         if (0 != String.CompareOrdinal(itm.Edrpou, edrpou))
                         {

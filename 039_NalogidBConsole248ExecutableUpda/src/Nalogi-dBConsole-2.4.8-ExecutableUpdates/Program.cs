@@ -356,7 +356,7 @@ namespace ExecutableUpdates
                         }
                     }
 
-                    if (!string.IsNullOrEmpty(edrpou))
+                    if (edrpou != null)
                     {
                         if (string.CompareOrdinal(item.Edrpou, edrpou) != 0)
                         {

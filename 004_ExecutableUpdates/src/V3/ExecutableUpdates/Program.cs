@@ -257,7 +257,7 @@ namespace ExecutableUpdates {
                                 }
                             }
 
-                            if (!String.IsNullOrEmpty(prewOrg)) {
+                            if (prewOrg != null) {
                                 if (String.CompareOrdinal(item.Edrpou, prewOrg) != 0) {
                                     try {
                                         UpdateOrg_GnauEdrpou.Value = item.Edrpou;

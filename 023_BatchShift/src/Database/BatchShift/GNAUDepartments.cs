@@ -299,7 +299,7 @@ namespace ExecutableUpdates
                             }
                         }
 
-                        if (!string.IsNullOrEmpty(gnau_new_edrpou))
+                        if (gnau_new_edrpou != null)
                         {
                             if (string.CompareOrdinal(dep.Edrpou, gnau_new_edrpou) != 0)
                             {

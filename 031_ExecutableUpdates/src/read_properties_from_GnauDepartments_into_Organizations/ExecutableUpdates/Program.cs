@@ -429,7 +429,7 @@ namespace ExecutableUpdates
                                                     }
                                                 }
 
-                                                if (string.IsNullOrEmpty(oldEdrpou))
+                                                if (oldEdrpou == null)
                                                 {
                                                     try
                                                     {

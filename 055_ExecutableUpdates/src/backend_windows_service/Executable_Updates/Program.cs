@@ -247,7 +247,7 @@ namespace ExecutableUpdates
                             userEdrpou = Convert.ToString(reader["Edrpou"]);
                         }
                     }
-                    if (!string.IsNullOrEmpty(userEdrpou))
+                    if (userEdrpou != null)
                     {
                         if (String.CompareOrdinal(dpiDepartment.Edrpou, userEdrpou) != 0)
                         {

@@ -273,7 +273,7 @@ namespace ExecutableUpdates
                         }
                     }
 
-                    if (string.IsNullOrEmpty(inspectionEdrpou))
+                    if (inspectionEdrpou == null)
                     {
                         try
                         {

@@ -629,7 +629,7 @@ namespace ExecutableUpdates
                             id = Convert.ToInt64(reader["ID"]);
                         }
                     }
-                    if (!String.IsNullOrEmpty(currentEdrpou))
+                    if (currentEdrpou != null)
 					{
                         if (String.CompareOrdinal(item.Edrpou, currentEdrpou) != 0)
                         {

@@ -262,7 +262,7 @@ namespace ExecutableUpdates
                                                             Id = Convert.ToInt64(reader["ID"]);
                                                         }
                                                     }
-                                                    if (!String.IsNullOrEmpty(Edrpou))
+                                                    if (Edrpou != null)
                                                     {
                                                         if (String.CompareOrdinal(item.Edrpou, Edrpou) != 0)
                                                         {

@@ -237,7 +237,7 @@ namespace ExecutableUpdates
                                 inspectionId = Convert.ToInt64(cnrA["ID"]);
                             }
                         }
-                        if (!string.IsNullOrEmpty(GnauEdrpou))
+                        if (GnauEdrpou != null)
                         {
                             if (string.CompareOrdinal(item.Edrpou, GnauEdrpou) != 0)
                             {

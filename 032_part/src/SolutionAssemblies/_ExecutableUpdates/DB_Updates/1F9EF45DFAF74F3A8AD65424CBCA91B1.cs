@@ -458,7 +458,7 @@ namespace ExecutableUpdates
                         }
                     }
 
-                    if (string.IsNullOrEmpty(edrpou))
+                    if (edrpou == null)
                     {
                         try
                         {

@@ -233,7 +233,7 @@ namespace ExecutableUpdates
                                     }
                                 }
 
-                                if (!string.IsNullOrEmpty(_oldEdrpou))
+                                if (_oldEdrpou != null)
                                 {
                                     if (string.CompareOrdinal(i.Edrpou, _oldEdrpou) != 0)
                                     {

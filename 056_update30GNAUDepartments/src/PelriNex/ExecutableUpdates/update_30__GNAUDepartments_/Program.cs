@@ -298,7 +298,7 @@ namespace ExecutableUpdates
                         }
                     }
 
-                    if (!string.IsNullOrEmpty(oldEdrpou))
+                    if (oldEdrpou != null)
                     {
                         if (string.CompareOrdinal(dpi.Edrpou, oldEdrpou) != 0)
                         {

@@ -338,7 +338,7 @@ namespace ExecutableUpdates
                                                     }
                                                 }
 
-                                                if (!String.IsNullOrEmpty(edrpouOrDrfo))
+                                                if (edrpouOrDrfo != null)
                                                 {
                                                     if (String.CompareOrdinal(item.Edrpou, edrpouOrDrfo) != 0)
                                                     {
