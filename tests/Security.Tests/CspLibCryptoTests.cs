@@ -127,6 +127,7 @@ namespace Security.Tests
             var dstu = Dstu("DSTU");
             byte[] dstuSig = dstu.key.EvalDataSign(Data, dstu.cert.GetPublicKeyAlgorithm(), null);
             Assert.True(dstu.cert.pkinfo.VerifyDataSign(Data, dstuSig, dstu.cert.GetPublicKeyAlgorithm(), null));
+            Assert.True(dstu.cert.pkinfo.VerifyDataSign(Data, dstuSig, dstu.cert.GetPublicKeyAlgorithm(), new ObjectToken(Gost34311Hasher.getoid(), null)));
             Assert.True(dstu.cert.pkinfo.VerifyKeyPair(dstu.key.getBytes()));
             Assert.True(dstu.cert.VerifySignature(dstu.cert));
 
@@ -228,6 +229,9 @@ namespace Security.Tests
             Assert.Equal("2.16.840.1.101.3.4.1.42", cms.ContentEncryptionAlgorithm.Oid.Value);
             cms.Decrypt(new X509Certificate2Collection(rsa.dotnet));
             Assert.Equal(Data, cms.ContentInfo.Content);
+            byte[] padded = RSASigner.EME_PKCS1(Data, 128);
+            Assert.NotEqual(padded, RSASigner.EME_PKCS1(Data, 128));
+            Assert.DoesNotContain((byte)0, padded.Skip(1).Take(128 - Data.Length - 2));
 
             var net = new EnvelopedCms(new ContentInfo(Data), new AlgorithmIdentifier(new Oid("1.2.840.113549.3.7")));
             net.Encrypt(new CmsRecipient(SubjectIdentifierType.SubjectKeyIdentifier, rsa.dotnet, RSAEncryptionPadding.Pkcs1));
@@ -288,11 +292,12 @@ namespace Security.Tests
             var ec = Ec("Responder");
             var bcCert = new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificate(ec.dotnet.RawData);
 
-            var req = new OCSPRequest { includeNonce = false };
+            var req = new OCSPRequest { includeNonce = false, includeCert = true };
             req.Import(ec.cert);
             req.SetSignature(ec.cert, ec.key);
             var bcReq = new Org.BouncyCastle.Ocsp.OcspReq(req.EncodeByteArray());
             Assert.True(bcReq.IsSigned && bcReq.Verify(bcCert.GetPublicKey()));
+            Assert.Single(bcReq.GetCerts());
 
             var certInfo = new UAOCSPCertInfo { certID = "0102", issuerNameHash = "aa", issuerKeyHash = "bb", thisUpdate = "20260101000000Z", certStatus = 1, revocationDate = "20251231000000Z", crlReason = 4 };
             var resp = new OCSPResponse();

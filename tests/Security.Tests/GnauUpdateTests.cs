@@ -8,7 +8,7 @@ namespace Security.Tests
     // afterwards the table holds exactly the part's departments (their count from the parts' list).
     // A removed department's organisations are released by its Edrpou ("E") or by its ID ("I"; null: the part
     // removes none); an organisation of a department with AutoUpdate = 0 is re-pointed to the new Edrpou, though
-    // the department is kept.
+    // the department is kept. A department row without Edrpou is updated, not inserted again.
     public class GnauUpdateTests
     {
         public const string Schema =
@@ -48,6 +48,7 @@ namespace Security.Tests
             var renew = ((Array)Parts.Field(part, "_renew")).Cast<dynamic>().ToArray();
             var remove = ((Array)Parts.Field(part, "_remove")).Cast<dynamic>().ToArray();
             dynamic present = renew[0], absent = renew.Length > 1 ? renew[1] : null, frozen = autoUpdate ? renew[2] : null, removed = remove.FirstOrDefault();
+            dynamic blank = renew.Length > (autoUpdate ? 3 : 2) ? renew[renew.Length - 1] : null;
             Db.Exec(file, Schema);
             Db.Exec(file, "INSERT INTO GNAUDepartments VALUES (100,?,?,0,'x','old','old','OLD','old',1)", present.C_REG, present.C_RAJ);
             Db.Exec(file, "INSERT INTO Organizations VALUES (1,100,'OLD'),(9,777,'OTHER')");
@@ -61,6 +62,8 @@ namespace Security.Tests
                 Db.Exec(file, "INSERT INTO GNAUDepartments VALUES (103,?,?,0,'x','gone','gone','GONE','gone',1)", removed.C_REG, removed.C_RAJ);
                 Db.Exec(file, "INSERT INTO Organizations VALUES (3,103,'GONE'),(4,103,'STALE')");
             }
+            if (blank != null)
+                Db.Exec(file, "INSERT INTO GNAUDepartments VALUES (104,?,?,0,'x','blank','blank',NULL,'blank',1)", blank.C_REG, blank.C_RAJ);
 
             var result = Parts.Execute(part, db.UserMdb);
 
@@ -74,6 +77,9 @@ namespace Security.Tests
             if (absent != null)
                 Assert.Equal(new object[] { absent.Edrpou, absent.NAME_STI, absent.C_STI },
                     Db.Rows(file, $"SELECT Edrpou, NAME_STI, C_STI FROM GNAUDepartments WHERE C_REG={absent.C_REG} AND C_RAJ={absent.C_RAJ}").Single());
+            if (blank != null)
+                Assert.Equal(new object[] { 104L, blank.Edrpou, blank.NAME_STI },
+                    Db.Rows(file, $"SELECT ID, Edrpou, NAME_STI FROM GNAUDepartments WHERE C_REG={blank.C_REG} AND C_RAJ={blank.C_RAJ}").Single());
             if (frozen != null)
             {
                 Assert.Equal("keep", Db.Scalar(file, "SELECT NAME_STI FROM GNAUDepartments WHERE ID=102"));

@@ -33,13 +33,13 @@ namespace Security.Tests
             using var db = new Db();
             Db.Exec(db.UserMdb, "CREATE TABLE TaxBills(Id int, FileName text, CreationDate datetime, Number text, TaxBillNumber text, TaxBillDate datetime);" +
                 "CREATE TABLE Reports(FileName text, OrganizationId int, BuyerOrgId int); CREATE TABLE AZRelations(Id1 int, Id2 int, Type int);" +
-                "INSERT INTO TaxBills VALUES (1,'J1201009_1.xml','2018-01-10 00:00:00','5',NULL,NULL),(2,'J1201209_2.xml','2018-02-01 00:00:00','1','5','2018-01-10 00:00:00')," +
+                "INSERT INTO TaxBills VALUES (6,'J1201009_6.xml','2018-01-10 00:00:00','5',NULL,NULL),(1,'J1201009_1.xml','2018-01-10 00:00:00','5',NULL,NULL),(2,'J1201209_2.xml','2018-02-01 00:00:00','1','5','2018-01-10 00:00:00')," +
                 "(3,'J1201209_3.xml','2018-02-01 00:00:00','2','7','2018-01-10 00:00:00'),(4,'J1201009_4.xml','2018-01-11 00:00:00','7',NULL,NULL);" +
-                "INSERT INTO Reports VALUES ('J1201009_1.xml',1,2),('J1201209_2.xml',1,2),('J1201209_3.xml',1,2),('J1201009_4.xml',1,2)");
+                "INSERT INTO Reports VALUES ('J1201009_6.xml',3,2),('J1201009_1.xml',1,2),('J1201209_2.xml',1,2),('J1201209_3.xml',1,2),('J1201009_4.xml',1,2)");
 
             Assert.Equal(0, Parts.Execute("045", db.UserMdb).Item1);
 
-            // 2 corrects bill 1 (number 5, same date); 3 names number 7, whose bill 4 has another date
+            // 2 corrects bill 1 (number 5, same date; bill 6 is another organisation's); 3 names number 7, whose bill 4 has another date
             Assert.Equal(new[] { "2:1:1" }, Db.Rows(db.UserMdb, "SELECT Id1, Id2, Type FROM AZRelations").Select(r => $"{r[0]}:{r[1]}:{r[2]}"));
         }
 

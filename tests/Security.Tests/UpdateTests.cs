@@ -11,11 +11,11 @@ namespace Security.Tests
         public void U008_fills_upper_cased_file_name_without_extension()
         {
             using var db = new Db();
-            Db.Exec(db.UserMdb, "CREATE TABLE Reports(Id int, FileName text, FileNameWithoutExt text); INSERT INTO Reports VALUES (1,'j1201010.xml',NULL),(2,'Report.Part.XML',NULL),(3,'',NULL)");
+            Db.Exec(db.UserMdb, "CREATE TABLE Reports(Id int, FileName text, FileNameWithoutExt text); INSERT INTO Reports VALUES (1,'j1201010.xml',NULL),(2,'Report.Part.XML',NULL),(3,'',NULL),(4,NULL,NULL)");
 
             Assert.Equal(0, Parts.Execute("008", db.UserMdb).Item1);
 
-            Assert.Equal(new object[] { "J1201010", "REPORT.PART", DBNull.Value },
+            Assert.Equal(new object[] { "J1201010", "REPORT.PART", DBNull.Value, DBNull.Value },
                 Db.Rows(db.UserMdb, "SELECT FileNameWithoutExt FROM Reports ORDER BY Id").Select(r => r[0]));
         }
 
@@ -87,11 +87,12 @@ namespace Security.Tests
         public void U054_redirects_profession_ids_of_employees()
         {
             using var db = new Db();
-            Db.Exec(db.User, "CREATE TABLE Employees(Id integer primary key, ProfessionId integer); INSERT INTO Employees VALUES (1,8),(2,9),(3,3),(4,NULL),(5,8),(6,100)");
+            Db.Exec(db.User, "CREATE TABLE Employees(Id integer primary key, ProfessionId integer); INSERT INTO Employees VALUES (1,8),(2,9),(3,3),(4,NULL),(5,8),(6,100),(7,1),(8,5)");
 
             Assert.Equal(0, Parts.Execute("054", db.UserMdb).Item1);
 
-            Assert.Equal(new object[] { 4L, 7L, 3L, DBNull.Value, 4L, 100L }, Db.Rows(db.User, "SELECT ProfessionId FROM Employees ORDER BY Id").Select(r => r[0]));
+            // 1 goes to 5 and 5 to 2: each row moves once.
+            Assert.Equal(new object[] { 4L, 7L, 3L, DBNull.Value, 4L, 100L, 5L, 2L }, Db.Rows(db.User, "SELECT ProfessionId FROM Employees ORDER BY Id").Select(r => r[0]));
         }
     }
 }
