@@ -1,4 +1,4 @@
-// The private helpers of IEUSignCP.2.cs's public calls (sender and recipients of enveloped data, contexts,
+// The private helpers of IEUSignCP.Envelopes.cs's public calls (sender and recipients of enveloped data, contexts,
 // sessions, the secure-connection client, transport and crypto headers), in the style of the helpers beside them.
 using System;
 using System.Runtime.InteropServices;
