@@ -13,7 +13,7 @@ using LibPublicKeyInfo = CSPLibNET.PublicKeyInfo;
 
 namespace Security.Tests
 {
-    // 018 CSPLibNET, step 3: hashes, ciphers and signatures, and the signed and enveloped messages, checked
+    // 018 CSPLibNET: hashes, ciphers and signatures, and the signed and enveloped messages, checked
     // against .NET (SignedCms, EnvelopedCms, Pkcs12Info, RSA, ECDsa) and BouncyCastle where they can read them.
     public class CspLibCryptoTests
     {

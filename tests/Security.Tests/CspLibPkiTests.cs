@@ -12,7 +12,7 @@ using BcX509 = Org.BouncyCastle.X509;
 
 namespace Security.Tests
 {
-    // 018 CSPLibNET, step 2: certificates, requests, OCSP and TSP messages made by .NET and BouncyCastle are
+    // 018 CSPLibNET: certificates, requests, OCSP and TSP messages made by .NET and BouncyCastle are
     // read into the library's structures and DTOs, written back, and printed as JSON.
     public class CspLibPkiTests
     {

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Security.Tests
 {
-    // 018 CSPLibNET, step 4: RemoteContext makes requests for a remote signer; the test plays the signer with the
+    // 018 CSPLibNET: RemoteContext makes requests for a remote signer; the test plays the signer with the
     // library's own keys, and the answers loaded back give CAdES signatures, an OCSP request and envelopes.
     public class CspLibRemoteTests
     {
