@@ -210,21 +210,21 @@ namespace ExecutableUpdates {
                             Select_C_REG.Value = item.C_REG;
                             Select_C_RAJ.Value = item.C_RAJ;
 
-                            String prewOrg = null;
-                            Int64 docId = 0;
+                            String edrpou = null;
+                            Int64 inspectionId = 0;
                             using (SQLiteDataReader reader = sel_cmd.ExecuteReader()) {
                                 if (reader == null)
                                     continue;
                                 
                                 if (reader.Read()) {
-                                    prewOrg = Convert.ToString(reader["Edrpou"]);
-                                    docId = Convert.ToInt64(reader["ID"]);
+                                    edrpou = Convert.ToString(reader["Edrpou"]);
+                                    inspectionId = Convert.ToInt64(reader["ID"]);
                                 }
                             }
 
-                            if (!String.IsNullOrEmpty(prewOrg)) {
+                            if (!String.IsNullOrEmpty(edrpou)) {
                                 try {
-                                    InsertOrg_InspectionId.Value = docId;
+                                    InsertOrg_InspectionId.Value = inspectionId;
                                     insOrg_cmd.ExecuteNonQuery();
                                 } catch (Exception) {
                                 }
@@ -245,23 +245,23 @@ namespace ExecutableUpdates {
                             Select_C_REG.Value = item.C_REG;
                             Select_C_RAJ.Value = item.C_RAJ;
 
-                            String prewOrg = null;
-                            Int64 docId = 0;
+                            String edrpou = null;
+                            Int64 inspectionId = 0;
                             using (SQLiteDataReader reader = sel_cmd.ExecuteReader()) {
                                 if (reader == null)
                                     continue;
                                 
                                 if (reader.Read()) {
-                                    prewOrg = Convert.ToString(reader["Edrpou"]);
-                                    docId = Convert.ToInt64(reader["ID"]);
+                                    edrpou = Convert.ToString(reader["Edrpou"]);
+                                    inspectionId = Convert.ToInt64(reader["ID"]);
                                 }
                             }
 
-                            if (prewOrg != null) {
-                                if (String.CompareOrdinal(item.Edrpou, prewOrg) != 0) {
+                            if (edrpou != null) {
+                                if (String.CompareOrdinal(item.Edrpou, edrpou) != 0) {
                                     try {
                                         UpdateOrg_GnauEdrpou.Value = item.Edrpou;
-                                        UpdateOrg_InspectionId.Value = docId;
+                                        UpdateOrg_InspectionId.Value = inspectionId;
                                         updOrg_cmd.ExecuteNonQuery();
                                     } catch (Exception) {
                                     }

@@ -252,20 +252,20 @@ namespace ExecutableUpdates
                     {
                         s_c_reg.Value = dep.C_REG;
                         s_c_raj.Value = dep.C_RAJ;
-                        string gnau_new_edrpou = null;
+                        string gnau_edrpou = null;
                         using (var reader = gnauSelectCommand.ExecuteReader())
                         {
                             if (reader != null && reader.Read())
                             {
-                                gnau_new_edrpou = Convert.ToString(reader["Edrpou"]);
+                                gnau_edrpou = Convert.ToString(reader["Edrpou"]);
                             }
                         }
 
-                        if (!string.IsNullOrEmpty(gnau_new_edrpou))
+                        if (!string.IsNullOrEmpty(gnau_edrpou))
                         {
                             try
                             {
-                                orgRemoveEdrpouCode.Value = gnau_new_edrpou;
+                                orgRemoveEdrpouCode.Value = gnau_edrpou;
                                 orgRemoveCommand.ExecuteNonQuery();
                             } catch(Exception) { }
 
@@ -286,7 +286,7 @@ namespace ExecutableUpdates
                     {
                         s_c_reg.Value = dep.C_REG;
                         s_c_raj.Value = dep.C_RAJ;
-                        string gnau_new_edrpou = null;
+                        string gnau_edrpou = null;
                         long id = 0;
                         using (var reader = gnauSelectCommand.ExecuteReader())
                         {
@@ -294,14 +294,14 @@ namespace ExecutableUpdates
                                 continue;
                             if (reader.Read())
                             {
-                                gnau_new_edrpou = Convert.ToString(reader["Edrpou"]);
+                                gnau_edrpou = Convert.ToString(reader["Edrpou"]);
                                 id = Convert.ToInt64(reader["ID"]);
                             }
                         }
 
-                        if (gnau_new_edrpou != null)
+                        if (gnau_edrpou != null)
                         {
-                            if (string.CompareOrdinal(dep.Edrpou, gnau_new_edrpou) != 0)
+                            if (string.CompareOrdinal(dep.Edrpou, gnau_edrpou) != 0)
                             {
                                 try
                                 {
