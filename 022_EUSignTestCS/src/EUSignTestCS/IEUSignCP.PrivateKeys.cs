@@ -7,10 +7,10 @@ namespace EUSignCP
     {
         private static int _CtxEnumPrivateKeyInfo(IntPtr privateKeyContext, int index, out IEUSignCP.EU_PRIVATE_KEY_INFO info)
         {
-            IEUSignCP.EUMarshal euMarshal = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal = null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
             info = new IEUSignCP.EU_PRIVATE_KEY_INFO();
             try
             {
@@ -50,9 +50,9 @@ namespace EUSignCP
 
         private static int _CtxExportPrivateKeyContainer(IntPtr privateKeyContext, string password, string keyID, out byte[] container)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
             container = (byte[])null;
             try
             {
@@ -92,10 +92,10 @@ namespace EUSignCP
           string[] keyIDs,
           out byte[] container)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal4 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
+            IEUSignCP.EUMarshal euMarshal4 = null;
             container = (byte[])null;
             if (trustedKeyIDs.Length != keyIDs.Length)
                 return 2;
@@ -138,9 +138,9 @@ namespace EUSignCP
           string keyID,
           string fileName)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
             try
             {
                 euMarshal1 = new IEUSignCP.EUMarshal(password);
@@ -178,10 +178,10 @@ namespace EUSignCP
           string[] keyIDs,
           string fileName)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal4 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
+            IEUSignCP.EUMarshal euMarshal4 = null;
             if (trustedKeyIDs.Length != keyIDs.Length)
                 return 2;
             try
@@ -222,9 +222,9 @@ namespace EUSignCP
           out IEUSignCP.EU_CERT_INFO_EX info,
           out byte[] certificate)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
             info = new IEUSignCP.EU_CERT_INFO_EX();
             certificate = (byte[])null;
             try
@@ -298,10 +298,10 @@ namespace EUSignCP
           string namedPrivateKeyPassword,
           out bool isExists)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal4 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
+            IEUSignCP.EUMarshal euMarshal4 = null;
             isExists = false;
             try
             {
@@ -347,8 +347,8 @@ namespace EUSignCP
           int internationalKeysSpec,
           string internationalParamsPath)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
             try
             {
                 euMarshal1 = new IEUSignCP.EUMarshal(UAParamsPath);
@@ -394,17 +394,17 @@ namespace EUSignCP
           ref byte[] internationalRequest,
           ref string internationalReqFileName)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal4 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal5 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal6 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal7 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal8 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal9 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal10 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal11 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
+            IEUSignCP.EUMarshal euMarshal4 = null;
+            IEUSignCP.EUMarshal euMarshal5 = null;
+            IEUSignCP.EUMarshal euMarshal6 = null;
+            IEUSignCP.EUMarshal euMarshal7 = null;
+            IEUSignCP.EUMarshal euMarshal8 = null;
+            IEUSignCP.EUMarshal euMarshal9 = null;
+            IEUSignCP.EUMarshal euMarshal10 = null;
+            IEUSignCP.EUMarshal euMarshal11 = null;
             try
             {
                 euMarshal1 = new IEUSignCP.EUMarshal(keyMedia);
@@ -490,11 +490,11 @@ namespace EUSignCP
           out IntPtr privateKeyContext,
           out IEUSignCP.EU_CERT_OWNER_INFO certOwnerInfo)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal4 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal5 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
+            IEUSignCP.EUMarshal euMarshal4 = null;
+            IEUSignCP.EUMarshal euMarshal5 = null;
             privateKeyContext = IntPtr.Zero;
             certOwnerInfo = new IEUSignCP.EU_CERT_OWNER_INFO();
             try
@@ -540,9 +540,9 @@ namespace EUSignCP
           string namedPrivateKeyLabel,
           string namedPrivateKeyPassword)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
             try
             {
                 euMarshal1 = new IEUSignCP.EUMarshal(keyMedia);
@@ -579,10 +579,10 @@ namespace EUSignCP
           string namedPrivateKeyPassword,
           string namedPrivateKeyNewPassword)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal4 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
+            IEUSignCP.EUMarshal euMarshal4 = null;
             try
             {
                 euMarshal1 = new IEUSignCP.EUMarshal(keyMedia);
@@ -622,10 +622,10 @@ namespace EUSignCP
           string namedPrivateKeyPassword,
           out byte[] keyInfo)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal4 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
+            IEUSignCP.EUMarshal euMarshal4 = null;
             keyInfo = new byte[0];
             try
             {
@@ -666,8 +666,8 @@ namespace EUSignCP
           int index,
           out string namedPrivateKeyLabel)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
             namedPrivateKeyLabel = "";
             try
             {
@@ -702,9 +702,9 @@ namespace EUSignCP
           ref string hashString,
           ref byte[] hashBinary)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
             try
             {
                 euMarshal3 = new IEUSignCP.EUMarshal();
@@ -748,7 +748,7 @@ namespace EUSignCP
 
         private static int _HashDataContinue(string dataString, byte[] dataBinary)
         {
-            IEUSignCP.EUMarshal euMarshal = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal = null;
             try
             {
                 euMarshal = new IEUSignCP.EUMarshal();
@@ -778,8 +778,8 @@ namespace EUSignCP
 
         private static int _HashDataEnd(ref string hashString, ref byte[] hashBinary)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
             try
             {
                 euMarshal1 = new IEUSignCP.EUMarshal();
@@ -816,9 +816,9 @@ namespace EUSignCP
 
         private static int _HashFile(string fileName, ref string hashString, ref byte[] hashBinary)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
             try
             {
                 euMarshal1 = new IEUSignCP.EUMarshal(fileName);
@@ -863,10 +863,10 @@ namespace EUSignCP
           ref string hashString,
           ref byte[] hashBinary)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal4 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
+            IEUSignCP.EUMarshal euMarshal4 = null;
             try
             {
                 euMarshal1 = new IEUSignCP.EUMarshal();
@@ -913,7 +913,7 @@ namespace EUSignCP
 
         private static int _HashDataBeginWithParams(byte[] certificate)
         {
-            IEUSignCP.EUMarshal euMarshal = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal = null;
             try
             {
                 euMarshal = new IEUSignCP.EUMarshal(certificate);
@@ -943,10 +943,10 @@ namespace EUSignCP
           ref string hashString,
           ref byte[] hashBinary)
         {
-            IEUSignCP.EUMarshal euMarshal1 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal2 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal3 = (IEUSignCP.EUMarshal)null;
-            IEUSignCP.EUMarshal euMarshal4 = (IEUSignCP.EUMarshal)null;
+            IEUSignCP.EUMarshal euMarshal1 = null;
+            IEUSignCP.EUMarshal euMarshal2 = null;
+            IEUSignCP.EUMarshal euMarshal3 = null;
+            IEUSignCP.EUMarshal euMarshal4 = null;
             try
             {
                 euMarshal1 = new IEUSignCP.EUMarshal(certificate);
