@@ -63,7 +63,7 @@ namespace ExecutableUpdates
             {
                 connection.Open();
 
-                this.Process(connection, false);
+                this.Process(connection);
             }
         }
 
@@ -73,11 +73,11 @@ namespace ExecutableUpdates
             {
                 connection.Open();
 
-                this.Process(connection, true);
+                this.Process(connection);
             }
         }
 
-        private void Process(DbConnection connection, bool sqlite)
+        private void Process(DbConnection connection)
         {
             using (var transaction = connection.BeginTransaction())
             using (var command = connection.CreateCommand())
