@@ -240,6 +240,12 @@ namespace Security.Tests
             Assert.Equal(Data, CMSEnvelopedData.DecryptData(read, null, rsa.key, rsa.cert, null).getBytes());
             Assert.Equal(new[] { Codec.toHexString(rsa.cert.getSubjectKeyId()) }, CMSEnvelopedData.EnumRecipientsPKID(read));
             Assert.Throws<CryptoLibException>(() => CMSEnvelopedData.DecryptData(read, null, Rsa().key, null, null));
+            // an RSA key under a hash-with-RSA algorithm, as GenerateNewKeys leaves it, has the SHA-1 key id it has under rsaEncryption
+            var sha256Rsa = new ObjectToken();
+            sha256Rsa.CreateObject(RSASigner.SHA256RSAOID);
+            var pki = new LibPublicKeyInfo();
+            pki.Import(sha256Rsa.EncodeByteArray(), rsa.cert.pkinfo.getBytes());
+            Assert.Equal(rsa.cert.pkinfo.getKeyId(), pki.getKeyId());
         }
 
         [Fact]
@@ -307,6 +313,10 @@ namespace Security.Tests
             Assert.True(basic.Verify(bcCert.GetPublicKey()));
             var revoked = (Org.BouncyCastle.Ocsp.RevokedStatus)basic.Responses.Single().GetCertStatus();
             Assert.Equal(4, revoked.RevocationReason);
+            resp.SetSignature(ec.key, null); // by key id alone, no certificate
+            basic = (Org.BouncyCastle.Ocsp.BasicOcspResp)new Org.BouncyCastle.Ocsp.OcspResp(resp.EncodeByteArray()).GetResponseObject();
+            Assert.True(basic.Verify(bcCert.GetPublicKey()));
+            Assert.Empty(basic.GetCerts());
 
             var tsReq = new Org.BouncyCastle.Tsp.TimeStampRequestGenerator().Generate(Org.BouncyCastle.Tsp.TspAlgorithms.Sha256, SHA256.HashData(Data), Org.BouncyCastle.Math.BigInteger.ValueOf(9));
             var req3161 = new TimeStampReq();

@@ -181,7 +181,7 @@ namespace CSPLibNET
 			{
 				bytesink sink = new bytesink();
 				publicKey.EncodeBody(sink);
-				if (alg is Interface.Signer && Codec.Equals(((Interface.Signer) alg).getSignerOID(), "1.2.840.113549.1.1.1"))
+				if (alg.getObject() is Interface.Signer && Codec.Equals(((Interface.Signer) alg.getObject()).getSignerOID(), "1.2.840.113549.1.1.1"))
 				{
 					return BaseHasher.SHA1.EvalHash(sink.getBytes());
 				}

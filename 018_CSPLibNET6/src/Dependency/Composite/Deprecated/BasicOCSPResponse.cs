@@ -149,13 +149,13 @@ namespace CSPLibNET
                 responderID.select(1);
             }
             
-            signatureAlg.CreateObject(signer.GetPublicKeyOID());
+            signatureAlg.CreateObject(signer != null ? signer.GetPublicKeyOID() : ((Interface.Signer)sk.getAlgObject()).getSignerOID());
             
             try
             {
                 byte[] signedData = tbsResponseData.EncodeByteArray();
 
-                signature.value = sk.EvalDataSign(signedData, signer.GetPublicKeyAlgorithm(), null);
+                signature.value = sk.EvalDataSign(signedData, signer != null ? signer.GetPublicKeyAlgorithm() : signatureAlg, null);
             }
             catch (System.Exception e)
             {
